@@ -1,0 +1,323 @@
+using System;
+using UnityEngine;
+
+public class Control : MonoBehaviour
+{
+	private const int forceMax = 240;
+
+	private const int forceMin = 86;
+
+	private const float maxAngle = 0.7853982f;
+
+	public GameObject goal;
+
+	public GameObject ball;
+
+	public Texture2D you_win;
+
+	public Texture2D you_lose;
+
+	private int state = -1;
+
+	private Vector3 initPoint = Vector3.zero;
+
+	private Vector3 endPoint = Vector3.zero;
+
+	private int count;
+
+	private float initTime;
+
+	private float endTime;
+
+	private int teamTorn;
+
+	private Camera cam;
+
+	private float timerEnd;
+
+	private float maxTime;
+
+	private float startTime;
+
+	private bool ai_shoot;
+
+	private float goalTime;
+
+	private PlayerCustomization auxCustome;
+
+	public GameObject portero;
+
+	public GameObject textgen;
+
+	private bool initialized;
+
+	private int current_ronda;
+
+	private void OnApplicationPause()
+	{
+		GlobalData.pauseState = true;
+	}
+
+	private void Start()
+	{
+		MyUnitySingleton.pauseMusic();
+		GlobalData.pauseState = false;
+		this.cam = Camera.main;
+		Tracker.trackPageView(Application.loadedLevelName);
+		Banners.showAd();
+		Application.targetFrameRate = 30;
+		GlobalData.resetPenaltyStats();
+		this.timerEnd = 0f;
+		this.auxCustome = new PlayerCustomization(this.textgen, this.portero);
+		TouchShootTutorial.startTutorialAnimation(GameObject.Find("CompleteBall").transform.position, GameObject.Find("tutorial_goal_" + UnityEngine.Random.Range(1, 3)).transform.position);
+	}
+
+	private void keeperChangeTexture(int t)
+	{
+		if (t == 1)
+		{
+			this.auxCustome.setPlayerCostume(GlobalData.team1.goalkeeper, GlobalData.team1, GlobalData.team1.goalkeeper.botas_color, GlobalData.team1.goalkeeper.guants_color, (GlobalData.state != GameState.STORE) ? 0 : GlobalData.currentcompetition.id, false);
+		}
+		else
+		{
+			this.auxCustome.setPlayerCostume(GlobalData.team2.goalkeeper, GlobalData.team2, GlobalData.team2.goalkeeper.botas_color, GlobalData.team2.goalkeeper.guants_color, (GlobalData.state != GameState.STORE) ? 0 : GlobalData.currentcompetition.id, false);
+		}
+	}
+
+	private void Update()
+	{
+		if (!this.initialized)
+		{
+			this.keeperChangeTexture(0);
+			this.initialized = true;
+		}
+		Banners.autoHideAd(15f);
+		if (this.timerEnd != 0f && this.timerEnd < Time.realtimeSinceStartup)
+		{
+			MyUnitySingleton.playMusic();
+			GlobalData.EndMatch();
+			return;
+		}
+		if (this.timerEnd > Time.realtimeSinceStartup)
+		{
+			return;
+		}
+		if (this.goalTime < Time.realtimeSinceStartup)
+		{
+			this.goal.transform.renderer.enabled = false;
+		}
+		if (GlobalData.penaltyGoal && this.goalTime == 0f)
+		{
+			this.goalTime = Time.realtimeSinceStartup + 1.2f;
+			this.goal.transform.renderer.enabled = true;
+			this.goal.animation.Stop();
+			this.goal.animation.Play();
+		}
+		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
+		{
+			GlobalData.pauseState = !GlobalData.pauseState;
+		}
+		if (GlobalData.pauseState)
+		{
+			return;
+		}
+		if (this.state == -1)
+		{
+			if (!Input.GetMouseButton(0))
+			{
+				this.state = 0;
+			}
+		}
+		else if (this.state == 0)
+		{
+			if (Input.GetMouseButtonDown(0))
+			{
+				Rect rect;
+				if (this.teamTorn == 0)
+				{
+					Vector3 vector = this.cam.WorldToScreenPoint(this.ball.transform.position);
+					float num = (float)Screen.width * 0.12f;
+					rect = new Rect(vector.x - num, (float)Screen.height - vector.y - num, num * 2f, num * 2f);
+				}
+				else
+				{
+					Vector3 vector2 = this.cam.WorldToScreenPoint(this.portero.transform.position);
+					float num2 = (float)Screen.width * 0.12f;
+					rect = new Rect(vector2.x - num2, (float)Screen.height - vector2.y - 4f * num2, num2 * 2f, num2 * 4f);
+				}
+				this.initPoint = new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y);
+				if (rect.Contains(this.initPoint))
+				{
+					TouchShootTutorial.stopTutorialAnimation();
+					this.state = 1;
+					this.initPoint.y = (float)Screen.height - this.initPoint.y;
+					this.initTime = Time.realtimeSinceStartup;
+				}
+			}
+		}
+		else if (this.state == 1 && Input.GetMouseButtonUp(0))
+		{
+			this.state = 2;
+			this.endPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+			this.endTime = Time.realtimeSinceStartup;
+			if (this.teamTorn == 0)
+			{
+				this.setVectorAndForce();
+			}
+			else
+			{
+				this.setVectorForceAndKeeperDir();
+				this.setVectorAndForceAI();
+			}
+			GlobalData.penaltyShoot = true;
+			this.maxTime = Time.realtimeSinceStartup + 5f;
+		}
+		if (this.ai_shoot || this.state == 2)
+		{
+			if (this.maxTime < Time.realtimeSinceStartup && (GlobalData.penaltyOut || GlobalData.penaltyGoal))
+			{
+				this.reset();
+			}
+			if (Input.GetMouseButtonDown(0) && (GlobalData.penaltyOut || GlobalData.penaltyGoal))
+			{
+				this.reset();
+			}
+		}
+		if (this.teamTorn != 0 && this.startTime < Time.realtimeSinceStartup)
+		{
+			this.setVectorAndForceAI();
+		}
+	}
+
+	private void reset()
+	{
+		GlobalData.updatePenaltyStatus(this.teamTorn);
+		GlobalData.penaltyForce = Vector3.zero;
+		GlobalData.penaltyShoot = false;
+		this.state = -1;
+		GlobalData.penaltyGoal = false;
+		GlobalData.penaltyOut = false;
+		this.teamTorn = (this.teamTorn + 1) % 2;
+		GlobalData.keeperControlled = (this.teamTorn == 1);
+		GlobalData.keeperDecision = -1;
+		this.keeperChangeTexture(this.teamTorn);
+		this.goalTime = 0f;
+		int num = GlobalData.checkPenaltyResult();
+		if (num != -1)
+		{
+			GlobalData.penalty_winner = num + 1;
+			this.timerEnd = Time.realtimeSinceStartup + 1.2f;
+			this.goal.transform.renderer.enabled = true;
+			if (num == 0)
+			{
+				this.goal.transform.renderer.material.mainTexture = this.you_win;
+			}
+			else
+			{
+				this.goal.transform.renderer.material.mainTexture = this.you_lose;
+			}
+			this.goal.animation.Stop();
+			this.goal.animation.Play();
+		}
+		this.startTime = Time.realtimeSinceStartup + 2f;
+		this.ai_shoot = false;
+		this.current_ronda++;
+	}
+
+	private void setVectorForceAndKeeperDir()
+	{
+		float num = this.endPoint.x - this.initPoint.x;
+		GlobalData.keeperDecision = 0;
+		if (num < -20f)
+		{
+			GlobalData.keeperDecision = 5;
+		}
+		else if (num > 20f)
+		{
+			GlobalData.keeperDecision = 6;
+		}
+		else if (this.endPoint.y - this.initPoint.y > 20f)
+		{
+			GlobalData.keeperDecision = 4;
+		}
+	}
+
+	private void setVectorAndForceAI()
+	{
+		if (this.ai_shoot)
+		{
+			return;
+		}
+		GlobalData.penaltyShoot = true;
+		float num = (float)((int)(UnityEngine.Random.value * 100f % 45f)) * 3.1415927f / 180f;
+		if (num < 0.098174767f)
+		{
+			num = 0f;
+		}
+		Vector3 zero = Vector3.zero;
+		zero.x = UnityEngine.Random.value - 0.5f;
+		zero.z = 1f;
+		if (num != 0f)
+		{
+			zero.y = zero.z * Mathf.Tan(num);
+		}
+		else
+		{
+			zero.y = 0f;
+		}
+		zero.Normalize();
+		float d = UnityEngine.Random.value * 60f + 180f;
+		GlobalData.penaltyForce = zero * d;
+		this.ai_shoot = true;
+	}
+
+	private void setVectorAndForce()
+	{
+		float num = this.max(240f / this.max(this.endTime - this.initTime + 0.5f, 1f), 86f);
+		float num2 = 0f;
+		if (this.endPoint.y > (float)(Screen.height / 2))
+		{
+			num2 = this.min(0.7853982f, 0.7853982f * (this.endPoint.y * 2f - (float)Screen.height) / (float)Screen.height);
+			if (num2 < 0.098174767f)
+			{
+				num2 = 0f;
+			}
+		}
+		Vector3 zero = Vector3.zero;
+		zero.x = (this.endPoint.x - this.initPoint.x) / (float)Screen.width;
+		zero.z = (this.endPoint.y - this.initPoint.y) / (float)Screen.height;
+		if (num2 != 0f)
+		{
+			zero.y = zero.z * Mathf.Tan(num2);
+		}
+		else
+		{
+			num *= 0.8f;
+			zero.y = 0f;
+		}
+		zero.Normalize();
+		GlobalData.penaltyForce = zero * num;
+		GlobalData.penaltyForce.z = this.max(80f, GlobalData.penaltyForce.z);
+		float num3 = 205f * (GlobalData.penaltyForce.z / (1f + Mathf.Abs(GlobalData.penaltyForce.x)));
+		GlobalData.penaltyForce.x = this.min(GlobalData.penaltyForce.x, num3);
+		GlobalData.penaltyForce.x = this.max(-num3, GlobalData.penaltyForce.x);
+	}
+
+	private float max(float a, float b)
+	{
+		if (a > b)
+		{
+			return a;
+		}
+		return b;
+	}
+
+	private float min(float a, float b)
+	{
+		if (a < b)
+		{
+			return a;
+		}
+		return b;
+	}
+}

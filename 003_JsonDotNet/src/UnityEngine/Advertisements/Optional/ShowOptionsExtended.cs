@@ -1,0 +1,9 @@
+using UnityEngine.Advertisements;
+
+namespace UnityEngine.Advertisements.Optional
+{
+    public class ShowOptionsExtended : ShowOptions 
+    {
+        public string gamerSid { get; set; }
+    }
+}
