@@ -16,7 +16,7 @@ public class CareerOptions : DefaultGUI {
     public int tutorial_done;
     [NonSerialized]
     public static string next_jump = "main_menu";
-    public override void jumpNext()
+    public virtual void jumpNext()
     {
         iTween.StopByName(gameObject, "careeroptions");
         jumpScene(next_jump);

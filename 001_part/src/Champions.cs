@@ -91,7 +91,7 @@ public class Champions : DefaultGUI {
         fireButtonAnim("prev", botPrev.rect);
     }
 
-    public override void drawText(float x, float y, float w, float h, string t, Color c, TextAnchor a)
+    public virtual void drawText(float x, float y, float w, float h, string t, Color c, TextAnchor a)
     {
         r.xMin = x;
         r.yMin = y;

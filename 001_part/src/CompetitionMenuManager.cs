@@ -584,7 +584,7 @@ private void  changeStateObject(CompetitionState object_type, bool new_state)
 
 
 
-public override IEnumerator playNextRound()
+public virtual IEnumerator playNextRound()
 
 {
 
@@ -833,7 +833,7 @@ public override void  CustomPostGUI()
 
 
 
-public override void  goBackState(CompetitionState state)
+public virtual void  goBackState(CompetitionState state)
 
 {
 

@@ -183,7 +183,7 @@ public override void  CustomStart()
 
 
 
-public override void  startAnimUpdate(float size)
+public virtual void  startAnimUpdate(float size)
 
 {
 

@@ -79,23 +79,23 @@ public class Credits : DefaultGUI
 		iTween.ValueTo(gameObject, iTween.Hash("from",0F,"to",1F, "onstart", "start2AnimAlpha", "onupdate", "startAnimAlpha", "time", 1, "delay", 0.5F, "easetype", iTween.EaseType.easeOutQuad));
 	}
 	
-	public override void startAnimUpdate(float size)
+	public virtual void startAnimUpdate(float size)
 	{
 		current = next;
 		anim_pos = size;
 	}
 	
-	public override void start2AnimAlpha()
+	public virtual void start2AnimAlpha()
 	{
 		anim_alpha = 0;
 	}
 	
-	public override void startAnimAlpha(float size)
+	public virtual void startAnimAlpha(float size)
 	{
 		anim_alpha = size;
 	}
 	
-	public override void startAnimComplete()
+	public virtual void startAnimComplete()
 	{
 		next = current +1;
 		if (next >= (credits).Length)
@@ -130,7 +130,7 @@ public class Credits : DefaultGUI
 		}
 	}
 	
-	public override void drawText(float x,float y,float w,float h,int t,Color c,TextAnchor a)
+	public virtual void drawText(float x,float y,float w,float h,int t,Color c,TextAnchor a)
 	{
 		r.xMin = x;
 		r.yMin = y;

@@ -20,7 +20,7 @@ public class DailyRewards : DefaultGUI
     private string passkey;
     private int current_dia;
 
-    public override int checkValue(int valor, string vcrypt,int previus)
+    public virtual int checkValue(int valor, string vcrypt,int previus)
     {
     	var vstr = EncDec.Decrypt(vcrypt, passkey);
     	if ((valor==0) || (vstr!=(""+valor)) || (valor<=previus))

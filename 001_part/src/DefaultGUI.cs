@@ -1484,7 +1484,7 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 	}
 
 	[System.Serializable]
-	public class GUIObject
+	public partial class GUIObject
 	{
 		public Texture tx;
 		

@@ -233,7 +233,7 @@ public class EventosView : DefaultGUI
 		}
 	}
 
-	public override bool canPlayEvento()
+	public virtual bool canPlayEvento()
 	{
 		bool result = !RuntimeServices.EqualityOperator(God.evento, null);
 		if (result)
@@ -251,21 +251,21 @@ public class EventosView : DefaultGUI
 		return result;
 	}
 
-	public override void OnButtonEquipo1()
+	public virtual void OnButtonEquipo1()
 	{
 		God.evento.myteam = 1;
 		selected1.gameObject.SetActive(true);
 		OnButtonEvent();
 	}
 
-	public override void OnButtonEquipo2()
+	public virtual void OnButtonEquipo2()
 	{
 		God.evento.myteam = 2;
 		selected2.gameObject.SetActive(true);
 		OnButtonEvent();
 	}
 
-	public override void goToMatch()
+	public virtual void goToMatch()
 	{
 		if (God.evento.myteam == 1)
 		{
@@ -292,7 +292,7 @@ public class EventosView : DefaultGUI
 		jumpScene("match_preview");
 	}
 
-	public override void OnButtonEscojer()
+	public virtual void OnButtonEscojer()
 	{
 		panelEscoger.SetActive(true);
 		panelEvent.SetActive(false);
@@ -300,7 +300,7 @@ public class EventosView : DefaultGUI
 		panelInfo.SetActive(false);
 	}
 
-	public override void OnButtonRanking()
+	public virtual void OnButtonRanking()
 	{
 		panelEscoger.SetActive(false);
 		panelEvent.SetActive(false);
@@ -308,7 +308,7 @@ public class EventosView : DefaultGUI
 		panelInfo.SetActive(false);
 	}
 
-	public override void OnButtonEvent()
+	public virtual void OnButtonEvent()
 	{
 		panelEscoger.SetActive(false);
 		panelEvent.SetActive(true);
@@ -316,7 +316,7 @@ public class EventosView : DefaultGUI
 		panelInfo.SetActive(false);
 	}
 
-	public override void OnButtonInfo()
+	public virtual void OnButtonInfo()
 	{
 		int num = 0;
 		GameObject[] array = infoPanels;
@@ -334,7 +334,7 @@ public class EventosView : DefaultGUI
 		panelInfo.SetActive(true);
 	}
 
-	public override void OnButtonCobrar()
+	public virtual void OnButtonCobrar()
 	{
 		OnButtonInfo();
 		int num = 0;
@@ -393,7 +393,7 @@ public class EventosView : DefaultGUI
 		botCobrarPermio.gameObject.SetActive(true);
 	}
 
-	public override void OnButtonCobrarPremio()
+	public virtual void OnButtonCobrarPremio()
 	{
 		God.evento.cobrarEventosPasados();
 		botCobrar.interactable = false;

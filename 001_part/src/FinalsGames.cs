@@ -93,7 +93,7 @@ public class FinalsGames : DefaultGUI {
 		}
 	}
 
-	public override void insertEscut(Team t) {
+	public virtual void insertEscut(Team t) {
 		if (!dict.ContainsKey(t.id)) {
 			guiteamsgames[lastescut]=new GUIObject(t.getEscudoURL(),TextAnchor.MiddleCenter,0,0,null);
 			dict[t.id]=lastescut;
@@ -101,7 +101,7 @@ public class FinalsGames : DefaultGUI {
 		}
 	}
 	
-	public override Match[] getMatchesArray(DataTable matches) {
+	public virtual Match[] getMatchesArray(DataTable matches) {
 		Match[] array=new Match[matches.Rows.Count];
 		int index=0;
 		foreach(DataRow row in matches.Rows) {
@@ -115,11 +115,11 @@ public class FinalsGames : DefaultGUI {
 		return array;	
 	}
 	
-	public override void showPartidoSingle(Match match1,GUIObject basebox, float x, float y,int type,string title) {
+	public virtual void showPartidoSingle(Match match1,GUIObject basebox, float x, float y,int type,string title) {
 		showPartido(match1,null,basebox,x,y,type,title);	
 	}
 	
-	public override void showPartido(Match match1,Match match2,GUIObject basebox, float x, float y,int type,string title) {
+	public virtual void showPartido(Match match1,Match match2,GUIObject basebox, float x, float y,int type,string title) {
 		float posx1,posx2,posx3,posx4;
 		basebox.rect.x=x*xp;
 		basebox.rect.y=y*yp;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using InAppBase;
+using static InAppBase;
 
 [System.Serializable]
 public class Market : DefaultGUI
@@ -80,7 +80,7 @@ public class Market : DefaultGUI
 		
 	}
  
-	public override void startAnimUpdate(float size)
+	public virtual void startAnimUpdate(float size)
 	{
 		bg.animAlpha(size);
 		botPrev.animAppearLeft(size);
@@ -206,7 +206,7 @@ public class Market : DefaultGUI
 		}
 	}
 	
-	public override void refreshList ()
+	public virtual void refreshList ()
 	{
 		if (positions[actual_pos] == "GOALKEEPER") {
 			viewPlayers("G");
@@ -231,7 +231,7 @@ public class Market : DefaultGUI
 		boton_view_all.label = LocaleManager.getLiteral(positions[actual_pos]);
 	}
 	
-	public override void viewPlayers(string position)
+	public virtual void viewPlayers(string position)
 	{
 		players = getStarOfRound(position);
 		icon_star = new DefaultGUI.GUIObject[players.Length];
@@ -284,7 +284,7 @@ public class Market : DefaultGUI
 		scrollRectY2 = new Rect(0,0,scrollRectY.width,yp2*index*yp+20);
 	}
 
-	public override Player[] getStarOfRound(string position)
+	public virtual Player[] getStarOfRound(string position)
 	{
 		if(position != "ALL")
 			position = " players.rol=\""+position+"\" AND ";

@@ -58,7 +58,7 @@ public class MatchOptions : DefaultGUI
 		
 	}
 	
-	public override void 	startAnimUpdate	(float size)	{
+	public virtual void 	startAnimUpdate	(float size)	{
 		bar.animAlpha(size);
 	}
 	
@@ -151,7 +151,7 @@ public class MatchOptions : DefaultGUI
 			jumpScene("select_team");
 	}	
 	
-	public override void saveState()
+	public virtual void saveState()
 	{	
 		PlayerPrefs.SetInt("DifficultyLevel",dificultat.selectval);
 		PlayerPrefs.SetInt("Duration",duracion.selectval);
@@ -163,7 +163,7 @@ public class MatchOptions : DefaultGUI
 		GlobalData.setControl(control.selectval);
 	}
 
-	public override void updatedificultyHint(){
+	public virtual void updatedificultyHint(){
 		
 		int ganar_partido = 0;
 		int empatar_partido = 0;

@@ -317,7 +317,7 @@ public override void buttonUpdate (Rect r) {
 
 public override void goBack () {}
 
-public override void extraTime() {
+public virtual void extraTime() {
 	GlobalData.extraTimeState = true;
 }
 

@@ -32,7 +32,7 @@ public class SelectCompetition : DefaultGUI
 	GUILabel competition_name;
 	Rect rect_selected;
 
-	public override void loadNewCompetition(int new_competition)
+	public virtual void loadNewCompetition(int new_competition)
 	{
 		if(new_competition==old_competition) return;
 		old_competition = new_competition;
@@ -116,7 +116,7 @@ public class SelectCompetition : DefaultGUI
 		chooseCompetition (0);
 	}
 
-	public override void startAnimUpdate(float size)
+	public virtual void startAnimUpdate(float size)
 	{
 		bar.animAlpha(size);
 		sel.animAppearRight(size);
@@ -133,7 +133,7 @@ public class SelectCompetition : DefaultGUI
 	{
 	}
 	
-	public override void chooseCompetition(int ind)
+	public virtual void chooseCompetition(int ind)
 	{
 		lastSelection = ind;
 		competition_name.text = LocaleManager.getLiteral (competitions.Rows[lastSelection]["name"]);
@@ -254,14 +254,14 @@ public class SelectCompetition : DefaultGUI
 
 	float sx,sy,nx,ny;
 	
-	public override void jump(float newx, float newy) {
+	public virtual void jump(float newx, float newy) {
 		nx = newx;
 		ny = newy;
 		sx = x;
 		sy = y;
 		iTween.ValueTo(gameObject,iTween.Hash("from",0f,"to",1f,"onupdate","planetAnimUpdate","time",2,"easetype","easeInOutCubic"));
 	}
-	public override void planetAnimUpdate(float size)
+	public virtual void planetAnimUpdate(float size)
 	{
 		float ini_distance = 40;
 		float min_distance = 110;
@@ -287,7 +287,7 @@ public class SelectCompetition : DefaultGUI
 	private float y = 0.0f;
 	
 	// Update is called once per frame
-	public override void LateUpdate () {
+	public virtual void LateUpdate () {
 		if (target) {
 			y = ClampAngle(y, yMinLimit, yMaxLimit);
 			

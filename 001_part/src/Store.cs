@@ -32,7 +32,7 @@ public class Store : DefaultGUI {
 	string[] type_names = {"golden balls", "accessories", "powerups", "facilities", "star players"};
 
 	[NonSerialized] public static string prev_scene= string.Empty;
-	public override string parseName (string n) {
+	public virtual string parseName (string n) {
 		if(n=="strength") return LocaleManager.getLiteral("resistance");
 		else if(n=="income") return LocaleManager.getLiteral("income bonus");
 		return LocaleManager.getLiteral(n);
@@ -69,7 +69,7 @@ public class Store : DefaultGUI {
 	bool removepubli= true;
 	bool underage;
 
-	public override int getExtraStoreSlotsCount () {
+	public virtual int getExtraStoreSlotsCount () {
 		if(selected_type==0) {
 			int num_max_slots = 0;
 			if(!underage) num_max_slots++;
@@ -83,7 +83,7 @@ public class Store : DefaultGUI {
 		} else return 0;
 	}
 	
-	public override void loadFreeCoinsSlot (int i, float x, float y, int start) {
+	public virtual void loadFreeCoinsSlot (int i, float x, float y, int start) {
 		
 		string icon_name= string.Empty;
 		string action= string.Empty;
@@ -105,7 +105,7 @@ public class Store : DefaultGUI {
 		buybuttons[i+start] = new GUIObject(LocaleManager.getLiteral(action), TextAnchor.UpperLeft, x+31, y+275, default_skin.GetStyle("buttongolden"));
 	}
 	
-	public override void loadStore() {
+	public virtual void loadStore() {
 		num_extra_slots = getExtraStoreSlotsCount();
 		int total_items = num_extra_slots;
 		
@@ -241,7 +241,7 @@ public class Store : DefaultGUI {
 		
 	}
 
-	public override void startAnimUpdate (float size) {}
+	public virtual void startAnimUpdate (float size) {}
 	
 	public override void CustomUpdate() {}
 	
@@ -337,7 +337,7 @@ public class Store : DefaultGUI {
 
 	}
 	
-	public override void purchaseItem(int i){
+	public virtual void purchaseItem(int i){
 		
 	}
 

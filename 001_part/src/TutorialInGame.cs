@@ -93,16 +93,16 @@ public class TutorialInGame  : DefaultGUI
 	}
 
 
-	public override void startAnimUpdate(float size){
+	public virtual void startAnimUpdate(float size){
 		tutorial.animAlpha (size);
 		tutorial_text.animAlpha(size);
 		tutorial_rik.animAlpha(size);
 	}
-	public override void startAnim(){
+	public virtual void startAnim(){
 
 	}
 
-	public override void completeAnim(){
+	public virtual void completeAnim(){
 
 		if (tutorial.alpha<0.5f){
 

@@ -25,7 +25,7 @@ public class UpgradeHabilities : DefaultGUI
 		updateView();
 	}
 
-	public override void updateView()
+	public virtual void updateView()
 	{
 		prices = new int[5];
 		for (int i=0; i<5; i++)
@@ -77,7 +77,7 @@ public class UpgradeHabilities : DefaultGUI
 
 	}
 
-	public override void OnButtonBuyHability(int idh)
+	public virtual void OnButtonBuyHability(int idh)
 	{
 		popupBuyStarPlayer = popupBalonesRich(prices [idh], "compra_habilities_" + (idh+1), 0, "coins", "inapp/upgrade_player");
 	}

@@ -20,7 +20,7 @@ public class ViewMissions : DefaultGUI
 		this.has_competition_button = false;
 	}
 	
-	public override void startAnimUpdate (float size)
+	public virtual void startAnimUpdate (float size)
 	{
 		botPrev.animAppearLeft (size);
 		botPrev.animAlpha (size);

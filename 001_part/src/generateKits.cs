@@ -65,7 +65,7 @@ public class generateKits : DefaultGUI {
 
 	}
 
-	public override void saveTexture (string filename){
+	public virtual void saveTexture (string filename){
 
 		Application.CaptureScreenshot ("C:/tmp/player_"+filename+".png");
 

@@ -17,12 +17,12 @@ public class Interstitial : DefaultGUI
 			DefaultGUI.jumpScene(GlobalData.nextScene);
 		}
 		
-		public override void startAnimUpdate(float size)
+		public virtual void startAnimUpdate(float size)
   	{
   		this.bot_buy.animAlpha(size);
   	}
   	
-  	public override void startSkipUpdate(float size)
+  	public virtual void startSkipUpdate(float size)
   	{
   		this.bot_skip.animAlpha(size);
   	}
@@ -51,12 +51,12 @@ public class Interstitial : DefaultGUI
     	this.drawText(this.bg.rect.xMin+60*DefaultGUI.xp, this.bg.rect.yMin+40*DefaultGUI.yp, 350*DefaultGUI.xp, 300*DefaultGUI.yp, GlobalData.interstitialMsg+LocaleManager.getLiteral("intersitial_message"), Color.black, TextAnchor.MiddleLeft);
 		}
 		
-		public override void interstitialDismissed(string data)
+		public virtual void interstitialDismissed(string data)
 		{
 			DefaultGUI.jumpScene(GlobalData.nextScene);
 		}
 		
-		public override void drawText(float x, float y, float w, float h, string t, Color c, TextAnchor a)
+		public virtual void drawText(float x, float y, float w, float h, string t, Color c, TextAnchor a)
     {
       this.r.xMin=x;
       this.r.yMin=y;

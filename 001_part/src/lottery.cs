@@ -123,7 +123,7 @@ public class Lottery:DefaultGUI
 	}
 	
 
-	public override void createCard(int i, string img)
+	public virtual void createCard(int i, string img)
 	{
 		if (img==string.Empty) img="powercards/card_0";
 		int sum_y=((i%2)*2-1)*50+15;
@@ -132,14 +132,14 @@ public class Lottery:DefaultGUI
 	}
 	
 	
-	public override void animUpdate(float size)
+	public virtual void animUpdate(float size)
 	{
 		shrinkVal=50f-size*50f;
 		playerback.animAppearRight(size);
 	
 	}
 	
-	public override void animUpdateTrilero(float size)
+	public virtual void animUpdateTrilero(float size)
 	{
 		for (int i=0;i<trilero.Length;i++) trilero[i].alpha=size;
 		
@@ -148,7 +148,7 @@ public class Lottery:DefaultGUI
 	
 	}
 	
-	public override void startAnimUpdate2()
+	public virtual void startAnimUpdate2()
 	{
 		
 		bool isValue=false;
@@ -196,7 +196,7 @@ public class Lottery:DefaultGUI
 
 	}
 	
-	public override void animUpdate2(float size)
+	public virtual void animUpdate2(float size)
 	{
 		winText.rect.y=272*yp*size;
 	}
@@ -317,7 +317,7 @@ public class Lottery:DefaultGUI
 		
 	}
 
-	public override void lottery()
+	public virtual void lottery()
 	{
 
 		
@@ -446,7 +446,7 @@ public class Lottery:DefaultGUI
 	}
 	
 	
-	public override void PayLottery()
+	public virtual void PayLottery()
 	{
 		if (lottery_type==1) //jugador
 		{
@@ -493,7 +493,7 @@ public class Lottery:DefaultGUI
 		startGoAway();
 	}
 	
-	public override void startGoAway()
+	public virtual void startGoAway()
 	{
 		gui_icon.alpha=0;
 		
@@ -510,7 +510,7 @@ public class Lottery:DefaultGUI
 	
 	}
 	
-	public override void animUpdateGoAway(float newval)
+	public virtual void animUpdateGoAway(float newval)
 	{
 	  if (lottery_type==4)
 	  {
@@ -521,7 +521,7 @@ public class Lottery:DefaultGUI
 	  }
 	}
 	
-	public override void finishGoAway()
+	public virtual void finishGoAway()
 	{
 	   if (lottery_type==4) baraja[animation_index].alpha=1;
 		can_replay=true;
@@ -530,12 +530,12 @@ public class Lottery:DefaultGUI
 	
 	}
 	
-	public override void highlightRelottery()
+	public virtual void highlightRelottery()
 	{
 	   if (has_free_shot) relottery_srink=-8f*(Mathf.Cos(Time.time*15f)+1f); else relottery_srink=0f;
 	}
 	
-	public override void setLotteryValues(string s,int t,int v,string ic)
+	public virtual void setLotteryValues(string s,int t,int v,string ic)
 	{
 		lottery_name=s;
 		

@@ -72,7 +72,7 @@ public class testclick : DefaultGUI
 		this.has_home_button = true;
 		this.hasFooter = true;
 	}
-	public override void startAnimUpdate(float size)
+	public virtual void startAnimUpdate(float size)
 	{
 	}
 	public override void CustomUpdate()

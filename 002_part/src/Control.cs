@@ -31,7 +31,7 @@ public class Control : MonoBehaviour
 
 	private int teamTorn;
 
-	private Camera cam;
+	private UnityEngine.Camera cam;
 
 	private float timerEnd;
 
@@ -62,7 +62,7 @@ public class Control : MonoBehaviour
 	{
 		MyUnitySingleton.pauseMusic();
 		GlobalData.pauseState = false;
-		this.cam = Camera.main;
+		this.cam = UnityEngine.Camera.main;
 		Tracker.trackPageView(Application.loadedLevelName);
 		Banners.showAd();
 		Application.targetFrameRate = 30;

@@ -14,7 +14,7 @@ public class ShootGUI : MonoBehaviour {
 	/// </summary>
 	public static float MAXY = 0.004f, MINY = -0.004f, HALFY = 0.001f;
 
-	private Camera cam;
+	private UnityEngine.Camera cam;
 	
 	private Texture forceBar;
 	private Texture forceBarMarker;

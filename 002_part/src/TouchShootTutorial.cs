@@ -47,7 +47,7 @@ public class TouchShootTutorial : MonoBehaviour
 			handcursor_rect = new Rect(0f, 0f, Screen.width * 0.08f, Screen.width * 0.08f * handcursor_tx.height / handcursor_tx.width);
 		}
 
-		Camera main_cam = Camera.main;
+		UnityEngine.Camera main_cam = UnityEngine.Camera.main;
 		start_point = main_cam.WorldToScreenPoint(start);
 		end_point = main_cam.WorldToScreenPoint(end);
 		current_point = new Vector3(start_point.x, start_point.y, start_point.z);

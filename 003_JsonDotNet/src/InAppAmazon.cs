@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Stage;
 using Prime31;
-using SimpleJSON;
 
 public abstract class InAppAmazon : InAppBase
 {

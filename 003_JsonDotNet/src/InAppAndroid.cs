@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJSON;
-using Stage;
 
 public abstract class InAppAndroid : InAppBase
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 using Prime31;
-using GameDatabase.DataModel;
-using SimpleJSON;
-using Stage;
 
 public abstract class InAppCore : InAppAndroid
 {

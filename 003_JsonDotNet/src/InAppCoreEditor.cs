@@ -1,6 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
-using Stage;
 
 public abstract class InAppCoreEditor : InAppBase
 {

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+// Confetti burst of the reward screens (objects "Confeti" and "explosion"): CumShot fires its particles once.
+public class Confeti : MonoBehaviour
+{
+	public void CumShot() {
+		ParticleSystem ps = GetComponent<ParticleSystem>();
+		if( ps != null ) ps.Play();
+	}
+}

@@ -1,0 +1,4 @@
+// Tipo de GlobalData.tactics; las tacticas se cargan como recursos newTactics/<nombre> (Globals.loadTactic).
+public class Tactic
+{
+}

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PurchasesTests
+{
+	static void FreshData()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "iap-" + Guid.NewGuid().ToString("N")));
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) EngineHost.Frame();
+	}
+
+	// The player reaches the coin packs from a menu's golden-ball icon.
+	const string Store = "wait 1; click fondo_balones; wait 2; ";
+
+	[Fact]
+	public void StoreShowsPacksAndBuyEndsCancelled()
+	{
+		FreshData();
+		string o = Host.Runner.Run("career_levels", Store + "dump; click BUY");
+		Assert.Contains("1,000 golden balls", o);
+		Assert.Contains("1.99 €", o);
+		Assert.DoesNotContain("Watch a video", o);
+		Assert.Equal(InAppAndroid.STATE_COMPLETE_CANCEL, UnityPlayerStandIn.currentActivity.getResponseStateIAB());
+		Frames(60);
+		// The poll handed the cancel to the game, which told the billing side it was read.
+		Assert.Equal(InAppAndroid.STATE_PENDING, UnityPlayerStandIn.currentActivity.getResponseStateIAB());
+		Assert.Equal(0, PlayerPrefs.GetInt("GoldenBalls", 0));
+	}
+
+	[Fact]
+	public void PaidPackAwardsItsCoinsOnce()
+	{
+		FreshData();
+		BillingStandIn.paid = true;
+		try {
+			Host.Runner.Run("career_levels", Store + "click BUY; wait 4");
+			Assert.Equal(1000, PlayerPrefs.GetInt("GoldenBalls", 0));
+		} finally {
+			BillingStandIn.paid = false;
+			UnityPlayerStandIn.currentActivity = new UnityActivityStandIn();
+			InAppAndroid.currentActivity = null;
+		}
+	}
+
+	[Fact]
+	public void IncreaseLimitRaisesCapAndIsRestoredOnNextStart()
+	{
+		FreshData();
+		BillingStandIn.paid = true;
+		try {
+			Host.Runner.Run("store", "frames 5");
+			InAppBase.GetInstance().RequestPurchase(InAppSSAmerica.increase_limit);
+			Frames(60);
+			Assert.Equal(10, PlayerPrefs.GetInt("GamesLeftLimit", 0));
+			Assert.True(MainMenu.update_games_limit);
+			// A new install on the same account gets the permanent product back through the restore at start.
+			FreshData();
+			Host.Runner.Run("store", "wait 3");
+			Assert.Equal(10, PlayerPrefs.GetInt("GamesLeftLimit", 0));
+		} finally {
+			BillingStandIn.paid = false;
+			UnityPlayerStandIn.currentActivity = new UnityActivityStandIn();
+			InAppAndroid.currentActivity = null;
+		}
+	}
+
+	[Fact]
+	public void ScoreSentSignedOutIsKeptAsBestPending()
+	{
+		FreshData();
+		Host.Runner.Run("store", "frames 2");
+		Assert.False(GameServicesBase.isLoggedGames());
+		GameServicesBase.sendScore(120, GameServicesAmerica.LEADERBOARD_ID);
+		GameServicesBase.sendScore(80, GameServicesAmerica.LEADERBOARD_ID);
+		Assert.Equal(120, PlayerPrefs.GetInt("pendingBestScore", 0));
+	}
+
+	[Fact]
+	public void RewardedVideosAreCappedPerZoneForAnHour()
+	{
+		FreshData();
+		Host.Runner.Run("store", "frames 1");
+		for (int i = 0; i < AdVideoManager.MAX_VIDEOS_PER_HOUR; i++) {
+			Assert.True(AdVideoManager.userCanSeeVideo("FreeCoins"));
+			AdVideoManager.registerVideoShown("FreeCoins");
+		}
+		Assert.False(AdVideoManager.userCanSeeVideo("FreeCoins"));
+		Assert.True(AdVideoManager.userCanSeeVideo("RefillBalls"));
+		PlayerPrefsEncrypted.SetString("Start-userCanSeeVideo-FreeCoins", DateTime.Now.AddMinutes(-61).ToString());
+		Assert.True(AdVideoManager.userCanSeeVideo("FreeCoins"));
+	}
+}

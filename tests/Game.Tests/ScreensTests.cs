@@ -1,0 +1,234 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The menu screens driven as a user would, through the player's scenes.
+public class ScreensTests
+{
+	static SqliteDatabase Fresh(int balones = 0)
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N")));
+		EngineHost.Reset();
+		SqliteDatabase.initializeDB("main");
+		SqliteDatabase db = new SqliteDatabase();
+		db.Open("main.bytes");
+		GlobalData.database = DefaultGUI.database = db;
+		GlobalData.currentcompetition = null;
+		DefaultGUI.commingFromStore = false;
+		GlobalData.competition_state = CompetitionState.COMPETITON_MENU;
+		GlobalData.state = GameState.MAIN_MENU;
+		GlobalData.golden_balls = 0;
+		GlobalData.addGoldenBalls(balones);
+		Missions.initMisiones();
+		return db;
+	}
+
+	static string Run(string scene, string script)
+	{
+		PlayerPrefs.Save();
+		return Host.Runner.Run(scene, script);
+	}
+
+	// Middle of the n-th button drawn with that texture in a dump, as "x y".
+	static string At(string dump, string tex, int n)
+	{
+		string l = dump.Split('\n').Where(x => x.StartsWith("button [") && x.Contains("<" + tex + ">")).ElementAt(n);
+		float[] r = l.Substring(8, l.IndexOf(']') - 8).Split(',').Select(float.Parse).ToArray();
+		return (r[0] + r[2] / 2) + " " + (r[1] + r[3] / 2);
+	}
+
+	static int N(SqliteDatabase db, string sql, params object[] v) => int.Parse(db.ExecuteQuery(sql, v).Rows[0]["n"]);
+
+	// A new saved game as select_competition and select_team leave it, confirmed in the options screen.
+	static string NewCompetition(int competicion, int equipo, string script)
+	{
+		GlobalData.state = GameState.NEW_COMPETITION;
+		GlobalData.currentcompetition = new SavedCompetition { id = 1, data = 1, id_competition = competicion, user_team = equipo, name = "test" };
+		return Run("match_options", "frames 5; " + script + "; click boton_cargar; frames 40");
+	}
+
+	[Fact]
+	public void CareerLevelsOpenInOrder()
+	{
+		Fresh();
+		PlayerPrefs.SetInt("career_level_1", 1);
+		string d = Run("career_levels", "frames 5; dump");
+		string o = Run("career_levels", "frames 5; click " + At(d, "newGUI/boto_blanc", 3) + "; frames 40; click " + At(d, "newGUI/boto_blanc", 1) + "; frames 40");
+		Assert.DoesNotContain("scene: career_level_4", o);
+		Assert.Contains("scene: career_level_2", o);
+	}
+
+	[Fact]
+	public void CareerSkipCostsGoldenBallsOrSendsToTheStore()
+	{
+		Fresh(1000);
+		string o = Run("career_levels", "frames 5; click skip; frames 3; click YES; frames 5; prefs");
+		Assert.Contains("career_level_1 = 1", o);
+		Assert.Equal(1000 - Coins.skip_career_level, GlobalData.golden_balls);
+		o = Run("career_levels", "frames 5; click skip; frames 3; click YES; frames 40");
+		Assert.Contains("scene: store", o);
+		Assert.Equal(1, PlayerPrefs.GetInt("career_level_1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("career_level_2"));
+	}
+
+	[Fact]
+	public void CareerRestartsAfterAllTenWithTheChallengeReward()
+	{
+		Fresh();
+		for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("career_level_" + i, 1);
+		string o = Run("career_levels", "frames 5; click restart; frames 40");
+		Assert.Contains("scene: career_level_1", o);
+		Assert.Equal(1000, GlobalData.golden_balls);
+		Assert.False(PlayerPrefs.HasKey("career_level_10"));
+	}
+
+	[Fact]
+	public void NewCompetitionIsSavedFromTheOptionsAndOpensItsMenu()
+	{
+		SqliteDatabase db = Fresh();
+		Assert.Contains("scene: select_competition", Run("create_competition", "frames 5"));
+		string o = NewCompetition(1, 1, "click boton_next_petit; frames 2; prefs");
+		Assert.Contains("scene: competition_menu", o);
+		Assert.Equal(1, N(db, "select dificulty as n from saved_games where id_competition=1 and user_team=1;"));
+		Assert.True(N(db, "select count(*) as n from matches where id_saved_game=1;") > 0);
+		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel"));
+	}
+
+	[Fact]
+	public void SavedCompetitionsAreListedAndDeletedWithConfirmation()
+	{
+		SqliteDatabase db = Fresh();
+		NewCompetition(1, 1, "");
+		string o = Run("create_competition", "frames 5; dump");
+		Assert.Contains("\"Puerto Azul\"", o);
+		Assert.Contains("Empty slot", o);
+		o = Run("create_competition", "wait 8; click boton_borrar; frames 3; click NO; frames 3; click boton_borrar; frames 3; click YES; frames 40");
+		Assert.Equal(0, N(db, "select count(*) as n from saved_games;"));
+		Assert.Contains("scene: create_competition\n", o.Substring(o.IndexOf("scene:") + 6));
+	}
+
+	[Fact]
+	public void SelectCompetitionShowsTeamsAndLocks()
+	{
+		Fresh();
+		string o = Run("select_competition", "frames 5; dump; swipe 700 600 600 600; wait 3; dump");
+		Assert.Contains("\"Teams: 8\"", o);
+		Assert.Contains("Puerto Azul", o);
+		Assert.Contains("(not allowed)", o);
+	}
+
+	[Fact]
+	public void OptionsAreSavedAndAppliedForFreePlay()
+	{
+		Fresh();
+		GlobalData.state = GameState.FREE_PLAY;
+		string o = Run("match_options", "frames 5; click boton_next_petit; frames 2; click boton_cargar; frames 40; prefs");
+		Assert.Contains("DifficultyLevel = 1", o);
+		Assert.Contains("Duration = 1", o);
+		Assert.Contains("scene: main_menu", o);
+	}
+
+	[Fact]
+	public void CompetitionMenuShowsStandingsInOrderAndSetsUpTheUserMatch()
+	{
+		SqliteDatabase db = Fresh();
+		NewCompetition(19, 1, "");
+		db.ExecuteNonQuery("update league_groups set points=9 where id_team=(select max(id_team) from league_groups where id_competition=19);");
+		string primero = db.ExecuteQuery("select t.name from league_groups l, teams t where t.id=l.id_team and l.id_competition=19 order by points desc limit 1;").Rows[0]["name"];
+		string o = Run("competition_menu", "frames 10; click STANDINGS; frames 10; dump; click DASHBOARD; frames 5; click boto_next; frames 40");
+		Assert.Matches("\"1\"\\s+label \\[[^\\]]*\\] \"" + primero + "\"", o);
+		Assert.Contains("scene: match_preview", o);
+		Assert.Equal(1, GlobalData.team1.id);
+	}
+
+	[Fact]
+	public void CompetitionMenuOffersAHarderLevelWhenTooGoodAndGoesBack()
+	{
+		SqliteDatabase db = Fresh();
+		NewCompetition(19, 1, "");
+		GlobalData.bTooGood = true;
+		string o = Run("competition_menu", "wait 8; dump; click OK; frames 5; key Escape; frames 40");
+		Assert.Contains("\"Alert\"", o);
+		Assert.Equal(1, N(db, "select dificulty as n from saved_games;"));
+		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel"));
+		Assert.Contains("scene: create_competition", o);
+	}
+
+	// With no match of the user's left that day, next plays the round: the other fixtures are simulated.
+	[Fact]
+	public void CompetitionMenuPlaysARoundWithoutTheUser()
+	{
+		SqliteDatabase db = Fresh();
+		NewCompetition(19, 1, "");
+		db.ExecuteNonQuery("update matches set played=1 where id_team_1=1 or id_team_2=1;");
+		int jugados = N(db, "select sum(played_games) as n from league_groups;");
+		Run("competition_menu", "frames 10; click boto_next; frames 40");
+		Assert.True(N(db, "select sum(played_games) as n from league_groups;") > jugados);
+	}
+
+	[Fact]
+	public void DailyRewardsLadder()
+	{
+		Fresh();
+		string o = Run("DailyRewards", "frames 5; prefs");
+		Assert.Contains("RewardDays = 0", o);
+		Assert.Contains("LastConnection = " + DateTime.Now.ToString("yyyy-MM-dd"), o);
+		PlayerPrefs.SetString("LastConnection", DateTime.Now.AddHours(-30).ToString("yyyy-MM-dd HH:mm:ss"));
+		PlayerPrefs.SetInt("RewardDays", 1);
+		o = Run("DailyRewards", "frames 5; dump");
+		Assert.Equal(2, PlayerPrefs.GetInt("RewardDays"));
+		Assert.Contains("Day 5", o);
+		PlayerPrefs.SetString("LastConnection", DateTime.Now.AddDays(-3).ToString("yyyy-MM-dd HH:mm:ss"));
+		Run("DailyRewards", "frames 5");
+		Assert.Equal(0, PlayerPrefs.GetInt("RewardDays"));
+	}
+
+	// Each card drawn is paid as drawn: golden balls, games or a power card; a player upgrade only from the tabs.
+	[Fact]
+	public void LotteryPaysThePrizeDrawn()
+	{
+		Fresh();
+		Assert.Contains("Choose your reward", Run("Lottery", "frames 5; dump"));
+		Lottery l = UnityEngine.Object.FindObjectOfType<Lottery>();
+		for (int i = 0; i < 40; i++) {
+			int balones = GlobalData.golden_balls, juegos = GlobalData.getCurrentGamesLeft();
+			l.lottery();
+			int cartas = l.lottery_type == 4 ? PlayerPrefs.GetInt("powercard_" + l.power.id) : 0;
+			l.PayLottery();
+			Assert.InRange(l.lottery_type, 2, 4);
+			if (l.lottery_type == 2) Assert.Equal(balones + l.lottery_val, GlobalData.golden_balls);
+			if (l.lottery_type == 3) Assert.Equal(Math.Min(juegos + l.lottery_val, PlayerPrefs.GetInt("GamesLeftLimit", GlobalData.default_games_left_limit)), GlobalData.getCurrentGamesLeft());
+			if (l.lottery_type == 4) Assert.Equal(cartas + 1, PlayerPrefs.GetInt("powercard_" + l.power.id));
+		}
+	}
+
+	[Fact]
+	public void ExtraTimeIsBoughtOnlyWithGoldenBalls()
+	{
+		Fresh();
+		Store.prev_scene = "dayStadiumLevel";
+		Assert.Contains("scene: match_competition_end", Run("extratime_purchase", "frames 5"));
+		Fresh(Coins.compra_minutos_partido);
+		Assert.Contains("scene: dayStadiumLevel", Run("extratime_purchase", "frames 5"));
+	}
+
+	[Theory]
+	[InlineData("ViewMissions", "Missions")]
+	[InlineData("ViewLogros", "Achievements")]
+	[InlineData("Credits", "Support")]
+	[InlineData("Champions", "titol_champions")]
+	[InlineData("TutorialInGame", "skip")]
+	[InlineData("TutorialViewer", "scene: TutorialViewer")]
+	[InlineData("Interstitial", "scene: main_menu")]
+	[InlineData("testclick", "scene: select_competition")]
+	public void ScreenOpens(string scene, string shown)
+	{
+		Fresh();
+		GlobalData.nextScene = "main_menu";
+		string o = Run(scene, "wait 2; dump; key Escape; frames 40");
+		Assert.DoesNotContain("exception", o);
+		Assert.Contains(shown, o);
+	}
+}

@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ServicesTests
+{
+	public ServicesTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N")));
+		Servidor.Iniciar();
+	}
+
+	// The host's Runner.Run (its namespace Player is hidden here by the game's class Player).
+	static string Run(string scene, string script) => (string)Type.GetType("Host.Runner, Player").GetMethod("Run", new[] { typeof(string), typeof(string) }).Invoke(null, new object[] { scene, script });
+
+	// Replies come back asynchronously: frames keep running (in real time) until the condition holds.
+	static void Esperar(Func<bool> cond)
+	{
+		for (int i = 0; i < 200 && !cond(); i++) { EngineHost.Frame(); Thread.Sleep(10); }
+		Assert.True(cond());
+	}
+
+	// Another player's device posting to the server.
+	static string Post(string pagina, string cuerpo)
+	{
+		using HttpClient c = new HttpClient();
+		return c.PostAsync(Connection.americaUrl + pagina, new StringContent(cuerpo, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
+	}
+
+	static string Texto(string nombre) => GameObject.Find(nombre).GetComponent<Text>().text;
+
+	static string NombreEnServidor() { lock (Servidor.usuarios) return Servidor.usuarios.TryGetValue(God.Perfil.uid, out Servidor.Usuario u) ? u.na : null; }
+
+	static int Partidos() { lock (Servidor.usuarios) return Servidor.usuarios.TryGetValue(God.Perfil.uid, out Servidor.Usuario u) ? u.partidos : 0; }
+
+	[Fact]
+	public void CareerOptionsAlertsOnEmptyNamesThenSavesThemAndTellsTheServer()
+	{
+		string o = Run("career_options", "frames 40; click boto_next; frames 5; dump");
+		Assert.Contains(LocaleManager.getLiteral("You must enter your name and team name"), o);
+		Assert.Equal(0, PlayerPrefs.GetInt("CareerNamesSaved", 0));
+
+		Run("career_options", "frames 40");
+		GUIDraw campo = EngineHost.Draws.Last(d => d.Text == LocaleManager.getLiteral("Player name"));
+		GUIDraw equipo = EngineHost.Draws.Last(d => d.Text == LocaleManager.getLiteral("Team name"));
+		string nombre = "Pep" + DateTime.Now.Ticks % 1000;
+		Run("career_options", $"frames 40; click {equipo.Rect.center.x} {equipo.Rect.center.y}; type Sants; click {campo.Rect.center.x} {campo.Rect.center.y}; type {nombre}; click boto_next; frames 40");
+		Assert.Equal(1, PlayerPrefs.GetInt("CareerNamesSaved", 0));
+		Assert.Equal(nombre, PlayerPrefs.GetString("CareerPlayerName", ""));
+		Assert.EndsWith("Sants", PlayerPrefs.GetString("CareerTeamName", ""));
+		Assert.Equal(nombre, God.Perfil.Name);
+		Esperar(() => NombreEnServidor() == God.Perfil.Name);
+	}
+
+	[Fact]
+	public void EventosShowsTheLiveEventASideIsPickedAndTheRankingListsTheServer()
+	{
+		Newtonsoft.Json.Linq.JObject ev = Newtonsoft.Json.Linq.JObject.Parse(Post("evento.php", "acc=get&uid=rival"));
+		int eid = (int)ev["id"];
+		Post("set.php", "acc=change_name&na=Rival&uid=rival");
+		Post("evento.php", $"acc=send&d=3&w=1&dg=3&eid={eid}&tid={ev["equipo2"]}&lev=1&uid=rival");
+
+		Run("eventos", "frames 10; click Equipo1; frames 5; click Ranking");
+		EventosView v = (EventosView)UnityEngine.Object.FindObjectOfType(typeof(EventosView));
+		Assert.Equal(eid, God.evento.id);
+		Assert.Equal(LocaleManager.getLiteral("evento_" + eid), v.titulo.text);
+		Assert.Equal("1", v.win2.text);
+		Assert.Equal(1, God.evento.myteam);
+		Assert.True(v.panelRanking.activeSelf);
+		Esperar(() => UnityEngine.Object.FindObjectsOfType(typeof(BoxEventRank)).Length > 0);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(BoxEventRank)).Cast<BoxEventRank>(), b => b.nombre.text == "Rival" && b.puntos.text == "7");
+	}
+
+	[Fact]
+	public void EventMatchResultIsRankedAndItsPrizeIsPaidWhenTheEventEnds()
+	{
+		Evento ev = God.cargarEvento();
+		God.evento = ev;
+		GlobalData.team1 = new Team(ev.equipo1, "A", "a", 80, "a", 1, "433", 75, 300, true, "A", "AAA");
+		GlobalData.team2 = new Team(ev.equipo2, "B", "b", 80, "b", 1, "433", 75, 300, true, "B", "BBB");
+		GlobalData.state = GameState.Friendly;
+		GlobalData.MATCH_EVENTO = true;
+		GlobalData.Difficult = "HARD";
+		GlobalData.goals_1 = 3; GlobalData.goals_2 = 0;
+		int partidos = Partidos();
+		GlobalData.EndMatch();
+		Esperar(() => God.evento.score >= 7 && God.evento.myteam == 1 && Partidos() == partidos + 1);
+		Assert.Equal(1, God.gameStates.LoadState<int>(ev.id + "-misvictorias"));
+
+		lock (Servidor.usuarios) Servidor.actual.fin = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1;
+		int antes = GlobalData.golden_balls;
+		Run("eventos", "frames 10");
+		PendingEvent p = God.evento.unpaid.Single(x => x.eid == ev.id);
+		Assert.True(GameObject.Find("panelInfo").activeSelf);
+		Run("eventos", "frames 10; click CobrarPremio; frames 100");
+		Assert.Equal(antes + Evento.premio(p), GlobalData.golden_balls);
+		Assert.Empty(God.evento.unpaid);
+	}
+
+	[Fact]
+	public void PrizeTiersByRankAreDoubledForTheWinningSide()
+	{
+		int[] ranks = { 1, 5, 6, 25, 26, 100, 101, 300, 301, 1000, 1001, 5000, 5001, 20000, 20001, 0 };
+		int[] premios = { 1000, 1000, 500, 500, 250, 250, 150, 150, 100, 100, 50, 50, 25, 25, 0, 0 };
+		Assert.Equal(premios, ranks.Select(r => Evento.premio(new PendingEvent { rank = r })));
+		Assert.Equal(2000, Evento.premio(new PendingEvent { rank = 3, ganador = 1 }));
+		long pasado = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 10, futuro = pasado + 1000;
+		Evento e = new Evento();
+		e.unpaid.Add(new PendingEvent { eid = 1, rank = 30, fecha_fin = pasado });
+		e.unpaid.Add(new PendingEvent { eid = 2, rank = 1, fecha_fin = futuro });
+		int antes = GlobalData.golden_balls;
+		e.cobrarEventosPasados();
+		Assert.Equal(antes + 250, GlobalData.golden_balls);
+		Assert.Equal(2, e.unpaid.Single().eid);
+	}
+
+	[Fact]
+	public void UpgradeHabilitiesBuysASkillLevelForGoldenBallsAndKeepsTheBoost()
+	{
+		GlobalData.addGoldenBalls(5000 - GlobalData.golden_balls);
+		float antes = God.userBoost.Speed;
+		int precio = Coins.getUpgradePrice(antes);
+		Run("UpgradeHabilities", "frames 10; click Pay1; frames 5; click " + LocaleManager.getLiteral("purchase") + "; frames 10");
+		Assert.Equal(5000 - precio, GlobalData.golden_balls);
+		Assert.Equal(antes + 0.1f, God.userBoost.Speed, 4);
+		Assert.Equal(God.userBoost.Speed, God.gameStates.LoadState<UserBoost>("userBoost").Speed);
+		Assert.Equal(Utils.formatNumber(Coins.getUpgradePrice(God.userBoost.Speed)), Texto("price"));
+	}
+
+	[Fact]
+	public void SkillPricesRiseWithLevelAndTenLevelsMaxASkill()
+	{
+		UserBoost b = new UserBoost();
+		int previo = 0;
+		for (int i = 0; i < 10; i++) {
+			int precio = Coins.getUpgradePrice(b.Strength);
+			Assert.True(precio > previo);
+			previo = precio;
+			b.upgradeStrength();
+		}
+		Assert.Equal(250, Coins.getUpgradePrice(0));
+		Assert.True(b.Strength >= 1f);
+		b.upgradeStrength();
+		Assert.Equal(1f, b.Strength);
+	}
+
+	[Fact]
+	public void GameStatesRoundTripAndMissingKeysGiveTheDefault()
+	{
+		Assert.Equal(0, God.gameStates.LoadState<int>("nada-" + Guid.NewGuid()));
+		Assert.Null(God.gameStates.LoadState<Evento>("nada-" + Guid.NewGuid()));
+		Evento e = new Evento { id = 7, myteam = 2, fecha_fin = 99 };
+		e.unpaid.Add(new PendingEvent { eid = 6, rank = 12, ganador = 1 });
+		God.gameStates.SaveState("prueba", e);
+		Evento l = God.gameStates.LoadState<Evento>("prueba");
+		Assert.Equal((7, 2, 99L, 12), (l.id, l.myteam, l.fecha_fin, l.unpaid[0].rank));
+		PlayerPrefsEncrypted.SetInt("cuenta", 3);
+		Assert.Equal(3, PlayerPrefsEncrypted.GetInt("cuenta", 0));
+		Assert.DoesNotContain("3", PlayerPrefs.GetString("cuenta", ""));
+	}
+}
