@@ -12,23 +12,23 @@ create table league_groups (id_saved_game integer, id_competition integer, id_te
 create table store_products (id integer primary key, type integer, id_player integer, price_dolars text, price_gb integer, icon text);
 
 insert into teams (id, name, short_name, siglas, level, tactic, shirt_type, col_base, col_overlay, col_dorsal) values
-(1,'Puerto Azul','P. Azul','PAZ',88,'433',0,'#1030c0','#ffffff','#ffffff'),
-(2,'Sierra Alta','S. Alta','SAL',86,'343',1,'#c01010','#101010','#ffffff'),
-(3,'Valle Verde','V. Verde','VVE',83,'442',2,'#10a030','#ffffff','#101010'),
-(4,'Bahia Dorada','B. Dorada','BAD',80,'352',0,'#e0c020','#1030c0','#101010'),
-(5,'Monte Gris','M. Gris','MGR',77,'433',1,'#808080','#101010','#ffffff'),
-(6,'Llanura Roja','Ll. Roja','LLR',74,'442',2,'#e03020','#e0e0e0','#ffffff'),
-(7,'Cerro Negro','C. Negro','CNE',71,'343',0,'#101010','#e0e0e0','#ffffff'),
-(8,'Lago Plata','L. Plata','LPL',68,'352',1,'#c0c0d0','#2050a0','#101010'),
-(9,'Isla Brava','I. Brava','IBR',87,'343',2,'#ff8000','#101010','#101010'),
-(10,'Campo Sol','C. Sol','CSO',84,'433',0,'#ffe000','#10a030','#101010'),
-(11,'Nevada Alta','N. Alta','NAL',81,'442',1,'#ffffff','#2040c0','#2040c0'),
-(12,'Arena Fina','A. Fina','AFI',78,'352',2,'#d0b080','#603010','#101010'),
-(13,'Bosque Alto','B. Alto','BAL',75,'433',0,'#206020','#ffe000','#ffffff'),
-(14,'Ciudad Luz','C. Luz','CLU',72,'343',1,'#60c0ff','#ffffff','#101010'),
-(15,'Faro Viejo','F. Viejo','FVI',69,'442',2,'#800020','#e0c020','#ffffff'),
-(16,'Pampa Norte','P. Norte','PNO',66,'352',0,'#a0e0a0','#101010','#101010'),
-(294,'Estrellas Unidas','Estrellas','EST',75,'433',1,'#4020a0','#e0c020','#ffffff');
+(1,'Puerto Azul','P. Azul','PAZ',88,'433',0,'1030c0','ffffff','ffffff'),
+(2,'Sierra Alta','S. Alta','SAL',86,'343',1,'c01010','101010','ffffff'),
+(3,'Valle Verde','V. Verde','VVE',83,'442',2,'10a030','ffffff','101010'),
+(4,'Bahia Dorada','B. Dorada','BAD',80,'352',0,'e0c020','1030c0','101010'),
+(5,'Monte Gris','M. Gris','MGR',77,'433',1,'808080','101010','ffffff'),
+(6,'Llanura Roja','Ll. Roja','LLR',74,'442',2,'e03020','e0e0e0','ffffff'),
+(7,'Cerro Negro','C. Negro','CNE',71,'343',0,'101010','e0e0e0','ffffff'),
+(8,'Lago Plata','L. Plata','LPL',68,'352',1,'c0c0d0','2050a0','101010'),
+(9,'Isla Brava','I. Brava','IBR',87,'343',2,'ff8000','101010','101010'),
+(10,'Campo Sol','C. Sol','CSO',84,'433',0,'ffe000','10a030','101010'),
+(11,'Nevada Alta','N. Alta','NAL',81,'442',1,'ffffff','2040c0','2040c0'),
+(12,'Arena Fina','A. Fina','AFI',78,'352',2,'d0b080','603010','101010'),
+(13,'Bosque Alto','B. Alto','BAL',75,'433',0,'206020','ffe000','ffffff'),
+(14,'Ciudad Luz','C. Luz','CLU',72,'343',1,'60c0ff','ffffff','101010'),
+(15,'Faro Viejo','F. Viejo','FVI',69,'442',2,'800020','e0c020','ffffff'),
+(16,'Pampa Norte','P. Norte','PNO',66,'352',0,'a0e0a0','101010','101010'),
+(294,'Estrellas Unidas','Estrellas','EST',75,'433',1,'4020a0','e0c020','ffffff');
 update teams set icon=lower(replace(name,' ','_')), flag=lower(replace(name,' ','_')), ia=level;
 
 -- Trece por equipo: portero (1 y 13), defensas (2-5), medios (6-9) y delanteros (10-12), con nombres inventados.
@@ -54,7 +54,7 @@ insert into store_products (id, type, id_player, price_dolars, price_gb, icon) v
 
 -- Liga (con su copa internacional), copa de grupos y eliminatorias, copa a ida y vuelta, y una liga cerrada.
 insert into competitions values
-(1,'liga_americana','liga_americana',1,30,10,2,1,0,19,0),
+(1,'liga_americana','liga_americana',1,30,10,2,1,8,19,0),
 (2,'liga_del_sur','liga_del_sur',0,45,-20,3,1,0,0,0),
 (3,'copa_ida_vuelta','copa_ida_vuelta',1,60,20,3,0,0,0,1),
 (19,'copa_continental','copa_continental',1,90,30,4,4,8,0,0);

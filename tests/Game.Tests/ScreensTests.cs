@@ -84,6 +84,18 @@ public class ScreensTests
 		Assert.False(PlayerPrefs.HasKey("career_level_10"));
 	}
 
+	// The golden balls of the user bar open the store; a purchase (cancelled by the billing) goes back where it came from.
+	[Fact]
+	public void StoreOpensFromTheUserBarAndReturnsAfterBuying()
+	{
+		Fresh();
+		string o = Run("career_levels", "frames 5; click fondo_balones; frames 40; dump; click BUY; frames 40");
+		int tienda = o.IndexOf("scene: store");
+		Assert.True(tienda > 0 && o.IndexOf("\"1,000 golden balls\"") > tienda, o);
+		Assert.True(o.IndexOf("scene: career_levels", tienda) > tienda, o);
+		Assert.Equal(0, GlobalData.golden_balls);
+	}
+
 	[Fact]
 	public void NewCompetitionIsSavedFromTheOptionsAndOpensItsMenu()
 	{
@@ -154,6 +166,20 @@ public class ScreensTests
 		Assert.Equal(1, N(db, "select dificulty as n from saved_games;"));
 		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel"));
 		Assert.Contains("scene: create_competition", o);
+	}
+
+	// The standings button opens the table of the competition's kind: group board, knock-out bracket or league table.
+	[Theory]
+	[InlineData(1, 1, "\"Group A\"")]
+	[InlineData(3, 9, "\"1/4 finals\"")]
+	[InlineData(19, 1, "\"PTS\"")]
+	public void StandingsShowTheTableOfTheCompetition(int competicion, int equipo, string shown)
+	{
+		Fresh();
+		NewCompetition(competicion, equipo, "");
+		string o = Run("competition_menu", "wait 8; click STANDINGS; frames 10; dump");
+		Assert.DoesNotContain("exception", o);
+		Assert.Contains(shown, o);
 	}
 
 	// With no match of the user's left that day, next plays the round: the other fixtures are simulated.

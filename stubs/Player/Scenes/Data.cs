@@ -10,6 +10,7 @@ namespace Host
 		[Scene("splash")]
 		public static void Splash()
 		{
+			IapScene.AddGameServicesObject();
 			SplashScreen s = new GameObject("SplashScreen").AddComponent<SplashScreen>();
 			s.renmetra = new Texture2D(800, 480) { name = "renmetra" };
 			s.gui = new GUIStyle();
