@@ -29,6 +29,7 @@ namespace Host
 			EngineHost.Reset();
 			EngineHost.Out = output;
 			EngineHost.SceneBuilder = Scenes.Build;
+			EngineHost.ArtSize = Scenes.ArtSize;
 			try
 			{
 				EngineHost.LoadScene(scene ?? "splash");

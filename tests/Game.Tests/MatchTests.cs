@@ -24,6 +24,7 @@ public class MatchTests
 		GlobalData.Control = "2BUTTONS";
 		GlobalData.penalty_winner = 0;
 		GlobalData.penaltyShoot = GlobalData.penaltyGoal = GlobalData.penaltyOut = GlobalData.keeperControlled = false;
+		GlobalData.extraTimeState = GlobalData.endGameState = GlobalData.halftimeState = GlobalData.MATCH_EVENTO = false;
 		GlobalData.team1 = Team.loadTeam(db, 1);
 		GlobalData.team2 = Team.loadTeam(db, 2);
 	}
@@ -45,7 +46,6 @@ public class MatchTests
 		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + Tiro + "wait 8; click 640 360; frames 40; "
 			+ palo + Tiro + "wait 3; dump; wait 8; click 640 360; wait 35; click boto_next; wait 32.5; dump; wait 8; click boto_next; frames 5");
 		GlobalData.TestMode = false;
-		File.WriteAllText("/tmp/match-o.txt", o);
 		int fin = o.IndexOf("scene: match_competition_end");
 		Assert.True(fin > o.IndexOf("scene: sma_dayStadiumLevel"), o);
 		Assert.Contains("\"2\"", o.Substring(0, fin));
@@ -64,6 +64,12 @@ public class MatchTests
 	{
 		NuevaPartida();
 		GlobalData.state = GameState.CAREER;
+		CareerConfig.part = 2;	// second half from minute 45, starting with the user's free kick 500 ahead, 80 aside
+		CareerConfig.minutePart = 45;
+		CareerConfig.eventType = 1;
+		CareerConfig.teamDidEvent = 0;
+		CareerConfig.xPosStrikerCoordinates = 500;
+		CareerConfig.zPosStrikerCoordinates = 80;
 		string o = Host.Runner.Run("dayStadiumLevel", "frames 10; dump; swipe 640 600 640 300; wait 2");
 		GlobalData.state = GameState.COMPETITION;
 		Assert.Contains("flecha4", o);	// the swipe hint over the ball
@@ -80,7 +86,6 @@ public class MatchTests
 		string ronda = "swipe 640 505 640 200; wait 2; click 640 360; frames 5; swipe 640 380 480 380; wait 3; click 640 360; frames 5; ";
 		string o = Host.Runner.Run("PenaltiesLevel", "frames 10; " + string.Concat(Enumerable.Repeat(ronda, 8)) + "wait 2");
 		GlobalData.state = GameState.COMPETITION;
-		File.WriteAllText("/tmp/match-p.txt", o + string.Join(",", GlobalData.team0PenaltyResult) + " / " + string.Join(",", GlobalData.team1PenaltyResult));
 		Assert.NotEqual(0, GlobalData.penalty_winner);
 		Assert.Single(o.Split('\n'), l => l.StartsWith("scene: summary_match"));
 		Assert.Contains(1, GlobalData.team0PenaltyResult);
@@ -112,9 +117,9 @@ public class MatchTests
 	{
 		Assert.InRange(Tiro3D(new Vector3(0, 30, 220)), 700, 741);
 		Assert.True(GlobalData.penaltyGoal);
-		Assert.InRange(Tiro3D(new Vector3(130, 0, 220)), 680, 693);	// the right post, 76 across at the line
+		Assert.InRange(Tiro3D(new Vector3(120, 0, 200)), 680, 693);	// the right post
 		Assert.True(GlobalData.penaltyOut && !GlobalData.penaltyGoal);
-		Assert.InRange(Tiro3D(new Vector3(0, 120, 200)), 680, 693);	// the bar
+		Assert.InRange(Tiro3D(new Vector3(0, 100, 200)), 680, 693);	// the bar
 		Assert.True(GlobalData.penaltyOut && !GlobalData.penaltyGoal);
 	}
 

@@ -10,6 +10,8 @@ namespace UnityEngine
 	public static partial class EngineHost
 	{
 		public static Func<string, bool> SceneBuilder;
+		// The size of the missing art at a resource path (null: the engine's default), set by the host.
+		public static Func<string, int?> ArtSize;
 		public static Action<string> Out = Console.WriteLine;
 		public static IReadOnlyList<GUIDraw> Draws => GUI.lastDraws;
 		public static int FrameCount => Time.frameCount;

@@ -228,6 +228,9 @@ namespace UnityEngine
 		public static void UnloadUnusedAssets() { }
 		public static void UnloadAsset(Object o) { }
 
+		// Missing art: a blank texture, of the size the host gives for that path (the art's size), else 2x2.
+		static int blankSize(string path) => EngineHost.ArtSize?.Invoke(path) ?? 2;
+
 		static Object Read(string path, Type type)
 		{
 			string name = Path.GetFileName(path);
@@ -235,7 +238,7 @@ namespace UnityEngine
 			if (Directory.Exists(dir)) file = Directory.GetFiles(dir, name + ".*").FirstOrDefault(f => !f.EndsWith(".meta"));
 			if (file == null)
 			{
-				if (type == null || type == typeof(Object) || type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(2, 2) { name = path };
+				if (type == null || type == typeof(Object) || type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(blankSize(path), blankSize(path)) { name = path };
 				if (type == typeof(GameObject)) return GameObject.Template(name);
 				if (typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
 				Object blank = (Object)Activator.CreateInstance(type, true);
@@ -255,7 +258,7 @@ namespace UnityEngine
 			r.name = name;
 			if (type != null && !type.IsInstanceOfType(r))
 			{
-				if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = path };
+				if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(blankSize(path), blankSize(path)) { name = path };
 				return null;
 			}
 			return r;

@@ -23,6 +23,10 @@ namespace Host
 			.SelectMany(m => m.GetCustomAttributes<SceneAttribute>().Select(a => (a.Name, m)))
 			.ToDictionary(x => x.Name, x => x.m);
 
+		// The size of the art that the game shrinks its buttons from, where a 2x2 blank would shrink them away.
+		static readonly (string path, int size)[] artSizes = { ("competitions/", 400), ("powercards/", 200), ("newGUI/boton_next", 80) };
+		public static int? ArtSize(string path) => artSizes.Where(a => a.path.EndsWith("/") ? path.StartsWith(a.path) : path == a.path).Select(a => (int?)a.size).FirstOrDefault();
+
 		// EngineHost.SceneBuilder: false when the name is neither a scene entry nor a game class.
 		public static bool Build(string name)
 		{
