@@ -96,12 +96,16 @@ public class ScreensTests
 		Assert.Equal(0, GlobalData.golden_balls);
 	}
 
+	// With no save, create goes to select_competition; the competition clicked is stored for select_team.
 	[Fact]
-	public void NewCompetitionIsSavedFromTheOptionsAndOpensItsMenu()
+	public void NewCompetitionIsChosenSavedAndOpensItsMenu()
 	{
 		SqliteDatabase db = Fresh();
-		Assert.Contains("scene: select_competition", Run("create_competition", "frames 5"));
-		string o = NewCompetition(1, 1, "click boton_next_petit; frames 2; prefs");
+		string o = Run("create_competition", "frames 5; click liga_americana; frames 40");
+		Assert.Contains("scene: select_competition", o);
+		Assert.Contains("scene: select_team", o);
+		Assert.Equal("1", GlobalData.competition);
+		o = NewCompetition(1, 1, "click boton_next_petit; frames 2");
 		Assert.Contains("scene: competition_menu", o);
 		Assert.Equal(1, N(db, "select dificulty as n from saved_games where id_competition=1 and user_team=1;"));
 		Assert.True(N(db, "select count(*) as n from matches where id_saved_game=1;") > 0);
@@ -109,13 +113,17 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void SavedCompetitionsAreListedAndDeletedWithConfirmation()
+	public void SavedCompetitionsAreListedContinuedAndDeletedWithConfirmation()
 	{
 		SqliteDatabase db = Fresh();
 		NewCompetition(1, 1, "");
-		string o = Run("create_competition", "frames 5; dump");
+		GlobalData.currentcompetition = null;
+		string o = Run("create_competition", "frames 5; dump; click boton_next; frames 40");
 		Assert.Contains("\"Puerto Azul\"", o);
 		Assert.Contains("Empty slot", o);
+		Assert.Contains("scene: competition_menu", o);
+		Assert.Equal(1, GlobalData.currentcompetition.id_competition);
+		Assert.Contains("scene: select_competition", Run("create_competition", "frames 5; click " + At(o, "newGUI/boton_next", 1) + "; frames 40"));
 		o = Run("create_competition", "wait 8; click boton_borrar; frames 3; click NO; frames 3; click boton_borrar; frames 3; click YES; frames 40");
 		Assert.Equal(0, N(db, "select count(*) as n from saved_games;"));
 		Assert.Contains("scene: create_competition\n", o.Substring(o.IndexOf("scene:") + 6));
@@ -125,10 +133,11 @@ public class ScreensTests
 	public void SelectCompetitionShowsTeamsAndLocks()
 	{
 		Fresh();
-		string o = Run("select_competition", "frames 5; dump; swipe 700 600 600 600; wait 3; dump");
+		string o = Run("select_competition", "frames 5; dump; swipe 700 600 600 600; wait 3; dump; click competitions/; frames 40");
 		Assert.Contains("\"Teams: 8\"", o);
 		Assert.Contains("Puerto Azul", o);
 		Assert.Contains("(not allowed)", o);
+		Assert.DoesNotContain("scene: select_team", o);
 	}
 
 	[Fact]
@@ -211,23 +220,33 @@ public class ScreensTests
 		Assert.Equal(0, PlayerPrefs.GetInt("RewardDays"));
 	}
 
-	// Each card drawn is paid as drawn: golden balls, games or a power card; a player upgrade only from the tabs.
+	// Each card picked is paid as drawn: golden balls, games or a power card; a player upgrade only from the tabs.
 	[Fact]
 	public void LotteryPaysThePrizeDrawn()
 	{
 		Fresh();
-		Assert.Contains("Choose your reward", Run("Lottery", "frames 5; dump"));
-		Lottery l = UnityEngine.Object.FindObjectOfType<Lottery>();
-		for (int i = 0; i < 40; i++) {
-			int balones = GlobalData.golden_balls, juegos = GlobalData.getCurrentGamesLeft();
-			l.lottery();
-			int cartas = l.lottery_type == 4 ? PlayerPrefs.GetInt("powercard_" + l.power.id) : 0;
-			l.PayLottery();
+		for (int i = 0; i < 10; i++) {
+			int balones = GlobalData.golden_balls, juegos = GlobalData.getCurrentGamesLeft(), cartas = Enumerable.Range(61, 10).Sum(c => PlayerPrefs.GetInt("powercard_" + c));
+			Assert.Contains("Choose your reward", Run("Lottery", "frames 5; dump; click card_0; wait 6"));
+			Lottery l = UnityEngine.Object.FindObjectOfType<Lottery>();
 			Assert.InRange(l.lottery_type, 2, 4);
-			if (l.lottery_type == 2) Assert.Equal(balones + l.lottery_val, GlobalData.golden_balls);
-			if (l.lottery_type == 3) Assert.Equal(Math.Min(juegos + l.lottery_val, PlayerPrefs.GetInt("GamesLeftLimit", GlobalData.default_games_left_limit)), GlobalData.getCurrentGamesLeft());
-			if (l.lottery_type == 4) Assert.Equal(cartas + 1, PlayerPrefs.GetInt("powercard_" + l.power.id));
+			Assert.Equal(balones + (l.lottery_type == 2 ? l.lottery_val : 0), PlayerPrefs.GetInt("GoldenBalls"));
+			Assert.Equal(Math.Min(juegos + (l.lottery_type == 3 ? l.lottery_val : 0), PlayerPrefs.GetInt("GamesLeftLimit", GlobalData.default_games_left_limit)), GlobalData.getCurrentGamesLeft());
+			Assert.Equal(cartas + (l.lottery_type == 4 ? 1 : 0), Enumerable.Range(61, 10).Sum(c => PlayerPrefs.GetInt("powercard_" + c)));
 		}
+	}
+
+	// Trying again costs the lottery's price in golden balls; without them the store opens.
+	[Fact]
+	public void LotteryRetryCostsGoldenBalls()
+	{
+		const string retry = "frames 5; click card_0; wait 6; prefs; click button_retry2; frames 3; click purchase; frames 5; dump; frames 40";
+		Fresh();
+		Assert.Contains("scene: store", Run("Lottery", retry));
+		Fresh(Coins.loteria);
+		string o = Run("Lottery", retry);
+		Assert.Equal(GlobalData.golden_balls + Coins.loteria, int.Parse(o.Split("GoldenBalls = ")[1].Split('\n')[0]));
+		Assert.Contains("Choose your reward", o.Substring(o.IndexOf("GoldenBalls")));
 	}
 
 	[Fact]
