@@ -303,7 +303,7 @@ public class Lottery:DefaultGUI
 		
 		GUI.enabled=true;
 		
-		if (popupRetry.draw()) balonesCallback();
+		if (popupRetry.draw() && popupRetry.canRetry) balonesCallback();
 		
 	}
 	

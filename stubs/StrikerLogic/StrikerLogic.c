@@ -5,6 +5,7 @@
    The camera looks from the +x touchline: stick right is +z, stick down is +x. One updateState is one 1/30 s frame.
    C# bools arrive and leave as 4-byte ints. */
 #include <math.h>
+#include <stdlib.h>
 #include <string.h>
 
 enum { G_START = 0, G_PLAYING = 1, G_END = 2, G_FREEKICK = 4, G_THROWIN = 5, G_GOAL = 6, G_GOALKICK = 7, G_CORNER = 8, G_HALFTIME = 12 };
@@ -34,30 +35,34 @@ static float energy[2][10], speedStat[2][10], keeperDef[2], accel[2], fkIn[3], h
 static int gMin[MAXG], gTeam[MAXG], gPlayer[MAXG], nGoals;
 static int collision = -1, netType = -1;
 static float netData[4];
-static int lines[2][4], nLines[2];
+static float spot[2][10][2];
 
 static float dirOf(int t) { return ((half == 0) == (t == 0)) ? 1.0f : -1.0f; }	/* +1: this side attacks +z */
 static float clampf(float v, float a, float b) { return v < a ? a : v > b ? b : v; }
 
+/* the tactic resource: '#' comment lines, then one line per field player "rol x z", x across the pitch (-1..1),
+   z from the own goal line (0) to halfway (1); missing players take a 4-4-2 */
 static void readTactic(int t, const unsigned char *b)
 {
-	int sum = 0, n = 0, i;
-	for (i = 0; b && i < 64 && b[i] && n < 4; i++) {
-		if (b[i] >= '1' && b[i] <= '6') { lines[t][n++] = b[i] - '0'; sum += b[i] - '0'; }
-		else if (n > 0 && b[i] != '-') break;
+	int n = 0, i = 0;
+	while (b && n < 10 && i < 4096 && b[i]) {
+		if (b[i] == '#') { while (i < 4096 && b[i] && b[i] != '\n') i++; continue; }
+		if (b[i] >= 'A' && b[i] <= 'Z') {
+			char *e; const char *s = (const char *)b + i + 1;
+			float x = strtof(s, &e), z = strtof(e, &e);
+			if (e == s) break;
+			spot[t][n][0] = x; spot[t][n][1] = z; n++;
+			i = (int)((const unsigned char *)e - b);
+		} else i++;
 	}
-	if (sum != 10 || n < 2) { lines[t][0] = 4; lines[t][1] = 4; lines[t][2] = 2; n = 3; }
-	nLines[t] = n;
+	for (; n < 10; n++) { int k = n < 4 ? 0 : n < 8 ? 1 : 2, j = n < 8 ? n % 4 : n - 8, c = k < 2 ? 4 : 2; spot[t][n][0] = ((j + 0.5f) / c * 2 - 1) * 0.8f; spot[t][n][1] = 0.3f * (k + 1); }
 }
 
 /* formation spot of player p in its own half, before the shift toward the ball */
 static void baseSpot(int t, int p, float *x, float *z)
 {
-	int k = 0, first = 0;
-	while (k < nLines[t] - 1 && p >= first + lines[t][k]) first += lines[t][k++];
-	int n = lines[t][k], j = p - first;
-	*x = ((j + 0.5f) / n * 2 - 1) * SIDE * 0.8f;
-	*z = -dirOf(t) * LINE * (0.75f - 0.65f * k / (nLines[t] - 1 > 0 ? nLines[t] - 1 : 1));
+	*x = spot[t][p][0] * SIDE;
+	*z = -dirOf(t) * LINE * (1 - spot[t][p][1]);
 }
 
 static void give(int t, int p)

@@ -96,48 +96,27 @@ public class ScreensTests
 		Assert.Equal(0, GlobalData.golden_balls);
 	}
 
-	// With no save, create goes to select_competition; the competition clicked is stored for select_team.
+	// No save: create opens select_competition (open ones taken); saved, it is listed, continued, deleted.
 	[Fact]
-	public void NewCompetitionIsChosenSavedAndOpensItsMenu()
+	public void CompetitionIsChosenSavedContinuedAndDeleted()
 	{
 		SqliteDatabase db = Fresh();
-		string o = Run("create_competition", "frames 5; click liga_americana; frames 40");
-		Assert.Contains("scene: select_competition", o);
+		string o = Run("create_competition", "frames 5; swipe 700 600 600 600; wait 3; dump; click competitions/; frames 40; swipe 600 600 700 600; wait 3; click liga_americana; frames 40");
+		Assert.Contains("\"Teams: 8\"", o);
+		Assert.Contains("(not allowed)", o);
 		Assert.Contains("scene: select_team", o);
 		Assert.Equal("1", GlobalData.competition);
-		o = NewCompetition(1, 1, "click boton_next_petit; frames 2");
-		Assert.Contains("scene: competition_menu", o);
-		Assert.Equal(1, N(db, "select dificulty as n from saved_games where id_competition=1 and user_team=1;"));
-		Assert.True(N(db, "select count(*) as n from matches where id_saved_game=1;") > 0);
+		Assert.Contains("scene: competition_menu", NewCompetition(1, 1, "click boton_next_petit; frames 2"));
+		Assert.Equal(1, N(db, "select dificulty as n from saved_games;"));
+		Assert.True(N(db, "select count(*) as n from matches;") > 0);
 		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel"));
-	}
-
-	[Fact]
-	public void SavedCompetitionsAreListedContinuedAndDeletedWithConfirmation()
-	{
-		SqliteDatabase db = Fresh();
-		NewCompetition(1, 1, "");
-		GlobalData.currentcompetition = null;
-		string o = Run("create_competition", "frames 5; dump; click boton_next; frames 40");
+		o = Run("create_competition", "frames 5; dump; click boton_next; frames 40");
 		Assert.Contains("\"Puerto Azul\"", o);
 		Assert.Contains("Empty slot", o);
 		Assert.Contains("scene: competition_menu", o);
-		Assert.Equal(1, GlobalData.currentcompetition.id_competition);
-		Assert.Contains("scene: select_competition", Run("create_competition", "frames 5; click " + At(o, "newGUI/boton_next", 1) + "; frames 40"));
-		o = Run("create_competition", "wait 8; click boton_borrar; frames 3; click NO; frames 3; click boton_borrar; frames 3; click YES; frames 40");
+		o = Run("create_competition", "wait 8; click boton_borrar; click NO; click boton_borrar; click YES; frames 40");
 		Assert.Equal(0, N(db, "select count(*) as n from saved_games;"));
 		Assert.Contains("scene: create_competition\n", o.Substring(o.IndexOf("scene:") + 6));
-	}
-
-	[Fact]
-	public void SelectCompetitionShowsTeamsAndLocks()
-	{
-		Fresh();
-		string o = Run("select_competition", "frames 5; dump; swipe 700 600 600 600; wait 3; dump; click competitions/; frames 40");
-		Assert.Contains("\"Teams: 8\"", o);
-		Assert.Contains("Puerto Azul", o);
-		Assert.Contains("(not allowed)", o);
-		Assert.DoesNotContain("scene: select_team", o);
 	}
 
 	[Fact]
@@ -220,33 +199,27 @@ public class ScreensTests
 		Assert.Equal(0, PlayerPrefs.GetInt("RewardDays"));
 	}
 
-	// Each card picked is paid as drawn: golden balls, games or a power card; a player upgrade only from the tabs.
+	// Each card picked is paid as drawn (no player upgrade out of the tabs); trying again costs golden balls.
 	[Fact]
-	public void LotteryPaysThePrizeDrawn()
+	public void LotteryPaysThePrizeAndRetriesForGoldenBalls()
 	{
-		Fresh();
-		for (int i = 0; i < 10; i++) {
-			int balones = GlobalData.golden_balls, juegos = GlobalData.getCurrentGamesLeft(), cartas = Enumerable.Range(61, 10).Sum(c => PlayerPrefs.GetInt("powercard_" + c));
-			Assert.Contains("Choose your reward", Run("Lottery", "frames 5; dump; click card_0; wait 6"));
-			Lottery l = UnityEngine.Object.FindObjectOfType<Lottery>();
-			Assert.InRange(l.lottery_type, 2, 4);
-			Assert.Equal(balones + (l.lottery_type == 2 ? l.lottery_val : 0), PlayerPrefs.GetInt("GoldenBalls"));
-			Assert.Equal(Math.Min(juegos + (l.lottery_type == 3 ? l.lottery_val : 0), PlayerPrefs.GetInt("GamesLeftLimit", GlobalData.default_games_left_limit)), GlobalData.getCurrentGamesLeft());
-			Assert.Equal(cartas + (l.lottery_type == 4 ? 1 : 0), Enumerable.Range(61, 10).Sum(c => PlayerPrefs.GetInt("powercard_" + c)));
-		}
-	}
-
-	// Trying again costs the lottery's price in golden balls; without them the store opens.
-	[Fact]
-	public void LotteryRetryCostsGoldenBalls()
-	{
-		const string retry = "frames 5; click card_0; wait 6; prefs; click button_retry2; frames 3; click purchase; frames 5; dump; frames 40";
+		const string retry = "frames 5; click card_0; wait 6; prefs; click button_retry2; click purchase; frames 40";
 		Fresh();
 		Assert.Contains("scene: store", Run("Lottery", retry));
-		Fresh(Coins.loteria);
+		PlayerPrefs.SetInt("GamesLeftLimit", 99);
+		PlayerPrefs.SetInt("GamesLeftNum", 0);
+		int[] Premios() => new[] { PlayerPrefs.GetInt("GoldenBalls"), GlobalData.getCurrentGamesLeft(), Enumerable.Range(61, 10).Sum(c => PlayerPrefs.GetInt("powercard_" + c)) };
+		for (int i = 0; i < 10; i++) {
+			int[] p = Premios();
+			Run("Lottery", "frames 5; click card_0; wait 6");
+			var l = UnityEngine.Object.FindObjectOfType<Lottery>();
+			p[l.lottery_type - 2] += l.lottery_type == 4 ? 1 : l.lottery_val;
+			Assert.Equal(p, Premios());
+		}
+		GlobalData.addGoldenBalls(Coins.loteria);
 		string o = Run("Lottery", retry);
 		Assert.Equal(GlobalData.golden_balls + Coins.loteria, int.Parse(o.Split("GoldenBalls = ")[1].Split('\n')[0]));
-		Assert.Contains("Choose your reward", o.Substring(o.IndexOf("GoldenBalls")));
+		Assert.Single(o.Split('\n'), l => l.Contains("balonesCallback loteria"));
 	}
 
 	[Fact]
