@@ -8,6 +8,8 @@ public class PurchasesTests
 	static void FreshData()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "iap-" + Guid.NewGuid().ToString("N")));
+		GlobalData.golden_balls = 0;	// a new player
+		Pantalla.SinMisionesPendientes();
 	}
 
 	static void Frames(int n)

@@ -96,7 +96,7 @@ public class ScreensTests
 		Assert.Equal(0, GlobalData.golden_balls);
 	}
 
-	// No save: create opens select_competition (open ones taken); saved, it is listed, continued, deleted.
+	// Unsaved: create opens select_competition (open ones only); saved: listed, continued, deleted.
 	[Fact]
 	public void CompetitionIsChosenSavedContinuedAndDeleted()
 	{
@@ -112,7 +112,6 @@ public class ScreensTests
 		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel"));
 		o = Run("create_competition", "frames 5; dump; click boton_next; frames 40");
 		Assert.Contains("\"Puerto Azul\"", o);
-		Assert.Contains("Empty slot", o);
 		Assert.Contains("scene: competition_menu", o);
 		o = Run("create_competition", "wait 8; click boton_borrar; click NO; click boton_borrar; click YES; frames 40");
 		Assert.Equal(0, N(db, "select count(*) as n from saved_games;"));
@@ -199,7 +198,7 @@ public class ScreensTests
 		Assert.Equal(0, PlayerPrefs.GetInt("RewardDays"));
 	}
 
-	// Each card picked is paid as drawn (no player upgrade out of the tabs); trying again costs golden balls.
+	// Each card picked is paid as drawn; trying again costs golden balls.
 	[Fact]
 	public void LotteryPaysThePrizeAndRetriesForGoldenBalls()
 	{

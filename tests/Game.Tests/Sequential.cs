@@ -1,2 +1,15 @@
 // The engine stand-in is one process-wide world, as Unity is: tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// What a screen opened straight from the host would otherwise inherit from an earlier test's match:
+// the finished missions and their panel over the screen (a scene jump in the game hides the panel; each
+// run starts the clock again, so the panel is also put past its slide).
+static class Pantalla
+{
+	public static void SinMisionesPendientes()
+	{
+		Missions.misiones_cumplidas.Clear();
+		object menu = typeof(DefaultGUI).GetField("mission_menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		if (menu != null) { ((DefaultGUI.GUIMenuMission)menu).show = false; ((DefaultGUI.GUIMenuMission)menu).time_show = -100; }
+	}
+}

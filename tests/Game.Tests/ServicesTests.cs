@@ -123,6 +123,7 @@ public class ServicesTests
 	[Fact]
 	public void UpgradeHabilitiesBuysASkillLevelForGoldenBallsAndKeepsTheBoost()
 	{
+		Pantalla.SinMisionesPendientes();
 		GlobalData.addGoldenBalls(5000 - GlobalData.golden_balls);
 		float antes = God.userBoost.Speed;
 		int precio = Coins.getUpgradePrice(antes);

@@ -52,6 +52,8 @@ namespace UnityEngine
 			World.RunStarts();
 			World.ForEach("LateUpdate");
 			World.FlushDestroys();
+			World.ForEach("OnPreRender");
+			World.ForEach("OnPostRender");
 			GUI.RunOnGUI();
 			World.RunCoroutines(true);
 			World.FlushDestroys();

@@ -93,6 +93,7 @@ namespace Host
 			c.tag = "MainCamera";
 			c.transform.LookAt(look);
 			UnityEngine.Camera cam = c.AddComponent<UnityEngine.Camera>();
+			c.AddComponent<CaptureFrame>();
 			c.AddComponent<FingerTrail>().trailObject = EngineHost.Prefab(Shown("finger_trail"));
 			return cam;
 		}
