@@ -1,6 +1,4 @@
 // Scenes of the data and model jobs: the splash that builds the database, and the end of a competition match.
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace Host
@@ -31,10 +29,7 @@ namespace Host
 					GlobalData.state = GameState.COMPETITION;
 				}
 			}
-			MatchCompetitionEnd m = new GameObject("MatchCompetitionEnd").AddComponent<MatchCompetitionEnd>();
-			foreach (FieldInfo f in typeof(MatchCompetitionEnd).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(m) == null && f.FieldType.DeclaringType == typeof(DefaultGUI))
-					f.SetValue(m, RuntimeHelpers.GetUninitializedObject(f.FieldType));
+			Scenes.Screen<MatchCompetitionEnd>(new GameObject("MatchCompetitionEnd"));
 		}
 	}
 }

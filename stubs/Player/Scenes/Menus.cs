@@ -1,6 +1,4 @@
 // Scenes of the menu screens: each screen's GameObject, the panels and the named objects its code finds.
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,18 +6,13 @@ namespace Host
 {
 	public static class MenuScenes
 	{
-		// As Unity's serializer does, the screen's public GUI objects left null get a blank one (drawn with alpha 0).
 		// Opened straight from the host, a screen finds the first scene's services object as the game would.
 		static T Screen<T>(string name, Transform parent = null) where T : Component
 		{
 			IapScene.AddGameServicesObject();
 			GameObject g = new GameObject(name);
 			if (parent != null) g.transform.parent = parent;
-			T c = g.AddComponent<T>();
-			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(c) == null && f.FieldType.DeclaringType == typeof(DefaultGUI))
-					f.SetValue(c, RuntimeHelpers.GetUninitializedObject(f.FieldType));
-			return c;
+			return Scenes.Screen<T>(g);
 		}
 
 		static void Confeti(string name)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace Host
@@ -26,6 +27,16 @@ namespace Host
 		// The size of the art that the game shrinks its buttons from, where a 2x2 blank would shrink them away.
 		static readonly (string path, int size)[] artSizes = { ("competitions/", 400), ("powercards/", 200), ("newGUI/boton_next", 80) };
 		public static int? ArtSize(string path) => artSizes.Where(a => a.path.EndsWith("/") ? path.StartsWith(a.path) : path == a.path).Select(a => (int?)a.size).FirstOrDefault();
+
+		// As Unity's serializer does, a screen's public GUI objects left null get a blank one.
+		public static T Screen<T>(GameObject g) where T : Component
+		{
+			T c = g.AddComponent<T>();
+			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+				if (f.GetValue(c) == null && f.FieldType.DeclaringType == typeof(DefaultGUI))
+					f.SetValue(c, RuntimeHelpers.GetUninitializedObject(f.FieldType));
+			return c;
+		}
 
 		// EngineHost.SceneBuilder: false when the name is neither a scene entry nor a game class.
 		public static bool Build(string name)

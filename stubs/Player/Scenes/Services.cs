@@ -35,14 +35,7 @@ namespace Host
 				if (f.FieldType == typeof(Text) || f.FieldType == typeof(Image)) f.SetValue(c, Nodo(f.Name, panel(f.Name)).AddComponent(f.FieldType));
 		}
 
-		// As Unity's serializer does, the screen's public GUI objects left null get a blank one.
-		static T Pantalla<T>(string name, GameObject parent) where T : Component
-		{
-			T c = Nodo(name, parent).AddComponent<T>();
-			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(c) == null && f.FieldType.DeclaringType == typeof(DefaultGUI)) f.SetValue(c, RuntimeHelpers.GetUninitializedObject(f.FieldType));
-			return c;
-		}
+		static T Pantalla<T>(string name, GameObject parent) where T : Component => Scenes.Screen<T>(Nodo(name, parent));
 
 		[Scene("career_options")] public static void CareerOptions() => Pantalla<CareerOptions>("CareerOptions", null);
 

@@ -1,7 +1,5 @@
 // Scene entries of the match: every stadium name GlobalData.goToPlayMatch builds, and PenaltiesLevel.
 // Prefabs are object trees with the child names and components the match code looks up; no art.
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace Host
@@ -98,14 +96,8 @@ namespace Host
 			return cam;
 		}
 
-		// A screen of the match overlays; public GUI objects left null get a blank one, as Unity's serializer does.
-		static void Gui<T>(string name) where T : Component
-		{
-			T c = Obj(name).AddComponent<T>();
-			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(c) == null && f.FieldType.DeclaringType == typeof(DefaultGUI))
-					f.SetValue(c, RuntimeHelpers.GetUninitializedObject(f.FieldType));
-		}
+		// A screen of the match overlays.
+		static void Gui<T>(string name) where T : Component => Scenes.Screen<T>(Obj(name));
 
 		static void Build()
 		{

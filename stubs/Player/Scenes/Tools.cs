@@ -1,6 +1,4 @@
 // Scene entries of the developers' tools and small helpers: the objects and public fields each one's code reads.
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,15 +13,7 @@ namespace Host
 			return g;
 		}
 
-		// As Unity's serializer does, the screen's public GUI objects left null get a blank one.
-		static T Screen<T>(string name) where T : Component
-		{
-			T c = Obj(name).AddComponent<T>();
-			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(c) == null && f.FieldType.DeclaringType == typeof(DefaultGUI))
-					f.SetValue(c, RuntimeHelpers.GetUninitializedObject(f.FieldType));
-			return c;
-		}
+		static T Screen<T>(string name) where T : Component => Scenes.Screen<T>(Obj(name));
 
 		// The crest/kit generator: a camera over three coloured planes, the middle one showing the pattern of the shirt type.
 		static GameObject Generador()
