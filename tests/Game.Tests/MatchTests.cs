@@ -9,12 +9,7 @@ public class MatchTests
 	// A fresh database and a saved league with the user's next fixture, as MatchOptions leaves it.
 	static void NuevaPartida()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "match-" + Guid.NewGuid().ToString("N")));
-		EngineHost.Reset();
-		SqliteDatabase.initializeDB("main");
-		SqliteDatabase db = new SqliteDatabase();
-		db.Open("main.bytes");
-		GlobalData.database = DefaultGUI.database = db;
+		SqliteDatabase db = Datos.BaseNueva("match");
 		SavedCompetition s = new SavedCompetition { id = 1, id_competition = 1, user_team = 1, name = "test" };
 		s.createYear(db, true, null);
 		s.save(db);

@@ -6,17 +6,11 @@ using Xunit;
 
 public class ModelTests
 {
-	// The host's Runner.Run (its namespace Player is hidden here by the game's class Player).
-	static string Run(string scene, string script) => (string)Type.GetType("Host.Runner, Player").GetMethod("Run", new[] { typeof(string), typeof(string) }).Invoke(null, new object[] { scene, script });
+	static string Run(string scene, string script) => Host.Runner.Run(scene, script);
 
 	static SqliteDatabase NuevaBase()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "model-" + Guid.NewGuid().ToString("N")));
-		EngineHost.Reset();
-		SqliteDatabase.initializeDB("main");
-		SqliteDatabase db = new SqliteDatabase();
-		db.Open("main.bytes");
-		GlobalData.database = DefaultGUI.database = db;
+		SqliteDatabase db = Datos.BaseNueva("model");
 		GlobalData.penalty_winner = 0;
 		return db;
 	}

@@ -9,12 +9,7 @@ public class ScreensTests
 {
 	static SqliteDatabase Fresh(int balones = 0)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N")));
-		EngineHost.Reset();
-		SqliteDatabase.initializeDB("main");
-		SqliteDatabase db = new SqliteDatabase();
-		db.Open("main.bytes");
-		GlobalData.database = DefaultGUI.database = db;
+		SqliteDatabase db = Datos.BaseNueva("screens");
 		GlobalData.currentcompetition = null;
 		DefaultGUI.commingFromStore = false;
 		GlobalData.competition_state = CompetitionState.COMPETITON_MENU;

@@ -16,8 +16,7 @@ public class ServicesTests
 		Servidor.Iniciar();
 	}
 
-	// The host's Runner.Run (its namespace Player is hidden here by the game's class Player).
-	static string Run(string scene, string script) => (string)Type.GetType("Host.Runner, Player").GetMethod("Run", new[] { typeof(string), typeof(string) }).Invoke(null, new object[] { scene, script });
+	static string Run(string scene, string script) => Host.Runner.Run(scene, script);
 
 	// Replies come back asynchronously: frames keep running (in real time) until the condition holds.
 	static void Esperar(Func<bool> cond)
