@@ -12,7 +12,7 @@ public static class Utils
 
 	public static string formatNumber(long n)
 	{
-		return n.ToString("#,0", CultureInfo.InvariantCulture);
+		return DefaultGUI.formatNumber(n.ToString(CultureInfo.InvariantCulture));
 	}
 
 	public static DateTime formatTime(long segundos)

@@ -52,8 +52,7 @@ namespace UnityEngine
 			World.RunStarts();
 			World.ForEach("LateUpdate");
 			World.FlushDestroys();
-			World.ForEach("OnPreRender");
-			World.ForEach("OnPostRender");
+			World.Render();
 			GUI.RunOnGUI();
 			World.RunCoroutines(true);
 			World.FlushDestroys();
@@ -168,6 +167,13 @@ namespace UnityEngine
 		{
 			foreach (Behaviour b in Live().ToArray())
 				if (b is MonoBehaviour && b.on && b.started && !b.destroyed && b.go.activeInHierarchy) Call(b, message);
+		}
+		// The scripts on the cameras' objects get OnPreRender before the (unrendered) frame and OnPostRender after it.
+		internal static void Render()
+		{
+			Behaviour[] onCameras = Live().Where(b => b is MonoBehaviour && b.on && b.started && !b.destroyed && b.go.GetComponent<Camera>() != null).ToArray();
+			foreach (Behaviour b in onCameras) Call(b, "OnPreRender");
+			foreach (Behaviour b in onCameras) Call(b, "OnPostRender");
 		}
 		internal static void RunStarts()
 		{
