@@ -17,14 +17,13 @@ static class Datos
 }
 
 // What a screen opened straight from the host would otherwise inherit from an earlier test's match:
-// the finished missions and their panel over the screen (a scene jump in the game hides the panel; each
-// run starts the clock again, so the panel is also put past its slide).
+// the finished missions and their panel over the screen (a scene jump in the game hides the panel).
 static class Pantalla
 {
 	public static void SinMisionesPendientes()
 	{
 		Missions.misiones_cumplidas.Clear();
 		object menu = typeof(DefaultGUI).GetField("mission_menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-		if (menu != null) { ((DefaultGUI.GUIMenuMission)menu).show = false; ((DefaultGUI.GUIMenuMission)menu).time_show = -100; }
+		if (menu != null) ((DefaultGUI.GUIMenuMission)menu).show = false;
 	}
 }

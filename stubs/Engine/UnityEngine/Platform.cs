@@ -119,7 +119,8 @@ namespace UnityEngine
 		public static float realtimeSinceStartup => real;
 		public static int frameCount => frames;
 		internal static void Advance() { dt = FrameTime * timeScale; now += dt; real += FrameTime; frames++; }
-		internal static void Reset() { now = real = levelStart = 0; frames = 0; timeScale = 1; dt = FrameTime; }
+		// The clock runs on for the whole process, as Unity's does: a new run starts a level, not the time.
+		internal static void Reset() { levelStart = now; timeScale = 1; dt = FrameTime; }
 	}
 
 	public static partial class Debug
