@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
@@ -37,7 +38,7 @@ namespace Host
 				{
 					if (Application.isQuitting) break;
 					try { Do(cmd, output); }
-					catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { output("bad command: " + cmd + " (" + e.Message + ")"); }
+					catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidCastException) { output("bad command: " + cmd + " (" + e.Message + ")"); }
 				}
 				Frames(frames);
 			}
@@ -73,6 +74,7 @@ namespace Host
 				case "load": EngineHost.LoadScene(arg); break;
 				case "prefs": foreach (var kv in EngineHost.Prefs.OrderBy(k => k.Key, StringComparer.Ordinal)) output(kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)); break;
 				case "sql": Sql(arg, output); break;
+				case "set": Set(a[0], arg.Substring(a[0].Length).Trim()); break;
 				default: output("unknown command: " + cmd); break;
 			}
 		}
@@ -85,6 +87,24 @@ namespace Host
 			GUIDraw hit = EngineHost.Draws.FirstOrDefault(d => d.Clickable && Holds(d)) ?? EngineHost.Draws.LastOrDefault(Holds);
 			if (hit != null) { EngineHost.Click(hit.Rect.center.x, hit.Rect.center.y); return true; }
 			return EngineHost.ClickUI(text);
+		}
+
+		// Sets a static field or property path of a game class (Class.member.member...), as a scene not in this code would.
+		static void Set(string path, string value)
+		{
+			string[] p = path.Split('.');
+			Type t = typeof(GlobalData).Assembly.GetType(p[0]) ?? throw new ArgumentException("no class " + p[0]);
+			object o = null;
+			for (int i = 1; i < p.Length; i++)
+			{
+				BindingFlags b = BindingFlags.Public | BindingFlags.NonPublic | (o == null ? BindingFlags.Static : BindingFlags.Instance);
+				FieldInfo f = t.GetField(p[i], b);
+				PropertyInfo pr = f == null ? t.GetProperty(p[i], b) ?? throw new ArgumentException("no member " + p[i] + " in " + t.Name) : null;
+				t = f?.FieldType ?? pr.PropertyType;
+				if (i < p.Length - 1) { o = f != null ? f.GetValue(o) : pr.GetValue(o); if (o == null) throw new ArgumentException(p[i] + " is null"); continue; }
+				object v = t.IsEnum ? Enum.Parse(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+				if (f != null) f.SetValue(o, v); else pr.SetValue(o, v);
+			}
 		}
 
 		static void Sql(string query, Action<string> output)

@@ -72,15 +72,19 @@ public class PurchasesTests
 		}
 	}
 
+	// The best score kept while signed out goes up at the next sign-in.
 	[Fact]
-	public void ScoreSentSignedOutIsKeptAsBestPending()
+	public void ScoreSentSignedOutIsKeptAsBestPendingUntilSignIn()
 	{
 		FreshData();
 		Host.Runner.Run("store", "frames 2");
-		Assert.False(GameServicesBase.isLoggedGames());
+		GameServicesBase.signOutGames();
 		GameServicesBase.sendScore(120, GameServicesAmerica.LEADERBOARD_ID);
 		GameServicesBase.sendScore(80, GameServicesAmerica.LEADERBOARD_ID);
 		Assert.Equal(120, PlayerPrefs.GetInt("pendingBestScore", 0));
+		GameServicesBase.signInGames();
+		Frames(2);
+		Assert.Equal(0, PlayerPrefs.GetInt("pendingBestScore", 0));
 	}
 
 	[Fact]

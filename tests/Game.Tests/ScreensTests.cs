@@ -55,6 +55,23 @@ public class ScreensTests
 		Assert.Contains("scene: career_level_2", o);
 	}
 
+	// A career level's match (the level's scene, not in this code, sets the state and its CareerConfig): the free kick
+	// scored, a win with no cards passes the level by the game's own check.
+	[Fact]
+	public void CareerMatchPassesTheLevelByItsCondition()
+	{
+		Fresh();
+		try {
+			string o = Run("career_levels", "frames 10; click boto_next; frames 40; set GlobalData.state CAREER; set CareerConfig.career_success_condition NoCards; set CareerConfig.goals_offset_2 0; "
+				+ "load dayStadiumLevel; frames 10; swipe 640 600 640 300; wait 200; click boto_next; wait 5");
+			Assert.Contains("scene: career_level_1", o);
+			Assert.Contains("scene: summary_match", o);
+			Assert.Equal(1, PlayerPrefs.GetInt("career_level_1", 0));
+		} finally {
+			CareerConfig.goals_offset_2 = 1;
+		}
+	}
+
 	[Fact]
 	public void CareerSkipCostsGoldenBallsOrSendsToTheStore()
 	{

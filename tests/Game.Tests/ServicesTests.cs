@@ -14,6 +14,8 @@ public class ServicesTests
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N")));
 		Servidor.Iniciar();
+		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();	// a new player, on a device where no one has signed in yet
+		God.Perfil.GoogleID = God.Perfil.Name = string.Empty;
 	}
 
 	static string Run(string scene, string script) => Host.Runner.Run(scene, script);
@@ -65,6 +67,7 @@ public class ServicesTests
 		Post("set.php", "acc=change_name&na=Rival&uid=rival");
 		Post("evento.php", $"acc=send&d=3&w=1&dg=3&eid={eid}&tid={ev["equipo2"]}&lev=1&uid=rival");
 
+		God.evento = God.cargarEvento();
 		Run("eventos", "frames 10; click Equipo1; frames 5; click Ranking");
 		EventosView v = (EventosView)UnityEngine.Object.FindObjectOfType(typeof(EventosView));
 		Assert.Equal(eid, God.evento.id);
@@ -76,24 +79,24 @@ public class ServicesTests
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(BoxEventRank)).Cast<BoxEventRank>(), b => b.nombre.text == "Rival" && b.puntos.text == "7");
 	}
 
+	// A side, Next signs in (the names are asked the first time), Next plays the event match; the server ranks the
+	// result the game sent, and when the event ends its prize is paid.
 	[Fact]
-	public void EventMatchResultIsRankedAndItsPrizeIsPaidWhenTheEventEnds()
+	public void EventMatchFromTheEventsScreenIsRankedAndItsPrizeIsPaidWhenTheEventEnds()
 	{
-		Evento ev = God.cargarEvento();
-		God.evento = ev;
-		GlobalData.team1 = new Team(ev.equipo1, "A", "a", 80, "a", 1, "433", 75, 300, true, "A", "AAA");
-		GlobalData.team2 = new Team(ev.equipo2, "B", "b", 80, "b", 1, "433", 75, 300, true, "B", "BBB");
-		GlobalData.state = GameState.Friendly;
-		GlobalData.MATCH_EVENTO = true;
-		GlobalData.Difficult = "HARD";
-		GlobalData.goals_1 = 3; GlobalData.goals_2 = 0;
-		int partidos = Partidos();
-		GlobalData.EndMatch();
-		Esperar(() => God.evento.score >= 7 && God.evento.myteam == 1 && Partidos() == partidos + 1);
-		Assert.Equal(1, God.gameStates.LoadState<int>(ev.id + "-misvictorias"));
+		God.evento = God.cargarEvento();	// as at launch
+		Evento ev = God.evento;
+		string o = Run("eventos", "frames 10; click Equipo1; frames 5; click boto_next; frames 60; click Team name; type Sants; click Player name; type Pep; click boto_next; frames 60; "
+			+ "click boto_next; frames 30; load dayStadiumLevel; wait 160; click boto_next; wait 160; click boto_next; wait 10");
+		Assert.True(o.IndexOf("scene: career_options") < o.IndexOf("scene: match_preview"), o);
+		Assert.Contains("scene: summary_match", o);
+		Esperar(() => God.evento != ev);	// the server's reply to the result replaces the event
+		Run("eventos", "frames 10; click Ranking");
+		Esperar(() => UnityEngine.Object.FindObjectsOfType(typeof(BoxEventRank)).Cast<BoxEventRank>().Any(b => b.nombre.text == "Pep" && b.puntos.text == God.evento.score.ToString()));
 
 		lock (Servidor.usuarios) Servidor.actual.fin = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1;
 		int antes = GlobalData.golden_balls;
+		God.evento = God.cargarEvento();
 		Run("eventos", "frames 10");
 		PendingEvent p = God.evento.unpaid.Single(x => x.eid == ev.id);
 		Assert.True(GameObject.Find("panelInfo").activeSelf);

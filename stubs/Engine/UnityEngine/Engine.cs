@@ -76,7 +76,7 @@ namespace UnityEngine
 			foreach (GameObject g in World.objects.ToArray()) if (g.transform.parentT == null) World.DestroyNow(g);
 			World.objects.Clear(); World.coroutines.Clear(); World.invokes.Clear(); World.delayed.Clear(); World.pendingDestroy.Clear(); World.touching.Clear();
 			World.pendingLevel = null; Application.level = ""; Application.levelIndex = -1; Application.quit = false;
-			Time.Reset(); Input.Reset(); Debug.told.Clear(); GUI.Reset(); PlayerPrefs.Reset(); Resources.cache.Clear(); Camera.current = null;
+			Time.Reset(); Input.Reset(); TouchScreenKeyboard.Close(); Debug.told.Clear(); GUI.Reset(); PlayerPrefs.Reset(); Resources.cache.Clear(); Camera.current = null;
 			Application.openedUrls.Clear(); Application.screenshots.Clear(); AudioSource.played.Clear(); Animation.played.Clear(); World.fixedClock = 0;
 		}
 	}

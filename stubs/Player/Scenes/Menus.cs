@@ -22,19 +22,6 @@ namespace Host
 			g.AddComponent<Confeti>();
 		}
 
-		// Opened straight from the host, a competition scene resumes the last saved competition.
-		static void LastCompetition()
-		{
-			if (GlobalData.currentcompetition != null) return;
-			SqliteDatabase.initializeDB("main");
-			if (GlobalData.database == null) { GlobalData.database = new SqliteDatabase(); GlobalData.database.Open("main.bytes"); }
-			DataTable t = GlobalData.database.ExecuteQuery("select * from saved_games order by id desc limit 1;");
-			if (t.Rows.Count == 0) return;
-			GlobalData.currentcompetition = SavedCompetition.loadCompetition(t.Rows[0]);
-			GlobalData.currentcompetition.loadCompetitions(GlobalData.database);
-			GlobalData.state = GameState.COMPETITION;
-		}
-
 		[Scene("store")] public static void Store() => Screen<Store>("Store");
 		[Scene("career_levels")] public static void CareerLevels() => Screen<CareerLevels>("CareerLevels");
 		[Scene("create_competition")] public static void CreateCompetition() => Screen<CreateCompetition>("CreateCompetition");
@@ -44,7 +31,6 @@ namespace Host
 		[Scene("competition_menu")]
 		public static void CompetitionMenu()
 		{
-			LastCompetition();
 			CompetitionMenuManager m = Screen<CompetitionMenuManager>("CompetitionMenuManager");
 			Transform t = m.transform;
 			m.competition_menu = Screen<Market>("competition_menu", t).gameObject;
@@ -93,7 +79,6 @@ namespace Host
 		[Scene("Champions")]
 		public static void Champions()
 		{
-			LastCompetition();
 			GlobalData.state = GlobalData.currentcompetition != null ? GameState.WORLDCUP_FINISHED : GameState.CHAMPIONS;
 			Champions c = Screen<Champions>("Champions");
 			c.gameObject.AddComponent<AudioSource>();

@@ -35,15 +35,17 @@ namespace Host
 				if (f.FieldType == typeof(Text) || f.FieldType == typeof(Image)) f.SetValue(c, Nodo(f.Name, panel(f.Name)).AddComponent(f.FieldType));
 		}
 
-		static T Pantalla<T>(string name, GameObject parent) where T : Component => Scenes.Screen<T>(Nodo(name, parent));
+		static T Pantalla<T>(string name, GameObject parent) where T : Component
+		{
+			IapScene.AddGameServicesObject();
+			return Scenes.Screen<T>(Nodo(name, parent));
+		}
 
 		[Scene("career_options")] public static void CareerOptions() => Pantalla<CareerOptions>("CareerOptions", null);
 
-		// Opened from the main menu, which has asked the server for the current event.
 		[Scene("eventos")]
 		public static void Eventos()
 		{
-			God.evento = God.cargarEvento();
 			GameObject canvas = Nodo("Canvas", null);
 			EventosView v = Pantalla<EventosView>("EventosView", null);
 			v.panelEscoger = Nodo("panelEscoger", canvas);
@@ -66,6 +68,7 @@ namespace Host
 			Campos(r, n => v.panelRanking);
 			r.prevButton = Boton("RankPrev", v.panelRanking, r.OnPrevButton);
 			r.nextButton = Boton("RankNext", v.panelRanking, r.OnNextButton);
+			Boton("GameServicesRanking", v.panelRanking, r.OnGameServicesRanking);
 			r.boxPrefab = Nodo("BoxEventRank", null);
 			r.boxPrefab.SetActive(false);
 			Campos(r.boxPrefab.AddComponent<BoxEventRank>(), n => r.boxPrefab);
