@@ -15,6 +15,7 @@ public class ViewMissions : DefaultGUI
 		this.title = LocaleManager.getLiteral("Missions");
 		this.has_bg = true;
 		this.title_anim = true;
+		this.hasFooter = true;
 		mission_menu.setShow (true);
 
 		this.has_competition_button = false;

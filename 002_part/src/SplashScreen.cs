@@ -49,6 +49,7 @@ public class SplashScreen : UnityEngine.MonoBehaviour {
 		SqliteDatabase.initializeDB("main");//Initialize DB
 		GlobalData.database = new SqliteDatabase();
 		GlobalData.database.Open("main.bytes");//open database
+		GlobalData.loadGoldenBalls();
 		
 		//apply update DB
 		this.updates = GlobalData.database.checkUpdates();

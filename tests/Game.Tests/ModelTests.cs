@@ -130,18 +130,21 @@ public class ModelTests
 		Assert.Equal(1, GlobalData.checkPenaltyResult());
 	}
 
+	// Coins are there at the next start, which the splash loads; edited without their checksum they are 0.
 	[Fact]
-	public void CoinsSurviveOnlyWithTheirChecksum()
+	public void CoinsSurviveARestartOnlyWithTheirChecksum()
 	{
 		NuevaBase();
 		GlobalData.golden_balls = 0;
 		GlobalData.addGoldenBalls(120);
 		Assert.True(GlobalData.substractGoldenBalls(20, "test"));
-		GlobalData.loadGoldenBalls();
+		GlobalData.golden_balls = 0;	// the program ends
+		Run("splash", "wait 4");
 		Assert.Equal(100, GlobalData.golden_balls);
 		Assert.False(GlobalData.substractGoldenBalls(101, "test"));
 		PlayerPrefs.SetInt("GoldenBalls", 5000);
-		GlobalData.loadGoldenBalls();
+		PlayerPrefs.Save();
+		Run("splash", "wait 4");
 		Assert.Equal(0, GlobalData.golden_balls);
 	}
 

@@ -243,6 +243,22 @@ public class ScreensTests
 		Assert.Contains("scene: dayStadiumLevel", Run("extratime_purchase", "frames 5"));
 	}
 
+	// The missions screen lists the current missions with their progress; one skipped for golden balls is replaced.
+	[Fact]
+	public void MissionsScreenListsTheMissionsAndOneSkippedIsReplaced()
+	{
+		Fresh(5000);
+		Pantalla.SinMisionesPendientes();
+		string antes = Run("ViewMissions", "wait 3; dump");
+		Missions.Mission primera = Missions.misiones_actuales[0];
+		Assert.Contains("\"" + LocaleManager.getLiteral(primera.description) + "\"", antes);
+		Assert.Contains("\"left: 2\"", antes);
+		string o = Run("ViewMissions", "wait 3; click skip; frames 5; click YES; wait 3; dump");
+		Assert.Equal(4400, GlobalData.golden_balls);
+		Assert.NotEqual(primera.id, Missions.misiones_actuales[0].id);
+		Assert.Contains("\"" + LocaleManager.getLiteral(Missions.misiones_actuales[0].description) + "\"", o);
+	}
+
 	[Theory]
 	[InlineData("ViewMissions", "Missions")]
 	[InlineData("ViewLogros", "Achievements")]
