@@ -25,8 +25,7 @@ public class PlayerCustomization
 		string key = p.id + "_" + id_saved_game;
 		Texture2D kit;
 		if( regenerar || !equipaciones.TryGetValue( key, out kit ) ) {
-			GenEscuts gen = textgen != null ? textgen.GetComponent<GenEscuts>() : null;
-			kit = gen != null ? gen.getTextureColors( t.col_base, t.col_overlay, t.col_dorsal, t.shirt_type ) : new Texture2D( 256, 256 );
+			kit = textgen.GetComponent<GenEscuts>().getTextureColors( t.col_base, t.col_overlay, t.col_dorsal, t.shirt_type );
 			equipaciones[key] = kit;
 		}
 		foreach( Renderer r in jugador.GetComponentsInChildren<Renderer>() ) {

@@ -61,7 +61,7 @@ public class SavedCompetition
 	public int getCompetitionType(int idComp)
 	{
 		SavedGameCompetitions c = competitions.FirstOrDefault(s => s.id_competition == idComp);
-		return c == null ? 0 : c.competition.league_groups == 1 ? 1 : 2;
+		return c == null ? 0 : c.competition.league_groups == 1 ? 2 : 1;
 	}
 
 	public bool hasNationalLeague()

@@ -1,14 +1,18 @@
 /* Stand-in for the game's native match library "StrikerLogic" (called by Globals, CameraFreekick, ShootGUI,
    accelerometerController and NetSystem through DllImport): a match clock, both sides placed in the formation of
    their tactic, the controlled player moved by the stick, shots and passes that travel, goals, outs and statistics.
-   No AI. Unity units: goal lines at z = +-690, touchlines at x = +-450, posts at x = +-74, bar at y = 56.
+   The side not controlled plays by simple rules, no tactics AI: its nearest player goes for the ball, the holder runs
+   at the goal it attacks and shoots in range, speed and aim from the stats set and the difficulty given to init.
+   Keepers save a shot within reach as likely as their defence says; a tackle from behind is a foul and a free kick,
+   every second foul of a player a yellow card. A random generator seeded by init keeps a match repeatable.
+   Unity units: goal lines at z = +-690, touchlines at x = +-450, posts at x = +-74, bar at y = 56.
    The camera looks from the +x touchline: stick right is +z, stick down is +x. One updateState is one 1/30 s frame.
    C# bools arrive and leave as 4-byte ints. */
 #include <math.h>
 #include <stdlib.h>
 #include <string.h>
 
-enum { G_START = 0, G_PLAYING = 1, G_END = 2, G_FREEKICK = 4, G_THROWIN = 5, G_GOAL = 6, G_GOALKICK = 7, G_CORNER = 8, G_HALFTIME = 12 };
+enum { G_START = 0, G_PLAYING = 1, G_END = 2, G_FREEKICK = 4, G_THROWIN = 5, G_GOAL = 6, G_GOALKICK = 7, G_CORNER = 8, G_FAULT = 10, G_HALFTIME = 12, G_YELLOW = 14 };
 enum { STOPPED = 0, RUNNING = 1, SHOOTING = 3, CELEBRATION = 5, STOPPED_BALL = 9, RUNNING_BALL = 10, SORROW = 13 };
 #define DT (1.0f / 30)
 #define HALF_MS 2700000.0
@@ -24,14 +28,16 @@ static Man men[2][11];	/* 0..9 field players, 10 keeper */
 static Man refs[3];
 static float bx, by, bz, vx, vy, vz;
 static int own_t = -1, own_p, last_t, last_p, shooter = -1, passer = -1, flying, fire;
-static int state, ticks, tutTicks, half, two, tutorial, tut_state, freekick, claquetes, lastEvTeam, offCards, kickTeam;
+static int state, ticks, tutTicks, half, two, tutorial, tut_state, freekick, claquetes, lastEvTeam, offCards, kickTeam, card, lastYellow, held;
 static double clockMs, msPerTick;
 static int ctrl[2];
 static float inX[2], inY[2], moved[2];
-static int push[2], push2[2], lastPush[2], lastPush2[2], force[2];
-static int shots[2][10], gate[2][10], goalsP[2][10], passes[2][10], passOk[2][10], yellow[2][10], red[2][10], fireBoots[2][10];
+static int push[2], push2[2], lastPush[2], lastPush2[2];
+static float force[2], skill;
+static unsigned seed;
+static int shots[2][10], gate[2][10], goalsP[2][10], passes[2][10], passOk[2][10], yellow[2][10], red[2][10], fireBoots[2][10], faults[2][10];
 static int corners[2], outs[2], poss[2], goalsT[2];
-static float energy[2][10], speedStat[2][10], keeperDef[2], accel[2], fkIn[3], hands[6];
+static float energy[2][10], speedStat[2][10], shootStat[2][10], defStat[2][10], techStat[2][10], keeperDef[2], accel[2], fkIn[3], hands[6];
 static int gMin[MAXG], gTeam[MAXG], gPlayer[MAXG], nGoals;
 static int collision = -1, netType = -1;
 static float netData[4];
@@ -39,6 +45,8 @@ static float spot[2][10][2];
 
 static float dirOf(int t) { return ((half == 0) == (t == 0)) ? 1.0f : -1.0f; }	/* +1: this side attacks +z */
 static float clampf(float v, float a, float b) { return v < a ? a : v > b ? b : v; }
+static float rnd(void) { seed = seed * 1103515245u + 12345u; return (seed >> 8 & 0xffff) / 65536.0f; }
+static int ai(int t) { return t == 1 && !two; }
 
 /* the tactic resource: '#' comment lines, then one line per field player "rol x z", x across the pitch (-1..1),
    z from the own goal line (0) to halfway (1); missing players take a 4-4-2 */
@@ -67,7 +75,7 @@ static void baseSpot(int t, int p, float *x, float *z)
 
 static void give(int t, int p)
 {
-	own_t = t; own_p = p; last_t = t; last_p = p; flying = 0; fire = 0; vx = vy = vz = 0;
+	own_t = t; own_p = p; last_t = t; last_p = p; flying = 0; fire = 0; vx = vy = vz = 0; held = 0;
 	if (passer >= 0 && t == passer / 10) { passOk[t][passer % 10]++; }
 	passer = -1;
 	if (p < 10 && ctrl[t] != p && (t == 0 || two)) ctrl[t] = p;
@@ -76,7 +84,7 @@ static void give(int t, int p)
 static int nearest(int t, float x, float z)
 {
 	int best = 0, p; float d, bd = 1e9f;
-	for (p = 0; p < 10; p++) { d = hypotf(men[t][p].x - x, men[t][p].z - z); if (d < bd) { bd = d; best = p; } }
+	for (p = 0; p < 10; p++) { d = hypotf(men[t][p].x - x, men[t][p].z - z); if (d < bd && !red[t][p]) { bd = d; best = p; } }
 	return best;
 }
 
@@ -94,18 +102,49 @@ static void restart(int st, int t, float x, float z)
 	state = st; ticks = 0; shooter = -1;
 }
 
+/* a foul by t's player p: the other side's free kick there; each second foul of a player a yellow card, the second a red */
+static void foul(int t, int p)
+{
+	faults[t][p]++; lastEvTeam = t;
+	card = !offCards && faults[t][p] % 2 == 0;
+	if (card) { lastYellow = ++yellow[t][p]; if (lastYellow == 2) red[t][p]++; }
+	restart(G_FAULT, 1 - t, bx, bz);
+}
+
+/* t's player p takes the ball from its holder, once he has held it half a second: a foul when he comes from behind him,
+   running the way the holder faces */
+static void tackle(int t, int p)
+{
+	Man *h = &men[own_t][own_p], *m = &men[t][p];
+	if (held < 15) return;
+	if (h->dx * m->dx + h->dz * m->dz > 0) foul(t, p); else give(t, p);
+}
+
+/* turns m toward (x, z) and moves him up to step there; returns the distance he had to go */
+static float moveTo(Man *m, float x, float z, float step)
+{
+	float dx = x - m->x, dz = z - m->z, d = hypotf(dx, dz);
+	if (d > 0.01f) { m->dx = dx / d; m->dz = dz / d; }
+	if (d > step) { m->x += m->dx * step; m->z += m->dz * step; m->st = RUNNING; }
+	return d;
+}
+
+/* the controlled player's shot bar, from his shooting: ShootGUI fills it in twice this many seconds, as the force grows */
+static float cutOf(void) { return 1.3f - shootStat[0][ctrl[0]] / 165; }
+
 int init(unsigned char *tactic0, unsigned char *tactic1, int online, unsigned char *ip, int typeOfIA, int cameraType, int minutes, int typeOfControl, int twoPlayers, int tut)
 {
 	int t, p;
 	memset(shots, 0, sizeof shots); memset(gate, 0, sizeof gate); memset(goalsP, 0, sizeof goalsP);
 	memset(passes, 0, sizeof passes); memset(passOk, 0, sizeof passOk); memset(yellow, 0, sizeof yellow);
-	memset(red, 0, sizeof red); memset(fireBoots, 0, sizeof fireBoots);
+	memset(red, 0, sizeof red); memset(fireBoots, 0, sizeof fireBoots); memset(faults, 0, sizeof faults);
 	memset(corners, 0, sizeof corners); memset(outs, 0, sizeof outs); memset(poss, 0, sizeof poss); memset(goalsT, 0, sizeof goalsT);
-	for (t = 0; t < 2; t++) for (p = 0; p < 10; p++) { energy[t][p] = 99; speedStat[t][p] = 60; }
+	for (t = 0; t < 2; t++) for (p = 0; p < 10; p++) { energy[t][p] = 99; speedStat[t][p] = 60; shootStat[t][p] = defStat[t][p] = techStat[t][p] = 40; }
+	skill = (float[]){ 0.85f, 1.0f, 1.15f, 0.7f }[typeOfIA & 3];	/* easy, medium, hard, dumb */ seed = 1 + typeOfIA * 7919u + minutes; card = lastYellow = 0;
 	readTactic(0, tactic0); readTactic(1, tactic1);
 	if (minutes <= 0) minutes = 5;
 	msPerTick = 2 * HALF_MS / (minutes * 60.0 * 30.0);
-	clockMs = 0; half = 0; nGoals = 0; two = twoPlayers; tutorial = tut; tut_state = 0; tutTicks = 0; freekick = 0; offCards = 0;
+	clockMs = 0; half = 0; nGoals = 0; two = twoPlayers; tutorial = tut; tut_state = 0; tutTicks = 0; freekick = 0;
 	memset(moved, 0, sizeof moved); accel[0] = accel[1] = 0; collision = netType = -1;
 	kickTeam = 0; ctrl[0] = ctrl[1] = 9;
 	restart(G_START, 0, 0, 0);
@@ -139,7 +178,7 @@ static void control(int t)
 	int has = own_t == t && own_p == ctrl[t];
 	m->st = has ? (len > 0.05f ? RUNNING_BALL : STOPPED_BALL) : (len > 0.05f ? RUNNING : STOPPED);
 	if (has) {
-		if (push[t]) { force[t] += 4; if (force[t] > 100) force[t] = 100; }
+		if (push[t]) { force[t] += 100 / (60 * cutOf()); if (force[t] > 100) force[t] = 100; }
 		if (lastPush[t] && !push[t]) {	/* shot at the goal attacked, aimed sideways by the stick and the tilt */
 			float f = force[t];
 			kick(clampf(ix * 90 + accel[0] * 40, -120, 120), dirOf(t) * (LINE + 30), 380 + f * 4, f * f * 0.015f, 1);
@@ -155,7 +194,7 @@ static void control(int t)
 			kick(men[t][best].x, men[t][best].z, 150 + d * 1.2f, d > 300 ? 60 : 0, 0);
 			if (tutorial && (tut_state == 1 || tut_state == 2 || tut_state == 4 || tut_state == 6)) tut_state++;
 		}
-	} else if (own_t == 1 - t && hypotf(bx - m->x, bz - m->z) < 14) give(t, ctrl[t]);	/* tackle on contact */
+	} else if (own_t == 1 - t && hypotf(bx - m->x, bz - m->z) < 14) tackle(t, ctrl[t]);	/* tackle on contact */
 	if (!push[t]) force[t] = 0;
 	lastPush[t] = push[t]; lastPush2[t] = push2[t];
 	if (tutorial && (tut_state == 0 || tut_state == 3) && moved[t] > 150) { tut_state++; moved[t] = 0; }
@@ -168,7 +207,7 @@ static void scored(int t)
 	if (nGoals < MAXG) { gMin[nGoals] = (int)(clockMs / 1000); gTeam[nGoals] = t; gPlayer[nGoals] = last_t == t ? p : -p; nGoals++; }
 	if (last_t == t) goalsP[t][p]++;
 	goalsT[t]++; lastEvTeam = t;
-	netType = (bz > 0 ? 1 : 5); netData[0] = bx; netData[1] = by; netData[2] = bz; netData[3] = hypotf(vx, vz) / 20;
+	netType = (bz > 0 ? 5 : 1); netData[0] = bx; netData[1] = by; netData[2] = bz; netData[3] = hypotf(vx, vz) / 20;	/* 5: porteria_01's net, at +z */
 	collision = 2; state = G_GOAL; ticks = 0; kickTeam = 1 - t; flying = 0; vx = vy = vz = 0;
 }
 
@@ -176,7 +215,7 @@ static void ball(void)
 {
 	if (own_t >= 0) {
 		Man *m = &men[own_t][own_p];
-		bx = m->x + m->dx * 6; bz = m->z + m->dz * 6; by = 0; poss[own_t]++;
+		bx = m->x + m->dx * 6; bz = m->z + m->dz * 6; by = 0; poss[own_t]++; held++;
 		return;
 	}
 	float oz = bz;
@@ -184,8 +223,14 @@ static void ball(void)
 	if (by > 0 || vy > 0) vy -= GRAV * DT;
 	if (by < 0) { by = 0; if (vy < -20) { vy = -vy * 0.5f; collision = 4; } else vy = 0; }
 	if (by == 0) { vx *= 0.99f; vz *= 0.99f; }
+	int t = bz > 0 ? (dirOf(0) > 0 ? 0 : 1) : (dirOf(0) > 0 ? 1 : 0);	/* side attacking this end */
+	if (fabsf(bz) > LINE - 10 && fabsf(oz) <= LINE - 10 && fabsf(bx - men[1 - t][10].x) < 45 && by < BAR && rnd() * 200 < keeperDef[1 - t]) {
+		if (shooter >= 0 && shooter / 10 == t) gate[t][shooter % 10]++;	/* in the keeper's reach: held, or pushed out for a corner */
+		if (rnd() < 0.5f) restart(G_GOALKICK, 1 - t, 0, (bz > 0 ? 1 : -1) * (LINE - 60));
+		else { corners[t]++; restart(G_CORNER, t, bx > 0 ? SIDE - 5 : 5 - SIDE, (bz > 0 ? 1 : -1) * (LINE - 5)); }
+		return;
+	}
 	if (fabsf(bz) > LINE && fabsf(oz) <= LINE) {
-		int t = bz > 0 ? (dirOf(0) > 0 ? 0 : 1) : (dirOf(0) > 0 ? 1 : 0);	/* side attacking this end */
 		float ax = fabsf(bx);
 		if ((ax >= POST && ax < POST + 5 && by < BAR + 5) || (ax < POST && by >= BAR && by < BAR + 5)) {
 			vz = -vz * 0.6f; bz = oz; collision = 0;	/* post or bar */
@@ -201,9 +246,22 @@ static void ball(void)
 	if (by < 20 && hypotf(vx, vz) < 300) {	/* a player at the ball takes it; the team that just kicked it waits a moment */
 		int t, p;
 		for (t = 0; t < 2; t++) for (p = 0; p < 10; p++)
-			if (hypotf(men[t][p].x - bx, men[t][p].z - bz) < 10 && (ticks > 8 || t != last_t)) { give(t, p); return; }
+			if (hypotf(men[t][p].x - bx, men[t][p].z - bz) < 10 && (ticks > 8 || t != last_t) && !red[t][p]) { give(t, p); return; }
 	}
 	if (hypotf(vx, vz) < 5) { flying = 0; fire = 0; }
+}
+
+/* the holder of a side the library plays runs at the goal it attacks and shoots in range, aim and power from his stats */
+static void attack(int t, int p)
+{
+	Man *m = &men[t][p];
+	float gz = dirOf(t) * LINE, sh = shootStat[t][p];
+	if (hypotf(m->x, gz - m->z) < (120 + sh * 2) * skill) {
+		kick(clampf((rnd() * 2 - 1) * (POST + (120 - sh) / skill), -SIDE, SIDE), gz + dirOf(t) * 30, 380 + sh * 4, 30 + rnd() * (40 + (100 - sh) / skill), 1);
+		return;
+	}
+	moveTo(m, m->x * 0.9f, gz, (70 + speedStat[t][p]) * skill * DT);
+	m->st = RUNNING_BALL;
 }
 
 static void others(void)
@@ -213,13 +271,17 @@ static void others(void)
 		for (p = 0; p < 10; p++) {
 			Man *m = &men[t][p];
 			if ((t == 0 || two) && p == ctrl[t]) continue;
-			if (own_t == t && own_p == p) { m->st = STOPPED_BALL; continue; }
-			float x, z; baseSpot(t, p, &x, &z);
-			x = clampf(x + bx * 0.3f, -SIDE, SIDE); z = clampf(z + bz * 0.5f, -LINE, LINE);
-			float dx = x - m->x, dz = z - m->z, d = hypotf(dx, dz), step = (60 + speedStat[t][p]) * DT;
+			if (red[t][p]) { m->x = SIDE + 30; m->st = STOPPED; continue; }	/* sent off */
 			if (m->st == SHOOTING && ticks < 10) continue;
-			if (d > step) { m->x += dx / d * step; m->z += dz / d * step; m->dx = dx / d; m->dz = dz / d; m->st = RUNNING; }
-			else { m->st = STOPPED; m->dx = bx - m->x; m->dz = bz - m->z; }
+			if (own_t == t && own_p == p) { if (ai(t)) attack(t, p); else m->st = STOPPED_BALL; continue; }
+			if (own_t == 1 - t && state == G_PLAYING && hypotf(bx - m->x, bz - m->z) < 12 && rnd() < (0.1f + defStat[t][p] / 400) * (ai(t) ? skill : 1)) {
+				tackle(t, p);	/* at the holder, tackles now and then */
+				continue;
+			}
+			float x, z, step = (60 + speedStat[t][p]) * DT; baseSpot(t, p, &x, &z);
+			x = clampf(x + bx * 0.3f, -SIDE, SIDE); z = clampf(z + bz * 0.5f, -LINE, LINE);
+			if (ai(t) && p == ctrl[t] && state == G_PLAYING) moveTo(m, bx, bz, (90 + speedStat[t][p]) * skill * DT);	/* goes for the ball */
+			else if (moveTo(m, x, z, step) <= step) { moveTo(m, bx, bz, 1e9f); m->st = STOPPED; }	/* at his spot, faces the ball */
 		}
 		men[t][10].x = clampf(bx * 0.1f, -30, 30); men[t][10].dx = 0; men[t][10].dz = dirOf(t);
 		men[t][10].z = -dirOf(t) * (LINE - 10);
@@ -240,7 +302,11 @@ void updateState(void)
 	int t;
 	ticks++;
 	switch (state) {
-	case G_HALFTIME: case G_END: case G_FREEKICK: return;
+	case G_HALFTIME: case G_END: return;
+	case G_FREEKICK: if (!freekick && ticks > 30) { state = G_PLAYING; ticks = 0; } return;	/* the library's side takes it */
+	case G_FAULT: case G_YELLOW:	/* the foul, its card if any, then the free kick */
+		if (ticks > 30) { state = card ? G_YELLOW : G_FREEKICK; ticks = card = 0; freekick = state == G_FREEKICK && own_t == 0; }
+		return;
 	case G_GOAL:
 		if (ticks == 1) celebrate(1 - kickTeam);
 		if (ticks > 90) { restart(G_START, kickTeam, 0, 0); claquetes = 1; }
@@ -255,7 +321,7 @@ void updateState(void)
 	for (t = 0; t < 2; t++) {
 		if (own_t != t || (!two && t == 1)) {	/* the mate nearest the ball takes control */
 			int n = nearest(t, bx, bz);
-			if (hypotf(men[t][n].x - bx, men[t][n].z - bz) + 20 < hypotf(men[t][ctrl[t]].x - bx, men[t][ctrl[t]].z - bz)) ctrl[t] = n;
+			if (hypotf(men[t][n].x - bx, men[t][n].z - bz) + 20 < hypotf(men[t][ctrl[t]].x - bx, men[t][ctrl[t]].z - bz) || red[t][ctrl[t]]) ctrl[t] = n;
 		}
 		if (t == 0 || two) control(t);
 	}
@@ -299,10 +365,10 @@ int getMatchTime(void) { return (int)clockMs; }
 void setMatchTime(int min) { clockMs = min * 60000.0; }
 void setSecondPart(void) { half = 1; clockMs = HALF_MS; restart(G_START, 1, 0, 0); }
 void release(int timeWait) { if (state == G_HALFTIME) { half = 1; restart(G_START, 1, 0, 0); claquetes = 1; } }
-void closeLibrary(int online) { state = G_END; freekick = 0; }
+void closeLibrary(int online) { state = G_END; freekick = 0; offCards = 0; }	/* the tutorial turns cards off before init */
 int getLocalGoals(void) { return goalsT[0]; }
 int getVisitorGoals(void) { return goalsT[1]; }
-int getForceStatus(void) { return force[0]; }
+int getForceStatus(void) { return (int)force[0]; }
 int collisionType(void) { int c = collision; collision = -1; return c; }
 int setKeepersHandPosition(float x0, float y0, float z0, float x1, float y1, float z1, int c0, int c1)
 {
@@ -314,7 +380,7 @@ void setKeeperDefense(int t, float d) { keeperDef[t & 1] = d; }
 void setStatsPlayer(int t, int p, float speed, float shoot, float defense, float technic, float stamina, float en)
 {
 	if (p < 0 || p > 9) return;
-	speedStat[t & 1][p] = speed; energy[t & 1][p] = en > 0 ? en : 99;
+	speedStat[t & 1][p] = speed; shootStat[t & 1][p] = shoot; defStat[t & 1][p] = defense; techStat[t & 1][p] = technic; energy[t & 1][p] = en > 0 ? en : 99;
 }
 #define OK(t, p) ((t) >= 0 && (t) < 2 && (p) >= 0 && (p) < 10)
 float getEnergy(int t, int p) { return OK(t, p) ? energy[t][p] : 99; }
@@ -323,7 +389,7 @@ int getTotalShotsToGate(int t, int p) { return OK(t, p) ? gate[t][p] : 0; }
 int getGoalsPlayer(int t, int p) { return OK(t, p) ? goalsP[t][p] : 0; }
 int getRedCards(int t, int p) { return OK(t, p) ? red[t][p] : 0; }
 int getYellowCards(int t, int p) { return OK(t, p) ? yellow[t][p] : 0; }
-int getFaults(int t, int p) { return 0; }
+int getFaults(int t, int p) { return OK(t, p) ? faults[t][p] : 0; }
 int getCorners(int t) { return corners[t & 1]; }
 int getOutsides(int t) { return outs[t & 1]; }
 int getTotalPasses(int t, int p) { return OK(t, p) ? passes[t][p] : 0; }
@@ -362,7 +428,7 @@ int getIdPlayerControlled(int t) { return ctrl[t & 1]; }
 int getPlayerControlledAction(void) { return men[0][ctrl[0]].st; }
 int getKeeperAction(void) { return men[0][10].st; }
 int getIDTeamLastEvent(void) { return lastEvTeam; }
-int getLastNumberYellowCards(void) { return 0; }
+int getLastNumberYellowCards(void) { return lastYellow; }
 int fireBall(void) { return flying && fire; }
 int trailBall(void) { return flying; }
 int anyOneControllingBall(void) { return own_t >= 0; }
@@ -370,8 +436,8 @@ int getCurrentTutorialState(void) { return tutorial ? tut_state : -1; }
 int getClaquetes(void) { int c = claquetes; claquetes = 0; return c; }
 float getBallDestinationX(void) { return own_t >= 0 ? bx : bx + vx; }
 float getBallDestinationZ(void) { return own_t >= 0 ? bz : bz + vz; }
-float getCutProportion(void) { return (own_t == 0 && push[0]) ? 1.0f : -1.0f; }
-float getCutProportionFloor(void) { return 0.4f; }
+float getCutProportion(void) { return (own_t == 0 && push[0]) ? cutOf() : -1.0f; }
+float getCutProportionFloor(void) { return cutOf() * (0.6f - techStat[0][ctrl[0]] / 500); }
 int getNetTouchPos(float *data)
 {
 	int t = netType;

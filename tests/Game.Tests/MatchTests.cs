@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -31,44 +32,76 @@ public class MatchTests
 	}
 
 	// The fixture set up by the competition menu's Next; the host loads the stadium the missing preview screen names.
-	// One goal from the kick-off, the ball won back with the stick and a second goal, full time, the stats, the end.
+	// On hard, the user leaves the stick, only shooting and taking free kicks: the other side wins the ball, attacks and
+	// scores, a keeper saves; at full time the stats show both sides' shots, the end records the loss and the standings show it.
 	[Fact]
 	public void StadiumMatchFromTheCompetitionMenuToTheEnd()
 	{
 		NuevaPartida();
 		GlobalData.TestMode = true;
-		string palo = string.Concat(Enumerable.Repeat("swipe 230 490 380 490; ", 4));	// stick to the right
-		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + Tiro + "wait 8; click 640 360; frames 40; "
-			+ palo + Tiro + "wait 3; dump; wait 8; click 640 360; wait 35; click boto_next; wait 32.5; dump; wait 8; click boto_next; frames 5");
+		GlobalData.currentcompetition.dificulty = 2;	// hard
+		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + Tiro
+			+ string.Concat(Enumerable.Repeat("wait 5; " + Tiro + "swipe 640 600 640 300; dump; click boto_next; ", 30)) + "load competition_menu; wait 8; click STANDINGS; frames 10; dump");
 		GlobalData.TestMode = false;
+		GlobalData.Difficult = "EASY";
+		Team local = GlobalData.team1, visitante = GlobalData.team2;
 		int fin = o.IndexOf("scene: match_competition_end");
 		Assert.True(fin > o.IndexOf("scene: sma_dayStadiumLevel"), o);
-		Assert.Contains("\"2\"", o.Substring(0, fin));
-		Assert.Contains("\"90\"", o.Substring(0, fin));
-		Assert.Equal(2, GlobalData.goals_1);
-		Assert.Equal(0, GlobalData.goals_2);
-		Assert.Equal(2, GlobalData.team1.goals);
-		Assert.Equal(2, GlobalData.team1.totalShots);
-		Assert.Equal(2, GlobalData.team1.gateShots);
-		Assert.Equal(2, GlobalData.stats_goals_teams.Length);
+		Assert.DoesNotContain("exception", o);
+		Assert.True(GlobalData.goals_2 > GlobalData.goals_1, GlobalData.goals_1 + "-" + GlobalData.goals_2);
+		Assert.True(local.totalShots > 0 && visitante.totalShots > 0);
+		Assert.True(local.gateShots + visitante.gateShots > local.goals + visitante.goals);	// saved
+		Assert.Contains("\"" + local.gateShots + "/" + local.totalShots + "\"", o.Substring(0, fin));
+		Assert.Contains("\"" + visitante.gateShots + "/" + visitante.totalShots + "\"", o.Substring(0, fin));
+		string y = Regex.Matches(o.Substring(fin), "label \\[\\d+,(\\d+),\\d+,\\d+\\] \"" + local.name + "\"").Last().Groups[1].Value;	// its row in the table
+		string fila = string.Join(" ", Regex.Matches(o.Substring(fin), "label \\[\\d+," + y + ",\\d+,\\d+\\] \"([^\"]*)\"").Select(m => m.Groups[1].Value));
+		Assert.EndsWith(local.name + " 0 1 0 0 1 " + GlobalData.goals_1 + " " + GlobalData.goals_2, fila);	// PTS GP W D L GF GA
 	}
 
-	// A career match that starts with the user's free kick: a swipe on the free-kick camera scores.
+	// From the kick-off the user turns his back on the other side's nearest player, who takes the ball from behind: a foul,
+	// the user's free kick (swiped); the same player's second foul is a yellow card. The pause screen's stats show them.
 	[Fact]
-	public void FreeKickTakenWithASwipe()
+	public void FoulFromBehindGivesAFreeKickAndTheSecondAYellowCard()
 	{
 		NuevaPartida();
-		GlobalData.state = GameState.CAREER;
-		CareerConfig.part = 2;	// second half from minute 45, starting with the user's free kick 500 ahead, 80 aside
-		CareerConfig.minutePart = 45;
-		CareerConfig.eventType = 1;
-		CareerConfig.teamDidEvent = 0;
-		CareerConfig.xPosStrikerCoordinates = 500;
-		CareerConfig.zPosStrikerCoordinates = 80;
-		string o = Host.Runner.Run("dayStadiumLevel", "frames 10; dump; swipe 640 600 640 300; wait 2");
-		GlobalData.state = GameState.COMPETITION;
-		Assert.Contains("flecha4", o);	// the swipe hint over the ball
-		Assert.Equal(1, GlobalData.goals_1 - CareerConfig.goals_offset_1);
+		GlobalData.TestMode = true;
+		string vuelta = "swipe 230 490 80 490; swipe 230 490 80 490; wait 1; dump; swipe 640 600 640 300; wait 2; dump; ";	// stick left, the free kick
+		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + string.Concat(Enumerable.Repeat(vuelta, 10)) + "key Escape; frames 5; dump");
+		GlobalData.TestMode = false;
+		Assert.Contains("flecha4", o);	// the free kick's swipe hint
+		Assert.True(GlobalData.team2.faults >= 2, "faults " + GlobalData.team2.faults);
+		Assert.Equal(1, GlobalData.team2.yellowCards);
+		string stats = o.Substring(o.LastIndexOf("\"Faults\""));	// the visitors' column: faults, then yellow cards
+		Assert.Matches("\\[(\\d+),\\d+,\\d+,\\d+\\] \"" + GlobalData.team2.faults + "\"\n[^\n]*\\[\\1,\\d+,\\d+,\\d+\\] \"1\"", stats);
+	}
+
+	// A career match that starts with the user's free kick, 500 ahead and 80 aside: the swipe ends on the top corner
+	// (a goal there, out of the keeper's reach) or wide of the post, on the stand (no goal, the ball reaches the line wide).
+	[Fact]
+	public void FreeKickGoesWhereItIsSwiped()
+	{
+		foreach (var (x, goles) in new[] { (-62f, 1), (240f, 0) })
+		{
+			NuevaPartida();
+			GlobalData.state = GameState.CAREER;
+			CareerConfig.part = 2;	// second half from minute 45: the user attacks the goal at -z
+			CareerConfig.minutePart = 45;
+			CareerConfig.eventType = 1;
+			CareerConfig.teamDidEvent = 0;
+			CareerConfig.xPosStrikerCoordinates = 500;
+			CareerConfig.zPosStrikerCoordinates = 80;
+			string o = Host.Runner.Run("dayStadiumLevel", "frames 10; dump");
+			Vector3 fin = GameObject.Find("FreeKickCamera").camera.WorldToScreenPoint(new Vector3(x, 50, -690));
+			EngineHost.Swipe(640, 600, fin.x, Screen.height - fin.y);
+			Transform b = GameObject.Find("CompleteBall").transform;
+			Vector3 cruce = b.position;	// where it comes nearest the goal line
+			for (int i = 0; i < 60; i++) { EngineHost.Frame(); if (b.position.z < cruce.z) cruce = b.position; }
+			GlobalData.state = GameState.COMPETITION;
+			Assert.Contains("flecha4", o);	// the swipe hint over the ball
+			Assert.Equal(goles, GlobalData.goals_1 - CareerConfig.goals_offset_1);
+			if (goles == 1) Assert.True(cruce.x < -50 && cruce.x > -74 && cruce.y > 35 && cruce.y < 56, "in at " + cruce);
+			else Assert.True(cruce.x > 150 && cruce.x < 300 && cruce.y > 10, "out at " + cruce);
+		}
 	}
 
 	// Five rounds: the user shoots high in the middle and dives left as keeper; the board fills, a winner, EndMatch once.

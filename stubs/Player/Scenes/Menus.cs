@@ -96,6 +96,7 @@ namespace Host
 			LastCompetition();
 			GlobalData.state = GlobalData.currentcompetition != null ? GameState.WORLDCUP_FINISHED : GameState.CHAMPIONS;
 			Champions c = Screen<Champions>("Champions");
+			c.textgen = Tools.Generador();
 			c.gameObject.AddComponent<AudioSource>();
 			for (int i = 0; i < 11; i++) {
 				GameObject p = new GameObject(i == 0 ? "gk" : "player " + i);

@@ -47,6 +47,7 @@ namespace Host
 			b.isTrigger = true;
 			return g.AddComponent<T>();
 		}
+		static void Solid(string name, Vector3 at, Vector3 size) => Obj(name, null, at.x, at.y, at.z).AddComponent<BoxCollider>().size = size;
 
 		// A player, keeper or referee model as AnimationController and personalizer find it.
 		static GameObject Model(string name, bool keeper, bool referee, GameObject ball)
@@ -126,6 +127,7 @@ namespace Host
 			g.drawn_match = Tex("drawn_match");
 			g.joystickBorder = Tex("joystick_border");
 			g.arrowGUITextRight = Tex("arrow_gui");
+			g.textgen = Tools.Generador();
 			foreach (string n in new[] { "00", "01", "10", "11" })
 			{
 				GameObject rc = Obj("cameraRepeat" + n, null, n[0] == '0' ? 150 : -150, 60, n[1] == '0' ? 500 : -500);
@@ -156,6 +158,13 @@ namespace Host
 				p.AddComponent<soundGoal>();
 				Trigger<soundCasiGoal>(Obj("casi_gol", p), new Vector3(320, 90, 30));
 				if (i == 1) p.AddComponent<NetSystem>();
+			}
+			// The ground and the stands, where CameraFreekick's raycast finds the end of a swipe that misses the goal.
+			Solid("ground", new Vector3(0, -6, 0), new Vector3(1400, 10, 1900));
+			foreach (float s in new[] { 1f, -1f })
+			{
+				Solid("grada_fons", new Vector3(0, 0, s * 820), new Vector3(1400, 400, 40));
+				Solid("grada_lateral", new Vector3(s * 600, 0, 0), new Vector3(40, 400, 1900));
 			}
 			Obj("TouchShootTutorial").AddComponent<TouchShootTutorial>();
 			Gui<MatchPauseStats>("pause_menu");
@@ -194,6 +203,7 @@ namespace Host
 			c.goal = Shown("goal");
 			c.ball = ball;
 			c.portero = keeper;
+			c.textgen = Tools.Generador();
 			c.you_win = Tex("you_win");
 			c.you_lose = Tex("you_lose");
 			Obj("guiPenalty").AddComponent<guiPenalty>();

@@ -16,7 +16,7 @@ namespace Host
 		static T Screen<T>(string name) where T : Component => Scenes.Screen<T>(Obj(name));
 
 		// The crest/kit generator: a camera over three coloured planes, the middle one showing the pattern of the shirt type.
-		static GameObject Generador()
+		internal static GameObject Generador()
 		{
 			GameObject g = Obj("generador");
 			g.AddComponent<UnityEngine.Camera>().targetTexture = new RenderTexture(256, 256, 24);
