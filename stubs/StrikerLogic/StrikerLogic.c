@@ -108,7 +108,8 @@ static void foul(int t, int p)
 	faults[t][p]++; lastEvTeam = t;
 	card = !offCards && faults[t][p] % 2 == 0;
 	if (card) { lastYellow = ++yellow[t][p]; if (lastYellow == 2) red[t][p]++; }
-	restart(G_FAULT, 1 - t, bx, bz);
+	/* there, on the pitch and clear of the fouled side's own goal (the free-kick camera would stand behind its net) */
+	restart(G_FAULT, 1 - t, clampf(bx, 5 - SIDE, SIDE - 5), dirOf(1 - t) * clampf(bz * dirOf(1 - t), 150 - LINE, LINE - 10));
 }
 
 /* t's player p takes the ball from its holder, once he has held it half a second: a foul when he comes from behind him,
@@ -224,7 +225,7 @@ static void ball(void)
 	if (by < 0) { by = 0; if (vy < -20) { vy = -vy * 0.5f; collision = 4; } else vy = 0; }
 	if (by == 0) { vx *= 0.99f; vz *= 0.99f; }
 	int t = bz > 0 ? (dirOf(0) > 0 ? 0 : 1) : (dirOf(0) > 0 ? 1 : 0);	/* side attacking this end */
-	if (fabsf(bz) > LINE - 10 && fabsf(oz) <= LINE - 10 && fabsf(bx - men[1 - t][10].x) < 45 && by < BAR && rnd() * 200 < keeperDef[1 - t]) {
+	if (fabsf(bz) > LINE - 10 && fabsf(oz) <= LINE - 10 && fabsf(bx - men[1 - t][10].x) < 45 && by < BAR && rnd() * 170 < keeperDef[1 - t]) {
 		if (shooter >= 0 && shooter / 10 == t) gate[t][shooter % 10]++;	/* in the keeper's reach: held, or pushed out for a corner */
 		if (rnd() < 0.5f) restart(G_GOALKICK, 1 - t, 0, (bz > 0 ? 1 : -1) * (LINE - 60));
 		else { corners[t]++; restart(G_CORNER, t, bx > 0 ? SIDE - 5 : 5 - SIDE, (bz > 0 ? 1 : -1) * (LINE - 5)); }
@@ -257,7 +258,7 @@ static void attack(int t, int p)
 	Man *m = &men[t][p];
 	float gz = dirOf(t) * LINE, sh = shootStat[t][p];
 	if (hypotf(m->x, gz - m->z) < (120 + sh * 2) * skill) {
-		kick(clampf((rnd() * 2 - 1) * (POST + (120 - sh) / skill), -SIDE, SIDE), gz + dirOf(t) * 30, 380 + sh * 4, 30 + rnd() * (40 + (100 - sh) / skill), 1);
+		kick(clampf((rnd() * 2 - 1) * (POST * 1.2f + (120 - sh) * 1.5f / skill), -SIDE, SIDE), gz + dirOf(t) * 30, 380 + sh * 4, 30 + rnd() * (40 + (100 - sh) / skill), 1);
 		return;
 	}
 	moveTo(m, m->x * 0.9f, gz, (70 + speedStat[t][p]) * skill * DT);

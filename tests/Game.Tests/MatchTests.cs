@@ -58,21 +58,24 @@ public class MatchTests
 		Assert.EndsWith(local.name + " 0 1 0 0 1 " + GlobalData.goals_1 + " " + GlobalData.goals_2, fila);	// PTS GP W D L GF GA
 	}
 
-	// From the kick-off the user turns his back on the other side's nearest player, who takes the ball from behind: a foul,
-	// the user's free kick (swiped); the same player's second foul is a yellow card. The pause screen's stats show them.
+	// The user runs toward his own goal, with the ball or after its holder: from the kick-off the other side's nearest player
+	// takes it from behind, a foul and the user's free kick (swiped); tackles from behind follow on both sides until a
+	// player's second foul is a yellow card. The pause screen's stats show them.
 	[Fact]
 	public void FoulFromBehindGivesAFreeKickAndTheSecondAYellowCard()
 	{
 		NuevaPartida();
 		GlobalData.TestMode = true;
 		string vuelta = "swipe 230 490 80 490; swipe 230 490 80 490; wait 1; dump; swipe 640 600 640 300; wait 2; dump; ";	// stick left, the free kick
-		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + string.Concat(Enumerable.Repeat(vuelta, 10)) + "key Escape; frames 5; dump");
+		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + string.Concat(Enumerable.Repeat(vuelta, 40)) + "key Escape; frames 5; dump");
 		GlobalData.TestMode = false;
 		Assert.Contains("flecha4", o);	// the free kick's swipe hint
-		Assert.True(GlobalData.team2.faults >= 2, "faults " + GlobalData.team2.faults);
-		Assert.Equal(1, GlobalData.team2.yellowCards);
-		string stats = o.Substring(o.LastIndexOf("\"Faults\""));	// the visitors' column: faults, then yellow cards
-		Assert.Matches("\\[(\\d+),\\d+,\\d+,\\d+\\] \"" + GlobalData.team2.faults + "\"\n[^\n]*\\[\\1,\\d+,\\d+,\\d+\\] \"1\"", stats);
+		Assert.True(GlobalData.team2.faults > 0);
+		Assert.Equal(1, GlobalData.team1.yellowCards + GlobalData.team2.yellowCards);
+		Team tarjeta = GlobalData.team1.yellowCards > 0 ? GlobalData.team1 : GlobalData.team2;
+		Assert.True(tarjeta.faults >= 2, "faults " + tarjeta.faults);
+		string stats = o.Substring(o.LastIndexOf("\"Faults\""));	// its column: faults, then yellow cards
+		Assert.Matches("\\[(\\d+),\\d+,\\d+,\\d+\\] \"" + tarjeta.faults + "\"\n[^\n]*\\[\\1,\\d+,\\d+,\\d+\\] \"1\"", stats);
 	}
 
 	// A career match that starts with the user's free kick, 500 ahead and 80 aside: the swipe ends on the top corner

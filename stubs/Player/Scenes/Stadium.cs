@@ -159,12 +159,13 @@ namespace Host
 				Trigger<soundCasiGoal>(Obj("casi_gol", p), new Vector3(320, 90, 30));
 				if (i == 1) p.AddComponent<NetSystem>();
 			}
-			// The ground and the stands, where CameraFreekick's raycast finds the end of a swipe that misses the goal.
-			Solid("ground", new Vector3(0, -6, 0), new Vector3(1400, 10, 1900));
+			// The ground and the stands, behind where the free-kick camera can stand: CameraFreekick's raycast finds there the end
+			// of a swipe that misses the goal.
+			Solid("ground", new Vector3(0, -6, 0), new Vector3(1600, 10, 1900));
 			foreach (float s in new[] { 1f, -1f })
 			{
-				Solid("grada_fons", new Vector3(0, 0, s * 820), new Vector3(1400, 400, 40));
-				Solid("grada_lateral", new Vector3(s * 600, 0, 0), new Vector3(40, 400, 1900));
+				Solid("grada_fons", new Vector3(0, 0, s * 900), new Vector3(1600, 400, 40));
+				Solid("grada_lateral", new Vector3(s * 700, 0, 0), new Vector3(40, 400, 1900));
 			}
 			Obj("TouchShootTutorial").AddComponent<TouchShootTutorial>();
 			Gui<MatchPauseStats>("pause_menu");
