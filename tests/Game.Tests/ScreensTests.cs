@@ -17,6 +17,7 @@ public class ScreensTests
 		GlobalData.golden_balls = 0;
 		GlobalData.addGoldenBalls(balones);
 		Missions.initMisiones();
+		Pantalla.SinMisionesPendientes();
 		return db;
 	}
 
@@ -55,20 +56,24 @@ public class ScreensTests
 		Assert.Contains("scene: career_level_2", o);
 	}
 
-	// A career level's match (the level's scene, not in this code, sets the state and its CareerConfig): the free kick
-	// scored, a win with no cards passes the level by the game's own check.
+	// A career level's match (the level's scene, not in this code, sets the state and its CareerConfig): the last minute,
+	// the free kick swiped into the top corner, the replay skipped, free kicks taken; a win with no cards passes the level.
 	[Fact]
 	public void CareerMatchPassesTheLevelByItsCondition()
 	{
-		Fresh();
+		SqliteDatabase db = Fresh();
+		GlobalData.team1 = Team.loadTeam(db, 1);	// the level's sides and difficulty
+		GlobalData.team2 = Team.loadTeam(db, 2);
+		GlobalData.Difficult = "EASY";
 		try {
 			string o = Run("career_levels", "frames 10; click boto_next; frames 40; set GlobalData.state CAREER; set CareerConfig.career_success_condition NoCards; set CareerConfig.goals_offset_2 0; "
-				+ "load dayStadiumLevel; frames 10; swipe 640 600 640 300; wait 200; click boto_next; wait 5");
+				+ "set CareerConfig.minutePart 89; load dayStadiumLevel; frames 10; swipe 640 600 749 275; wait 8; click 640 360; " + string.Concat(Enumerable.Repeat("wait 3; swipe 640 600 640 300; ", 4)) + "wait 10; click boto_next; wait 5");
 			Assert.Contains("scene: career_level_1", o);
 			Assert.Contains("scene: summary_match", o);
 			Assert.Equal(1, PlayerPrefs.GetInt("career_level_1", 0));
 		} finally {
 			CareerConfig.goals_offset_2 = 1;
+			CareerConfig.minutePart = 45;
 		}
 	}
 
@@ -248,12 +253,11 @@ public class ScreensTests
 	public void MissionsScreenListsTheMissionsAndOneSkippedIsReplaced()
 	{
 		Fresh(5000);
-		Pantalla.SinMisionesPendientes();
 		string antes = Run("ViewMissions", "wait 3; dump");
 		Missions.Mission primera = Missions.misiones_actuales[0];
 		Assert.Contains("\"" + LocaleManager.getLiteral(primera.description) + "\"", antes);
 		Assert.Contains("\"left: 2\"", antes);
-		string o = Run("ViewMissions", "wait 3; click skip; frames 5; click YES; wait 3; dump");
+		string o = Run("ViewMissions", "wait 3; click skip; frames 5; click YES; wait 3; dump; wait 3");	// the panel ends its animation
 		Assert.Equal(4400, GlobalData.golden_balls);
 		Assert.NotEqual(primera.id, Missions.misiones_actuales[0].id);
 		Assert.Contains("\"" + LocaleManager.getLiteral(Missions.misiones_actuales[0].description) + "\"", o);

@@ -17,13 +17,16 @@ static class Datos
 }
 
 // What a screen opened straight from the host would otherwise inherit from an earlier test's match:
-// the finished missions and their panel over the screen (a scene jump in the game hides the panel).
+// the finished missions and their panel over the screen, or mid-animation (a scene jump in the game hides the panel).
 static class Pantalla
 {
 	public static void SinMisionesPendientes()
 	{
 		Missions.misiones_cumplidas.Clear();
-		object menu = typeof(DefaultGUI).GetField("mission_menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-		if (menu != null) ((DefaultGUI.GUIMenuMission)menu).show = false;
+		System.Reflection.FieldInfo f = typeof(DefaultGUI).GetField("mission_menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		if (f.GetValue(null) == null) return;
+		DefaultGUI.GUIMenuMission menu = new DefaultGUI.GUIMenuMission();	// as the game's first screen makes it
+		menu.init();
+		f.SetValue(null, menu);
 	}
 }
