@@ -14,8 +14,8 @@ public enum GameState
 
 public enum CompetitionState
 {
-	Menu, COMPETITON_MENU = Menu, STANDINGS, default_state = STANDINGS, LEAGUE, FINALS, champions_standings_state = FINALS,
-	CALENDAR, RANKING, QUIT_COMPETITION, MARKET, NONE
+	Menu, COMPETITON_MENU = Menu, MARKET = Menu, STANDINGS, default_state = STANDINGS, LEAGUE, FINALS, champions_standings_state = FINALS,
+	CALENDAR, RANKING, QUIT_COMPETITION, NONE
 }
 
 public enum CareerSuccessConditions

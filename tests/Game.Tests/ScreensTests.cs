@@ -172,6 +172,23 @@ public class ScreensTests
 		Assert.Contains("scene: create_competition", o);
 	}
 
+	// The hub's market: a star player bought with enough golden balls joins the user's team and the market stays shown;
+	// with too few, the store.
+	[Fact]
+	public void StarPlayerBoughtInTheHubJoinsTheTeam()
+	{
+		SqliteDatabase db = Fresh(5000);
+		NewCompetition(1, 1, "");
+		string o = Run("competition_menu", "frames 30; click 1000 625; frames 5; click purchase; wait 3; dump");
+		int estrella = int.Parse(db.ExecuteQuery("select id from players where name='Diego Salvatierra';").Rows[0]["id"]);
+		Assert.Equal(1, N(db, "select count(*) n from players_stats where id=@p0 and id_saved_game=1 and id_team=1;", estrella));
+		Assert.Equal(5000 - 1800, GlobalData.golden_balls);
+		Assert.True(GameObject.Find("competition_menu").activeSelf);
+		Assert.Contains("pijama_row", o.Substring(o.LastIndexOf("boton_inicio")));
+		GlobalData.golden_balls = 0;
+		Assert.Contains("scene: store", Run("competition_menu", "frames 30; click 1000 625; frames 5; click purchase; frames 30"));
+	}
+
 	// The standings button opens the table of the competition's kind: group board, knock-out bracket or league table.
 	[Theory]
 	[InlineData(1, 1, "\"Group A\"")]
