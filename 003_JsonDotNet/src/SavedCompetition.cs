@@ -57,11 +57,11 @@ public class SavedCompetition
 		teaminfo = Team.loadTeam(db, user_team);
 	}
 
-	// 1 liga, 2 competicion con grupos o eliminatorias, 0 si la partida no la juega.
+	// 1 liga o copa (su tabla, o su cuadro una vez en eliminatorias), 2 competicion con grupos, 0 si la partida no la juega.
 	public int getCompetitionType(int idComp)
 	{
 		SavedGameCompetitions c = competitions.FirstOrDefault(s => s.id_competition == idComp);
-		return c == null ? 0 : c.competition.league_groups == 1 ? 2 : 1;
+		return c == null ? 0 : c.competition.league_groups > 1 ? 2 : 1;
 	}
 
 	public bool hasNationalLeague()
@@ -124,13 +124,16 @@ public class SavedCompetition
 						Match.generarPartido(cal[j][1], cal[j][2], cal[j][0], g, id, c.id, false, (cal[j][0] - 1) * paso + dia, j);
 				}
 			} else {
+				// Una copa empieza de modo que el partido que decide cada eliminatoria quede en la ronda con que el cuadro
+				// (FinalsGames) la lee: 4 cuartos, 5 semifinales, 6 la final; la ida, si la hay, una ronda antes.
 				c.fase = 2;
+				c.round = 7 - (int)System.Math.Round(System.Math.Log(eq.Length, 2)) - c.away_home_cup;
 				for (int j = 0; j < eq.Length / 2; j++) {
-					Match.generarPartido(eq[2 * j], eq[2 * j + 1], 1, 0, id, c.id, true, dia, j);
-					if (c.away_home_cup == 1) Match.generarPartido(eq[2 * j + 1], eq[2 * j], 2, 0, id, c.id, true, dia + 2 * paso, j);
+					Match.generarPartido(eq[2 * j], eq[2 * j + 1], c.round, 0, id, c.id, true, dia, j);
+					if (c.away_home_cup == 1) Match.generarPartido(eq[2 * j + 1], eq[2 * j], c.round + 1, 0, id, c.id, true, dia + 2 * paso, j);
 				}
 			}
-			db.ExecuteNonQuery("insert into saved_games_competitions (id_saved_game, id_competition, fase, round) values (@p0, @p1, @p2, 1);", id, c.id, c.fase);
+			db.ExecuteNonQuery("insert into saved_games_competitions (id_saved_game, id_competition, fase, round) values (@p0, @p1, @p2, @p3);", id, c.id, c.fase, c.round);
 		}
 		Match.insertarPartidos(db);
 	}

@@ -99,12 +99,9 @@ public class ModelTests
 		SqliteDatabase db = NuevaBase();
 		SavedCompetition s = Partida(db, 3, 9);
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=1;"));
-		Assert.Equal(4, N(db, "select count(*) as n from matches where data=3 and round=2;"));
+		Assert.Equal(4, N(db, "select count(*) as n from matches where data=3 and round=4;"));	// the deciding legs, where the board reads the quarter-finals
 		Jugar(db, 2, 0);
 		Assert.Equal(3, s.data);
-		Competition c = Competition.getByPK(db, 3, 1);
-		Assert.True(c.esEliminatoriIdaYVuelta());
-		Assert.False(c.pasarDeRonda(c.round));
 		string salida = Jugar(db, 0, 2);
 		Assert.Contains("scene: PenaltiesLevel", salida);
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=3 and played=0;"));

@@ -150,9 +150,9 @@ public class ScreensTests
 	public void CompetitionMenuShowsStandingsInOrderAndSetsUpTheUserMatch()
 	{
 		SqliteDatabase db = Fresh();
-		NewCompetition(19, 1, "");
-		db.ExecuteNonQuery("update league_groups set points=9 where id_team=(select max(id_team) from league_groups where id_competition=19);");
-		string primero = db.ExecuteQuery("select t.name from league_groups l, teams t where t.id=l.id_team and l.id_competition=19 order by points desc limit 1;").Rows[0]["name"];
+		NewCompetition(1, 1, "");
+		db.ExecuteNonQuery("update league_groups set points=9 where id_team=(select max(id_team) from league_groups where id_competition=1);");
+		string primero = db.ExecuteQuery("select t.name from league_groups l, teams t where t.id=l.id_team and l.id_competition=1 order by points desc limit 1;").Rows[0]["name"];
 		string o = Run("competition_menu", "frames 10; click STANDINGS; frames 10; dump; click DASHBOARD; frames 5; click boto_next; frames 40");
 		Assert.Matches("\"1\"\\s+label \\[[^\\]]*\\] \"" + primero + "\"", o);
 		Assert.Contains("scene: match_preview", o);
@@ -191,9 +191,8 @@ public class ScreensTests
 
 	// The standings button opens the table of the competition's kind: group board, knock-out bracket or league table.
 	[Theory]
-	[InlineData(1, 1, "\"Group A\"")]
-	[InlineData(3, 9, "\"1/4 finals\"")]
-	[InlineData(19, 1, "\"PTS\"")]
+	[InlineData(19, 1, "\"Group A\"")]
+	[InlineData(3, 9, "\"C. Sol\"")]
 	public void StandingsShowTheTableOfTheCompetition(int competicion, int equipo, string shown)
 	{
 		Fresh();

@@ -34,8 +34,8 @@ namespace Host
 			CompetitionMenuManager m = Screen<CompetitionMenuManager>("CompetitionMenuManager");
 			Transform t = m.transform;
 			m.competition_menu = Screen<Market>("competition_menu", t).gameObject;
-			m.standings = Screen<Standings>("standings", t).gameObject;
-			m.groupboard = Screen<GroupBoard>("groupboard", t).gameObject;
+			m.standings = Screen<GroupBoard>("standings", t).gameObject;	// STANDINGS: the groups
+			m.groupboard = Screen<Standings>("groupboard", t).gameObject;	// LEAGUE: the league's table
 			m.finals = Screen<FinalsGames>("finals", t).gameObject;
 			m.rankings = Screen<Rankings>("rankings", t).gameObject;
 			m.calendar = new GameObject("calendar");
