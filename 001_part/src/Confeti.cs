@@ -4,7 +4,6 @@ using UnityEngine;
 public class Confeti : MonoBehaviour
 {
 	public void CumShot() {
-		ParticleSystem ps = GetComponent<ParticleSystem>();
-		if( ps != null ) ps.Play();
+		GetComponent<ParticleSystem>().Play();
 	}
 }

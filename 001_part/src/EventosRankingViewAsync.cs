@@ -9,7 +9,7 @@ public partial class EventosRankingView
 		if (!(bool)success) return;
 		JObject r = JObject.Parse((string)data);
 		JArray filas = (JArray)r["rank"];
-		if (boxes != null) foreach (BoxEventRank b in boxes) if (b != null) Destroy(b.gameObject);
+		foreach (BoxEventRank b in boxes) Destroy(b.gameObject);
 		boxes = new BoxEventRank[filas.Count];
 		for (int i = 0; i < filas.Count; i++)
 		{

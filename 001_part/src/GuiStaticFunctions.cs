@@ -5,7 +5,7 @@ public static class GuiStaticFunctions
 {
 	public static Color default_color = Color.white;
 	public static TextAnchor default_anchor = TextAnchor.MiddleCenter;
-	public static GUIStyle style_18, style_24, style_30, style_36, style_40, style_70;
+	public static GUIStyle style_18 = getStyle(18), style_24 = getStyle(24), style_30 = getStyle(30), style_36 = getStyle(36), style_40 = getStyle(40), style_70 = getStyle(70);
 
 	public static GUIStyle getStyle(int size)
 	{
@@ -22,7 +22,6 @@ public static class GuiStaticFunctions
 
 	public static void showLabel(float x, float y, float w, float h, int size, string text, bool sombra, GUIStyle style)
 	{
-		if (style == null) style = getStyle(size);
 		style.alignment = default_anchor;
 		if (sombra) {
 			style.normal.textColor = Color.black;

@@ -11,7 +11,6 @@ public static class LocaleManager
 	{
 		textos = new Dictionary<string, string>();
 		TextAsset t = Resources.Load("locale/en", typeof(TextAsset)) as TextAsset;
-		if (t == null || t.text == null) return;
 		foreach (string linea in t.text.Split('\n')) {
 			int i = linea.IndexOf('=');
 			if (i > 0) textos[linea.Substring(0, i)] = linea.Substring(i + 1).TrimEnd('\r').Replace("\\n", "\n");
@@ -22,12 +21,11 @@ public static class LocaleManager
 	{
 		if (textos == null) loadCurrentLocale();
 		string s;
-		return key != null && textos.TryGetValue(key, out s) ? s : key;
+		return textos.TryGetValue(key, out s) ? s : key;
 	}
 
 	public static string getLiteral(string key, string name, string value)
 	{
-		string s = getLiteral(key);
-		return string.IsNullOrEmpty(name) || s == null ? s : s.Replace("{" + name + "}", value);
+		return getLiteral(key).Replace("{" + name + "}", value);
 	}
 }

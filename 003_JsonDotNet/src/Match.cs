@@ -73,8 +73,7 @@ public class Match
 
 	private static int ataque(SqliteDatabase db, int id_team)
 	{
-		DataTable t = db.ExecuteQuery("select level from teams where id=@p0;", id_team);
-		int nivel = t.Rows.Count > 0 ? Player.I(t.Rows[0], "level") : 70;
+		int nivel = Player.I(db.ExecuteQuery("select level from teams where id=@p0;", id_team).Rows[0], "level");
 		return System.Math.Min(3, System.Math.Max(1, (nivel - 70) / 10 + 1));
 	}
 

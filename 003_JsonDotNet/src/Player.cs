@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class Player
 {
-	public int id, id_team, id_team_new, dorsal, lineup;
+	public int id, id_team, id_team_new, dorsal;
 	public string name, rol;
 	public int speed, shoot, technique, defense, strength, stamina = 99;
 	public float average;
@@ -63,7 +63,6 @@ public class Player
 	{
 		if (r["id_saved_game"] == null) return;
 		id_team_new = I(r, "id_team");
-		lineup = I(r, "lineup");
 		goals = I(r, "goals");
 		assists = I(r, "assists");
 		yellow_cards = yellow_cards_init = I(r, "yellow_cards");

@@ -4,7 +4,7 @@ using System.Linq;
 
 public class SavedGameCompetitions
 {
-	public int id_saved_game, id_competition, fase, round;
+	public int id_competition, fase;
 	public Competition competition;
 }
 
@@ -52,7 +52,7 @@ public class SavedCompetition
 	public void loadCompetitions(SqliteDatabase db)
 	{
 		competitions = db.ExecuteQuery("select * from saved_games_competitions where id_saved_game=@p0 order by id_competition<>@p1, id_competition;", id, id_competition).Rows
-			.Select(r => new SavedGameCompetitions { id_saved_game = id, id_competition = Player.I(r, "id_competition"), fase = Player.I(r, "fase"), round = Player.I(r, "round"),
+			.Select(r => new SavedGameCompetitions { id_competition = Player.I(r, "id_competition"), fase = Player.I(r, "fase"),
 				competition = Competition.getByPK(db, Player.I(r, "id_competition"), id) }).ToArray();
 		teaminfo = Team.loadTeam(db, user_team);
 	}

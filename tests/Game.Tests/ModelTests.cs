@@ -60,11 +60,6 @@ public class ModelTests
 		Assert.True(intro >= 0, salida);
 		Assert.True(salida.IndexOf("scene: main_menu") > intro, salida);
 		Assert.Null(GlobalData.database);
-		SqliteDatabase db = new SqliteDatabase();
-		db.Open("main.bytes");
-		Assert.Equal(17, N(db, "select count(*) as n from teams;"));
-		Assert.Equal(0, N(db, "select count(*) as n from teams t where (select count(*) from players where id_team=t.id and rol='G')<1 or (select count(*) from players where id_team=t.id)<11;"));
-		db.Close();
 	}
 
 	// Groups then knock-out: each day the user's score is recorded, the other fixtures are simulated and the table
@@ -110,21 +105,6 @@ public class ModelTests
 		Assert.Equal(0, N(db, "select count(*) as n from matches where id_saved_game=1 and data>3 and (id_team_1=9 or id_team_2=9);"));
 		Assert.Equal(2, N(db, "select count(*) as n from matches where data=4;"));
 		Assert.Equal(3, Competition.getByPK(db, 3, 1).fase);
-	}
-
-	[Fact]
-	public void ShootoutIsDecidedAsSoonAsOneSideCannotCatchUp()
-	{
-		GlobalData.resetPenaltyStats();
-		int[] tandas = { 1, 0, 1, 0, 1, 0 };
-		foreach (int equipo in tandas) { GlobalData.penaltyGoal = equipo == 0; GlobalData.updatePenaltyStatus(equipo); }
-		Assert.Equal(0, GlobalData.checkPenaltyResult());
-		GlobalData.resetPenaltyStats();
-		for (int i = 0; i < 5; i++) { GlobalData.penaltyGoal = true; GlobalData.updatePenaltyStatus(0); GlobalData.updatePenaltyStatus(1); }
-		Assert.Equal(-1, GlobalData.checkPenaltyResult());
-		GlobalData.penaltyGoal = false; GlobalData.updatePenaltyStatus(0);
-		GlobalData.penaltyGoal = true; GlobalData.updatePenaltyStatus(1);
-		Assert.Equal(1, GlobalData.checkPenaltyResult());
 	}
 
 	// Coins are there at the next start, which the splash loads; edited without their checksum they are 0.

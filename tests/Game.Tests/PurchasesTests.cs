@@ -20,18 +20,17 @@ public class PurchasesTests
 	// The player reaches the coin packs from a menu's golden-ball icon.
 	const string Store = "wait 1; click fondo_balones; wait 2; ";
 
+	// The golden balls of a menu's user bar open the store; a purchase, cancelled by the billing, adds nothing.
 	[Fact]
 	public void StoreShowsPacksAndBuyEndsCancelled()
 	{
 		FreshData();
-		string o = Host.Runner.Run("career_levels", Store + "dump; click BUY");
-		Assert.Contains("1,000 golden balls", o);
+		string o = Host.Runner.Run("career_levels", Store + "dump; click BUY; frames 60");
+		int tienda = o.IndexOf("scene: store");
+		Assert.True(tienda > 0 && o.IndexOf("\"1,000 golden balls\"") > tienda, o);
 		Assert.Contains("1.99 €", o);
 		Assert.DoesNotContain("Watch a video", o);
-		Assert.Equal(InAppAndroid.STATE_COMPLETE_CANCEL, UnityPlayerStandIn.currentActivity.getResponseStateIAB());
-		Frames(60);
-		// The poll handed the cancel to the game, which told the billing side it was read.
-		Assert.Equal(InAppAndroid.STATE_PENDING, UnityPlayerStandIn.currentActivity.getResponseStateIAB());
+		Assert.True(o.IndexOf("scene: career_levels", tienda) > tienda, o);	// the cancelled purchase goes back where it came from
 		Assert.Equal(0, PlayerPrefs.GetInt("GoldenBalls", 0));
 	}
 

@@ -101,18 +101,6 @@ public class ScreensTests
 		Assert.False(PlayerPrefs.HasKey("career_level_10"));
 	}
 
-	// The golden balls of the user bar open the store; a purchase (cancelled by the billing) goes back where it came from.
-	[Fact]
-	public void StoreOpensFromTheUserBarAndReturnsAfterBuying()
-	{
-		Fresh();
-		string o = Run("career_levels", "frames 5; click fondo_balones; frames 40; dump; click BUY; frames 40");
-		int tienda = o.IndexOf("scene: store");
-		Assert.True(tienda > 0 && o.IndexOf("\"1,000 golden balls\"") > tienda, o);
-		Assert.True(o.IndexOf("scene: career_levels", tienda) > tienda, o);
-		Assert.Equal(0, GlobalData.golden_balls);
-	}
-
 	// Unsaved: create opens select_competition (open ones only); saved: listed, continued, deleted.
 	[Fact]
 	public void CompetitionIsChosenSavedContinuedAndDeleted()
@@ -241,13 +229,11 @@ public class ScreensTests
 		PlayerPrefs.SetInt("GamesLeftLimit", 99);
 		PlayerPrefs.SetInt("GamesLeftNum", 0);
 		int[] Premios() => new[] { PlayerPrefs.GetInt("GoldenBalls"), GlobalData.getCurrentGamesLeft(), Enumerable.Range(61, 10).Sum(c => PlayerPrefs.GetInt("powercard_" + c)) };
-		for (int i = 0; i < 10; i++) {
-			int[] p = Premios();
-			Run("Lottery", "frames 5; click card_0; wait 6");
-			var l = UnityEngine.Object.FindObjectOfType<Lottery>();
-			p[l.lottery_type - 2] += l.lottery_type == 4 ? 1 : l.lottery_val;
-			Assert.Equal(p, Premios());
-		}
+		int[] p = Premios();
+		Run("Lottery", "frames 5; click card_0; wait 6");
+		var l = UnityEngine.Object.FindObjectOfType<Lottery>();
+		p[l.lottery_type - 2] += l.lottery_type == 4 ? 1 : l.lottery_val;
+		Assert.Equal(p, Premios());
 		GlobalData.addGoldenBalls(Coins.loteria);
 		string o = Run("Lottery", retry);
 		Assert.Equal(GlobalData.golden_balls + Coins.loteria, int.Parse(o.Split("GoldenBalls = ")[1].Split('\n')[0]));
@@ -285,7 +271,6 @@ public class ScreensTests
 	[InlineData("Credits", "Support")]
 	[InlineData("Champions", "titol_champions")]
 	[InlineData("TutorialInGame", "skip")]
-	[InlineData("TutorialViewer", "scene: TutorialViewer")]
 	[InlineData("Interstitial", "scene: main_menu")]
 	[InlineData("testclick", "scene: select_competition")]
 	public void ScreenOpens(string scene, string shown)

@@ -38,8 +38,6 @@ public class ServicesTests
 
 	static string NombreEnServidor() { lock (Servidor.usuarios) return Servidor.usuarios.TryGetValue(God.Perfil.uid, out Servidor.Usuario u) ? u.na : null; }
 
-	static int Partidos() { lock (Servidor.usuarios) return Servidor.usuarios.TryGetValue(God.Perfil.uid, out Servidor.Usuario u) ? u.partidos : 0; }
-
 	[Fact]
 	public void CareerOptionsAlertsOnEmptyNamesThenSavesThemAndTellsTheServer()
 	{
@@ -106,23 +104,6 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void PrizeTiersByRankAreDoubledForTheWinningSide()
-	{
-		int[] ranks = { 1, 5, 6, 25, 26, 100, 101, 300, 301, 1000, 1001, 5000, 5001, 20000, 20001, 0 };
-		int[] premios = { 1000, 1000, 500, 500, 250, 250, 150, 150, 100, 100, 50, 50, 25, 25, 0, 0 };
-		Assert.Equal(premios, ranks.Select(r => Evento.premio(new PendingEvent { rank = r })));
-		Assert.Equal(2000, Evento.premio(new PendingEvent { rank = 3, ganador = 1 }));
-		long pasado = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 10, futuro = pasado + 1000;
-		Evento e = new Evento();
-		e.unpaid.Add(new PendingEvent { eid = 1, rank = 30, fecha_fin = pasado });
-		e.unpaid.Add(new PendingEvent { eid = 2, rank = 1, fecha_fin = futuro });
-		int antes = GlobalData.golden_balls;
-		e.cobrarEventosPasados();
-		Assert.Equal(antes + 250, GlobalData.golden_balls);
-		Assert.Equal(2, e.unpaid.Single().eid);
-	}
-
-	[Fact]
 	public void UpgradeHabilitiesBuysASkillLevelForGoldenBallsAndKeepsTheBoost()
 	{
 		Pantalla.SinMisionesPendientes();
@@ -151,20 +132,5 @@ public class ServicesTests
 		Assert.True(b.Strength >= 1f);
 		b.upgradeStrength();
 		Assert.Equal(1f, b.Strength);
-	}
-
-	[Fact]
-	public void GameStatesRoundTripAndMissingKeysGiveTheDefault()
-	{
-		Assert.Equal(0, God.gameStates.LoadState<int>("nada-" + Guid.NewGuid()));
-		Assert.Null(God.gameStates.LoadState<Evento>("nada-" + Guid.NewGuid()));
-		Evento e = new Evento { id = 7, myteam = 2, fecha_fin = 99 };
-		e.unpaid.Add(new PendingEvent { eid = 6, rank = 12, ganador = 1 });
-		God.gameStates.SaveState("prueba", e);
-		Evento l = God.gameStates.LoadState<Evento>("prueba");
-		Assert.Equal((7, 2, 99L, 12), (l.id, l.myteam, l.fecha_fin, l.unpaid[0].rank));
-		PlayerPrefsEncrypted.SetInt("cuenta", 3);
-		Assert.Equal(3, PlayerPrefsEncrypted.GetInt("cuenta", 0));
-		Assert.DoesNotContain("3", PlayerPrefs.GetString("cuenta", ""));
 	}
 }

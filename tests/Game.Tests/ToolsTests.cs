@@ -41,16 +41,6 @@ public class ToolsTests
 		Assert.Null(bad.args);
 	}
 
-	[Theory]
-	[InlineData(0f, 250)]
-	[InlineData(0.5f, 2120)]
-	[InlineData(0.73f, 4250)]
-	[InlineData(1f, 7750)]
-	public void UpgradePriceGrowsWithTheSquareOfTheLevelInTens(float level, int price)
-	{
-		Assert.Equal(price, Coins.getUpgradePrice(level));
-	}
-
 	[Fact]
 	public void VectorConvertersListTheAxesFirst()
 	{

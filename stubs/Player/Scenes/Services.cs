@@ -65,6 +65,7 @@ namespace Host
 
 			EventosRankingView r = v.panelRanking.AddComponent<EventosRankingView>();
 			r.content = Nodo("content", v.panelRanking);
+			r.boxes = new BoxEventRank[0];	// as the scene serialises the empty array
 			Campos(r, n => v.panelRanking);
 			r.prevButton = Boton("RankPrev", v.panelRanking, r.OnPrevButton);
 			r.nextButton = Boton("RankNext", v.panelRanking, r.OnNextButton);
