@@ -1,4 +1,4 @@
-// Stand-in for Unity's assets: Texture/Texture2D (real pixels and PNG encoding), RenderTexture, TextAsset, Font, Material, Shader, Sprite, AudioClip, Mesh.
+// Stand-in for Unity's assets: Texture/Texture2D (real pixels and PNG encoding), RenderTexture, TextAsset, Font, Material, Shader, Sprite, AudioClip.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -7,7 +7,6 @@ using System.Text;
 namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 	public enum RenderTextureFormat { ARGB32, Depth, Default = 7 }
 
@@ -16,17 +15,13 @@ namespace UnityEngine
 		protected int w, h;
 		public virtual int width { get => w; set => w = value; }
 		public virtual int height { get => h; set => h = value; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; } = 1;
-		public float mipMapBias { get; set; }
 	}
 
 	public partial class Texture2D : Texture
 	{
 		Color[] px;
 		public TextureFormat format { get; private set; }
-		public int mipmapCount => 1;
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); this.format = format; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height, format, mipmap) { }
@@ -34,17 +29,11 @@ namespace UnityEngine
 		public bool Resize(int width, int height, TextureFormat f, bool mip) { format = f; return Resize(width, height); }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = c; }
 		public Color GetPixel(int x, int y) => w == 0 || h == 0 ? Color.clear : px[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
-		public Color GetPixelBilinear(float u, float v) => GetPixel((int)(u * w), (int)(v * h));
-		public Color[] GetPixels() => (Color[])px.Clone();
-		public Color[] GetPixels(int x, int y, int bw, int bh) { var r = new Color[bw * bh]; for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) r[j * bw + i] = GetPixel(x + i, y + j); return r; }
 		public void SetPixels(Color[] c) { Array.Copy(c, px, Math.Min(c.Length, px.Length)); }
 		public void SetPixels(int x, int y, int bw, int bh, Color[] c) { for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) SetPixel(x + i, y + j, c[j * bw + i]); }
-		public Color32[] GetPixels32() => Array.ConvertAll(px, c => (Color32)c);
-		public void SetPixels32(Color32[] c) { for (int i = 0; i < Math.Min(c.Length, px.Length); i++) px[i] = c[i]; }
 		public void Apply() { }
 		public void Apply(bool mip) { }
 		public void Apply(bool mip, bool makeNoLongerReadable) { }
-		public void Compress(bool hq) { }
 		// The screen and render textures hold no picture: the read area comes out blank (clear).
 		public void ReadPixels(Rect r, int dx, int dy) { for (int j = 0; j < (int)r.height; j++) for (int i = 0; i < (int)r.width; i++) SetPixel(dx + i, dy + j, Color.clear); }
 		public void ReadPixels(Rect r, int dx, int dy, bool mip) => ReadPixels(r, dx, dy);
@@ -75,7 +64,6 @@ namespace UnityEngine
 			Chunk(o, "IHDR", ihdr); Chunk(o, "IDAT", z.ToArray()); Chunk(o, "IEND", new byte[0]);
 			return o.ToArray();
 		}
-		public byte[] EncodeToJPG() => EncodeToPNG();
 		static void Be(byte[] b, int i, uint v) { b[i] = (byte)(v >> 24); b[i + 1] = (byte)(v >> 16); b[i + 2] = (byte)(v >> 8); b[i + 3] = (byte)v; }
 		static uint[] crcTable;
 		static void Chunk(Stream o, string type, byte[] data)
@@ -90,7 +78,6 @@ namespace UnityEngine
 			o.Write(len); o.Write(t); o.Write(data); o.Write(crc);
 		}
 		public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Array.ConvertAll(new Color[16], c => Color.white)); return t; } }
-		public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Array.ConvertAll(new Color[16], c => Color.black)); return t; } }
 	}
 
 	public partial class RenderTexture : Texture
@@ -100,10 +87,6 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat f) : this(width, height, depth) { }
 		public bool Create() => true;
-		public void Release() { }
-		public bool IsCreated() => true;
-		public static RenderTexture GetTemporary(int width, int height, int depth = 0) => new RenderTexture(width, height, depth);
-		public static void ReleaseTemporary(RenderTexture t) { }
 	}
 
 	public partial class TextAsset : Object
@@ -129,21 +112,12 @@ namespace UnityEngine
 		public Font() { }
 		public Font(string name) { this.name = name; }
 		public Material material { get; set; }
-		public bool dynamic => true;
 		public int fontSize => 16;
-		public static Font CreateDynamicFontFromOSFont(string name, int size) => new Font(name);
 	}
 
 	public partial class Shader : Object
 	{
 		public static Shader Find(string name) => new Shader { name = name };
-		public bool isSupported => true;
-		public int renderQueue => 2000;
-		public static int PropertyToID(string name) => name.GetHashCode();
-		public static void SetGlobalFloat(string n, float v) { }
-		public static void SetGlobalColor(string n, Color v) { }
-		public static void SetGlobalVector(string n, Vector4 v) { }
-		public static void SetGlobalTexture(string n, Texture v) { }
 	}
 
 	// Records the values set on it; nothing is drawn.
@@ -154,14 +128,9 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; name = shader?.name ?? "Material"; }
 		public Material(Material m) { shader = m.shader; name = m.name; foreach (var kv in m.props) props[kv.Key] = kv.Value; }
 		public Material(string contents) { name = "Material"; }
-		public int passCount => 1;
-		public int renderQueue { get; set; } = 2000;
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-		public Vector2 mainTextureScale { get => props.TryGetValue("_MainTex_ST", out object v) ? (Vector2)v : Vector2.one; set => props["_MainTex_ST"] = value; }
 		T Get<T>(string n, T d) => props.TryGetValue(n, out object v) && v is T t ? t : d;
-		public bool HasProperty(string n) => true;
 		public void SetFloat(string n, float v) => props[n] = v;
 		public float GetFloat(string n) => Get(n, 0f);
 		public void SetInt(string n, int v) => props[n] = (float)v;
@@ -169,15 +138,9 @@ namespace UnityEngine
 		public void SetColor(string n, Color v) => props[n] = v;
 		public Color GetColor(string n) => Get(n, Color.white);
 		public void SetVector(string n, Vector4 v) => props[n] = v;
-		public Vector4 GetVector(string n) => Get(n, Vector4.zero);
 		public void SetTexture(string n, Texture v) => props[n] = v;
 		public Texture GetTexture(string n) => Get<Texture>(n, null);
-		public void SetTextureOffset(string n, Vector2 v) => props[n + "_Offset"] = v;
-		public Vector2 GetTextureOffset(string n) => Get(n + "_Offset", Vector2.zero);
-		public void SetTextureScale(string n, Vector2 v) => props[n + "_ST"] = v;
-		public void SetMatrix(string n, Matrix4x4 v) => props[n] = v;
 		public bool SetPass(int pass) => true;
-		public void CopyPropertiesFromMaterial(Material m) { foreach (var kv in m.props) props[kv.Key] = kv.Value; }
 	}
 
 	public partial class Sprite : Object
@@ -194,28 +157,11 @@ namespace UnityEngine
 	{
 		public float length { get; set; } = 1;
 		public int samples => 44100;
-		public int channels => 1;
 		public int frequency => 44100;
-		public bool isReadyToPlay => true;
-	}
-
-	public partial class Mesh : Object
-	{
-		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
-		public int[] triangles = new int[0];
-		public Color[] colors = new Color[0];
-		public Bounds bounds;
-		public void Clear() { vertices = normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 	}
 
 	public static partial class RenderSettings
 	{
 		public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1);
-		public static bool fog { get; set; }
-		public static Color fogColor { get; set; }
-		public static Material skybox { get; set; }
 	}
 }

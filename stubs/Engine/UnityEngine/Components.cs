@@ -1,4 +1,4 @@
-// Stand-in for Unity's built-in components: renderers, Camera, audio, legacy Animation, colliders, Rigidbody, Physics, particles, GL, lights, GUITexture.
+// Stand-in for Unity's built-in components: renderers, Camera, audio, legacy Animation, colliders, Rigidbody, Physics, particles, GL, GUITexture.
 // Nothing is drawn or heard: plays, states and values are recorded; colliders and raycasts are real geometry.
 using System;
 using System.Collections;
@@ -10,57 +10,29 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum AnimationBlendMode { Blend, Additive }
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Color = 2, Depth = 3, Nothing = 4 }
 	public enum ForceMode { Force, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
-	public enum LightType { Spot, Directional, Point }
 
 	public partial class Renderer : Component
 	{
 		Material mat;
 		public bool enabled { get; set; } = true;
 		public Material material { get => mat ??= new Material((Shader)null) { name = name + " (Instance)" }; set => mat = value; }
-		public Material sharedMaterial { get => material; set => mat = value; }
-		public Material[] materials { get => new[] { material }; set => mat = value?.FirstOrDefault(); }
-		public Material[] sharedMaterials { get => materials; set => materials = value; }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
-		public bool isVisible => enabled && go.activeInHierarchy;
-		public int sortingOrder { get; set; }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 	public partial class MeshRenderer : Renderer { }
-	public partial class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
-	public partial class ParticleRenderer : Renderer { }
-	public partial class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
-	public partial class TrailRenderer : Renderer { public float time { get; set; } public float startWidth { get; set; } public float endWidth { get; set; } }
-	public partial class LineRenderer : Renderer
-	{
-		public Vector3[] positions = new Vector3[0];
-		public bool useWorldSpace { get; set; } = true;
-		public void SetVertexCount(int n) => Array.Resize(ref positions, n);
-		public void SetPosition(int i, Vector3 p) { if (i >= 0 && i < positions.Length) positions[i] = p; }
-		public void SetWidth(float a, float b) { }
-		public void SetColors(Color a, Color b) { }
-	}
-	public partial class MeshFilter : Component { public Mesh mesh { get; set; } = new Mesh(); public Mesh sharedMesh { get => mesh; set => mesh = value; } }
+	public partial class SkinnedMeshRenderer : Renderer { }
 
 	public partial class Camera : Behaviour
 	{
 		public static Camera current;
 		public static Camera main => World.objects.Where(g => g.activeInHierarchy && g.CompareTag("MainCamera")).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
-		public static int allCamerasCount => allCameras.Length;
 		public float fieldOfView { get; set; } = 60;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture { get; set; }
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public Rect pixelRect { get => new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); set => rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
@@ -69,7 +41,6 @@ namespace UnityEngine
 		public float aspect { get => (float)pixelWidth / Math.Max(1, pixelHeight); set { } }
 		public int renders;
 		public void Render() { renders++; }
-		public void ResetAspect() { }
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
@@ -85,7 +56,6 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(pixelRect.x + v.x * pixelWidth, pixelRect.y + v.y * pixelHeight, v.z); }
 		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3((s.x - pixelRect.x) / pixelWidth, (s.y - pixelRect.y) / pixelHeight, s.z);
-		public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(pixelRect.x + v.x * pixelWidth, pixelRect.y + v.y * pixelHeight, v.z);
 		public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
 		public Ray ScreenPointToRay(Vector3 s)
 		{
@@ -93,7 +63,6 @@ namespace UnityEngine
 			if (orthographic) { Vector3 o = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)); return new Ray(o, transform.forward); }
 			return new Ray(transform.position, ViewportToWorldPoint(new Vector3(v.x, v.y, 1)) - transform.position);
 		}
-		public Ray ViewportPointToRay(Vector3 v) => ScreenPointToRay(ViewportToScreenPoint(v));
 	}
 
 	public partial class AudioSource : Behaviour
@@ -104,19 +73,16 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1;
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public float time { get; set; }
 		float until = -1;
 		public bool isPlaying => until >= 0 && (loop || Time.time < until);
 		void Record(AudioClip c) { played.Add(c?.name ?? name); if (played.Count > 200) played.RemoveAt(0); }
 		public void Play() { Record(clip); until = Time.time + (clip?.length ?? 1); }
 		public void Play(ulong delay) => Play();
-		public void PlayDelayed(float d) => Play();
 		public void PlayOneShot(AudioClip c) => Record(c);
 		public void PlayOneShot(AudioClip c, float v) => Record(c);
 		public void Stop() => until = -1;
 		public void Pause() => until = -1;
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { played.Add(c?.name); }
 	}
 	public partial class AudioListener : Behaviour
 	{
@@ -124,7 +90,7 @@ namespace UnityEngine
 		public static bool pause { get; set; }
 	}
 
-	public partial class AnimationClip : Object { public float length { get; set; } = 1; public WrapMode wrapMode { get; set; } public float frameRate => 30; }
+	public partial class AnimationClip : Object { public float length { get; set; } = 1; public WrapMode wrapMode { get; set; } }
 	public partial class AnimationState
 	{
 		internal float started = -1;
@@ -136,13 +102,9 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public float speed { get; set; } = 1;
 		public float length => clip?.length ?? 1;
-		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
-		public float normalizedSpeed { get => speed / length; set => speed = value * length; }
-		public AnimationBlendMode blendMode { get; set; }
 		float t;
 		public float time { get => started >= 0 ? (Time.time - started) * speed : t; set { t = value; if (started >= 0) started = Time.time - value / (speed == 0 ? 1 : speed); } }
 		internal bool Playing(WrapMode def) => enabled && started >= 0 && ((wrapMode == WrapMode.Default ? def : wrapMode) is WrapMode.Loop or WrapMode.PingPong or WrapMode.ClampForever || time < length);
-		public void AddMixingTransform(Transform t) { }
 	}
 	// Legacy Animation: any clip name answers a state; plays are recorded.
 	public partial class Animation : Behaviour, IEnumerable
@@ -151,8 +113,6 @@ namespace UnityEngine
 		public static readonly List<string> played = new List<string>();
 		public AnimationClip clip { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public bool playAutomatically { get; set; } = true;
-		public bool animatePhysics { get; set; }
 		public AnimationState this[string n]
 		{
 			get
@@ -162,11 +122,8 @@ namespace UnityEngine
 				return s;
 			}
 		}
-		public int GetClipCount() => states.Count;
-		public AnimationClip GetClip(string n) => this[n].clip;
 		public void AddClip(AnimationClip c, string n) => this[n].clip = c;
 		public void AddClip(AnimationClip c, string n, int first, int last) => AddClip(c, n);
-		public void RemoveClip(string n) => states.Remove(n);
 		public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
 		public bool isPlaying => states.Values.Any(s => s.Playing(wrapMode));
 		public bool IsPlaying(string n) => states.TryGetValue(n, out AnimationState s) && s.Playing(wrapMode);
@@ -189,16 +146,10 @@ namespace UnityEngine
 		public AnimationState CrossFadeQueued(string n, float fade) => CrossFadeQueued(n, fade, QueueMode.CompleteOthers);
 		public AnimationState CrossFadeQueued(string n, float fade, QueueMode q) { Play(n); return this[n]; }
 		public AnimationState CrossFadeQueued(string n, float fade, QueueMode q, PlayMode m) { Play(n, m); return this[n]; }
-		public AnimationState PlayQueued(string n) => CrossFadeQueued(n);
-		public AnimationState PlayQueued(string n, QueueMode q) => CrossFadeQueued(n, 0, q);
-		public void Blend(string n) => Blend(n, 1, 0.3f);
-		public void Blend(string n, float w) => Blend(n, w, 0.3f);
-		public void Blend(string n, float w, float fade) { AnimationState s = this[n]; s.enabled = true; s.weight = w; if (s.started < 0) s.started = Time.time; }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.started = -1; } }
 		public void Stop(string n) { if (states.TryGetValue(n, out AnimationState s)) { s.enabled = false; s.started = -1; } }
 		public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
 		public void Rewind(string n) => this[n].time = 0;
-		public void Sample() { }
 	}
 
 	public partial class Collider : Component
@@ -206,7 +157,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
-		public PhysicMaterial material { get; set; }
 		// Segment a-b with radius r (spheres and capsules), or a world box.
 		internal virtual (Vector3 a, Vector3 b, float r) Capsule => (transform.position, transform.position, 0);
 		internal virtual bool IsBox => false;
@@ -233,7 +183,6 @@ namespace UnityEngine
 			return best;
 		}
 		internal static Vector3 ClosestOnSeg(Vector3 p, Vector3 a, Vector3 b) { Vector3 ab = b - a; float l = ab.sqrMagnitude; return l < 1e-12f ? a : a + ab * Mathf.Clamp01(Vector3.Dot(p - a, ab) / l); }
-		public Vector3 ClosestPointOnBounds(Vector3 p) => Vector3.Min(Vector3.Max(p, box.min), box.max);
 		public bool Raycast(Ray ray, out RaycastHit hit, float dist) => Physics.Hit(this, ray, dist, out hit);
 	}
 	public partial class SphereCollider : Collider
@@ -241,22 +190,6 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		internal override (Vector3, Vector3, float) Capsule { get { Vector3 s = transform.lossyScale, c = transform.TransformPoint(center); return (c, c, radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
-	}
-	public partial class CapsuleCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2;
-		public int direction { get; set; } = 1;
-		internal override (Vector3, Vector3, float) Capsule
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale, axis = direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up;
-				float half = Mathf.Max(0, height / 2 - radius), r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-				return (transform.TransformPoint(center - axis * half), transform.TransformPoint(center + axis * half), r);
-			}
-		}
 	}
 	public partial class BoxCollider : Collider
 	{
@@ -278,30 +211,21 @@ namespace UnityEngine
 		}
 		internal override (Vector3, Vector3, float) Capsule => (WorldBounds.center, WorldBounds.center, 0);
 	}
-	public partial class MeshCollider : BoxCollider { public Mesh sharedMesh { get; set; } public bool convex { get; set; } }
-	public partial class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
 
 	public partial class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass { get; set; } = 1;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public bool freezeRotation { get; set; }
-		public RigidbodyConstraints constraints { get; set; }
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
 		public void AddForce(Vector3 f, ForceMode m) => velocity += m switch { ForceMode.Impulse => f / mass, ForceMode.VelocityChange => f, ForceMode.Acceleration => f * Time.fixedDeltaTime, _ => f / mass * Time.fixedDeltaTime };
-		public void AddTorque(Vector3 t) => angularVelocity += t / mass * Time.fixedDeltaTime;
-		public void AddRelativeForce(Vector3 f) => AddForce(transform.TransformDirection(f));
-		public void MovePosition(Vector3 p) => transform.position = p;
-		public void MoveRotation(Quaternion q) => transform.rotation = q;
 		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 		internal void Step(float dt)
 		{
 			if (isKinematic) return;
@@ -324,7 +248,6 @@ namespace UnityEngine
 	public static partial class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 		static IEnumerable<Collider> All => World.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<Collider>()).Where(c => c.enabled && !c.destroyed);
 		internal static bool Hit(Collider c, Ray ray, float max, out RaycastHit hit)
 		{
@@ -369,40 +292,21 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, float max = float.PositiveInfinity, int mask = -1) => RaycastAll(ray, max, mask).Length > 0;
 		public static bool Raycast(Vector3 o, Vector3 d, float max = float.PositiveInfinity, int mask = -1) => Raycast(new Ray(o, d), max, mask);
 		public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float max = float.PositiveInfinity, int mask = -1) => Raycast(new Ray(o, d), out hit, max, mask);
-		public static Collider[] OverlapSphere(Vector3 p, float r, int mask = -1)
-		{
-			GameObject g = GameObject.Template("probe"); g.transform.position = p;
-			SphereCollider s = g.AddComponent<SphereCollider>(); s.radius = r;
-			return All.Where(c => c.Overlaps(s)).ToArray();
-		}
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 
 	public partial class ParticleSystem : Component
 	{
 		bool playing;
 		public bool isPlaying => playing;
-		public bool isStopped => !playing;
 		public bool loop { get; set; }
 		public float duration { get; set; } = 5;
-		public float emissionRate { get; set; } = 10;
-		public bool enableEmission { get; set; } = true;
-		public float startSpeed { get; set; } = 5;
-		public float startSize { get; set; } = 1;
-		public Color startColor { get; set; } = Color.white;
-		public float playbackSpeed { get; set; } = 1;
-		public int particleCount => playing ? 1 : 0;
 		public void Play() => Play(true);
 		public void Play(bool children) { playing = true; if (children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.playing = true; }
 		public void Stop() => Stop(true);
 		public void Stop(bool children) { playing = false; if (children) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false; }
 		public void Pause() => playing = false;
 		public void Clear() { }
-		public void Emit(int n) { }
-		public void Simulate(float t) { }
 	}
-	public partial class ParticleEmitter : Component { public bool emit { get; set; } = true; public void Emit() { } public void ClearParticles() { } }
 
 	// Immediate-mode drawing: vertices are counted, nothing is drawn.
 	public static partial class GL
@@ -411,33 +315,15 @@ namespace UnityEngine
 		public static int vertices, depth;
 		public static void PushMatrix() => depth++;
 		public static void PopMatrix() => depth--;
-		public static void LoadOrtho() { }
-		public static void LoadIdentity() { }
-		public static void LoadPixelMatrix() { }
-		public static void MultMatrix(Matrix4x4 m) { }
 		public static void Begin(int mode) { }
 		public static void End() { }
 		public static void Vertex3(float x, float y, float z) => vertices++;
-		public static void Vertex(Vector3 v) => vertices++;
 		public static void Color(Color c) { }
-		public static void TexCoord2(float x, float y) { }
-		public static void TexCoord(Vector3 v) { }
 		public static void Clear(bool depth, bool color, Color c) { }
-		public static Matrix4x4 modelview { get; set; } = Matrix4x4.identity;
-	}
-
-	public partial class Light : Behaviour
-	{
-		public LightType type { get; set; } = LightType.Point;
-		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1;
-		public float range { get; set; } = 10;
-		public float spotAngle { get; set; } = 30;
 	}
 
 	public partial class GUIElement : Behaviour
 	{
-		public bool HitTest(Vector3 screen) => GetScreenRect().Contains(screen);
 		public virtual Rect GetScreenRect() => new Rect(0, 0, 0, 0);
 	}
 	public partial class GUITexture : GUIElement
@@ -457,26 +343,13 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public TextAnchor anchor { get; set; }
 		public TextAlignment alignment { get; set; }
-		public Vector2 pixelOffset { get; set; }
 	}
 	public enum TextAlignment { Left, Center, Right }
 
 	// Unity 4's cloth simulation: the cloth hangs still.
 	public partial class InteractiveCloth : Component
 	{
-		public float thickness { get; set; } = 0.2f;
 		public float density { get; set; } = 1;
-		public float pressure { get; set; }
-		public float friction { get; set; } = 0.5f;
-		public float bendingStiffness { get; set; } = 1;
-		public float stretchingStiffness { get; set; } = 1;
-		public Vector3 externalAcceleration { get; set; }
-		public Vector3 randomAcceleration { get; set; }
 		public bool enabled { get; set; } = true;
-		public void AddForceAtPosition(Vector3 f, Vector3 p, float r) { }
-		public void AddForceAtPosition(Vector3 f, Vector3 p, float r, ForceMode m) { }
-		public void AttachToCollider(Collider c) { }
-		public void DetachFromCollider(Collider c) { }
 	}
-	public partial class ClothRenderer : Renderer { public bool pauseWhenNotVisible { get; set; } }
 }

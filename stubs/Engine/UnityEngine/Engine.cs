@@ -14,8 +14,6 @@ namespace UnityEngine
 		public static Func<string, int?> ArtSize;
 		public static Action<string> Out = Console.WriteLine;
 		public static IReadOnlyList<GUIDraw> Draws => GUI.lastDraws;
-		public static int FrameCount => Time.frameCount;
-		public static string CurrentScene => Application.level;
 		public static void Log(string line) => Out?.Invoke(line);
 		public static IReadOnlyDictionary<string, object> Prefs => PlayerPrefs.All;
 		// True while a queued click, swipe or key press is still being played.

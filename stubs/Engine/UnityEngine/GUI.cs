@@ -47,7 +47,7 @@ namespace UnityEngine
 		public Rect Remove(Rect r) => new Rect(r.x + left, r.y + top, r.width - horizontal, r.height - vertical);
 	}
 
-	public partial class GUIStyleState { public Texture2D background; public Color textColor = Color.black; public Texture2D[] scaledBackgrounds; }
+	public partial class GUIStyleState { public Texture2D background; public Color textColor = Color.black; }
 
 	public partial class GUIStyle
 	{
@@ -79,21 +79,6 @@ namespace UnityEngine
 		static RectOffset Copy(RectOffset r) => new RectOffset(r.left, r.right, r.top, r.bottom);
 		public static implicit operator GUIStyle(string name) => GUI.skin.GetStyle(name);
 		public static GUIStyle none => new GUIStyle { name = "none" };
-		public float lineHeight => (fontSize > 0 ? fontSize : 16) * 1.2f;
-		// Text is measured as if each character were half the font size wide.
-		public Vector2 CalcSize(GUIContent c)
-		{
-			string[] lines = (c?.text ?? "").Split('\n');
-			float fs = fontSize > 0 ? fontSize : 16;
-			return new Vector2(lines.Max(l => l.Length) * fs * 0.5f + padding.horizontal, lines.Length * lineHeight + padding.vertical);
-		}
-		public float CalcHeight(GUIContent c, float width)
-		{
-			float fs = fontSize > 0 ? fontSize : 16, w = Math.Max(1, width - padding.horizontal);
-			int lines = (c?.text ?? "").Split('\n').Sum(l => wordWrap ? Math.Max(1, (int)Math.Ceiling(l.Length * fs * 0.5f / w)) : 1);
-			return lines * lineHeight + padding.vertical;
-		}
-		public void CalcMinMaxWidth(GUIContent c, out float min, out float max) { min = max = CalcSize(c).x; }
 		public void Draw(Rect r, GUIContent c, bool hover, bool active, bool on, bool focus) => GUI.Record("label", r, c?.text, c?.image ?? normal.background);
 		public void Draw(Rect r, string t, bool hover, bool active, bool on, bool focus) => GUI.Record("label", r, t, normal.background);
 	}
@@ -179,28 +164,10 @@ namespace UnityEngine
 		public Vector2 mousePosition { get; set; }
 		public Vector2 delta { get; set; }
 		public int button { get; set; }
-		public int clickCount { get; set; }
-		public KeyCode keyCode { get; set; }
 		public char character { get; set; }
 		public bool shift, control, alt, command;
-		public bool isMouse => type <= EventType.MouseDrag;
-		public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
 		public void Use() => type = EventType.Used;
-		public EventType GetTypeForControl(int id) => type;
 	}
-
-	public static partial class GUIUtility
-	{
-		public static int hotControl { get; set; }
-		public static int keyboardControl { get; set; }
-		public static Vector2 GUIToScreenPoint(Vector2 p) => GUI.ToScreen(p);
-		public static Vector2 ScreenToGUIPoint(Vector2 p) => GUI.ToLocal(p);
-		public static void RotateAroundPivot(float angle, Vector2 pivot) { Matrix4x4 t = Matrix4x4.TRS(pivot, Quaternion.identity, Vector3.one); GUI.matrix = t * Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, angle), Vector3.one) * t.inverse * GUI.matrix; }
-		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { Matrix4x4 t = Matrix4x4.TRS(pivot, Quaternion.identity, Vector3.one); GUI.matrix = t * Matrix4x4.Scale(new Vector3(scale.x, scale.y, 1)) * t.inverse * GUI.matrix; }
-		public static int GetControlID(FocusType f) => 0;
-		public static int GetControlID(int hint, FocusType f) => 0;
-	}
-	public enum FocusType { Native, Keyboard, Passive }
 
 	public static partial class GUI
 	{
@@ -275,18 +242,10 @@ namespace UnityEngine
 		public static void Label(Rect r, Texture t, GUIStyle s) => Record("label", r, null, t);
 		public static void Label(Rect r, GUIContent c) => Label(r, c, skin.label);
 		public static void Label(Rect r, GUIContent c, GUIStyle s) => Record("label", r, c?.text, c?.image);
-		public static void Box(Rect r, string t) => Box(r, t, skin.box);
-		public static void Box(Rect r, string t, GUIStyle s) => Record("box", r, t, Bg(s));
-		public static void Box(Rect r, Texture t) => Record("box", r, null, t);
-		public static void Box(Rect r, Texture t, GUIStyle s) => Record("box", r, null, t);
-		public static void Box(Rect r, GUIContent c) => Box(r, c, skin.box);
-		public static void Box(Rect r, GUIContent c, GUIStyle s) => Record("box", r, c?.text, c?.image ?? Bg(s));
 		public static void DrawTexture(Rect r, Texture t) => Record("texture", r, null, t);
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m) => Record("texture", r, null, t);
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alpha) => Record("texture", r, null, t);
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alpha, float aspect) => Record("texture", r, null, t);
-		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect uv) => Record("texture", r, null, t);
-		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect uv, bool alpha) => Record("texture", r, null, t);
 
 		public static bool Button(Rect r, string t) => Button(r, t, skin.button);
 		public static bool Button(Rect r, string t, GUIStyle s) { Record("button", r, t, Bg(s), true); return Hit(r); }
@@ -294,54 +253,7 @@ namespace UnityEngine
 		public static bool Button(Rect r, Texture t, GUIStyle s) { Record("button", r, null, t ?? Bg(s), true); return Hit(r); }
 		public static bool Button(Rect r, GUIContent c) => Button(r, c, skin.button);
 		public static bool Button(Rect r, GUIContent c, GUIStyle s) { Record("button", r, c?.text, c?.image ?? Bg(s), true); return Hit(r); }
-		public static bool RepeatButton(Rect r, string t) => RepeatButton(r, t, skin.button);
-		public static bool RepeatButton(Rect r, string t, GUIStyle s) { Record("button", r, t, Bg(s), true); return Hit(r) || (Input.held && r.Contains(ToLocal(Input.mousePosition.Flip()))); }
-		public static bool RepeatButton(Rect r, Texture t) => RepeatButton(r, t, skin.button);
-		public static bool RepeatButton(Rect r, Texture t, GUIStyle s) { Record("button", r, null, t ?? Bg(s), true); return Hit(r) || (Input.held && r.Contains(ToLocal(Input.mousePosition.Flip()))); }
-		public static bool RepeatButton(Rect r, GUIContent c, GUIStyle s) { Record("button", r, c?.text, c?.image ?? Bg(s), true); return Hit(r); }
-		public static bool Toggle(Rect r, bool v, string t) => Toggle(r, v, t, skin.toggle);
-		public static bool Toggle(Rect r, bool v, string t, GUIStyle s) { Record("toggle", r, (v ? "[x] " : "[ ] ") + t, Bg(s), true); if (Hit(r)) { changed = true; return !v; } return v; }
-		public static bool Toggle(Rect r, bool v, Texture t) => Toggle(r, v, t, skin.toggle);
-		public static bool Toggle(Rect r, bool v, Texture t, GUIStyle s) { Record("toggle", r, v ? "[x]" : "[ ]", t, true); if (Hit(r)) { changed = true; return !v; } return v; }
-		public static bool Toggle(Rect r, bool v, GUIContent c) => Toggle(r, v, c?.text ?? "", skin.toggle);
-		public static bool Toggle(Rect r, bool v, GUIContent c, GUIStyle s) => Toggle(r, v, c?.text ?? "", s);
-		public static int Toolbar(Rect r, int sel, string[] texts) => Toolbar(r, sel, texts, skin.button);
-		public static int Toolbar(Rect r, int sel, string[] texts, GUIStyle s) => SelectionGrid(r, sel, texts, Math.Max(1, texts.Length), s);
-		public static int SelectionGrid(Rect r, int sel, string[] texts, int cols) => SelectionGrid(r, sel, texts, cols, skin.button);
-		public static int SelectionGrid(Rect r, int sel, string[] texts, int cols, GUIStyle s)
-		{
-			int rows = Math.Max(1, (texts.Length + cols - 1) / cols);
-			float w = r.width / cols, h = r.height / rows;
-			for (int i = 0; i < texts.Length; i++) if (Button(new Rect(r.x + i % cols * w, r.y + i / cols * h, w, h), texts[i], s)) { sel = i; changed = true; }
-			return sel;
-		}
-		public static float HorizontalSlider(Rect r, float v, float a, float b) => HorizontalSlider(r, v, a, b, skin.horizontalSlider, skin.horizontalSliderThumb);
-		public static float HorizontalSlider(Rect r, float v, float a, float b, GUIStyle s, GUIStyle t)
-		{
-			Record("slider", r, v.ToString(CultureInfo.InvariantCulture), Bg(s), true);
-			if (Hit(r)) { changed = true; return Mathf.Lerp(a, b, (ToLocal(click.Value).x - r.x) / r.width); }
-			return v;
-		}
-		public static float VerticalSlider(Rect r, float v, float a, float b) => VerticalSlider(r, v, a, b, skin.verticalSlider, skin.verticalSliderThumb);
-		public static float VerticalSlider(Rect r, float v, float a, float b, GUIStyle s, GUIStyle t)
-		{
-			Record("slider", r, v.ToString(CultureInfo.InvariantCulture), Bg(s), true);
-			if (Hit(r)) { changed = true; return Mathf.Lerp(a, b, (ToLocal(click.Value).y - r.y) / r.height); }
-			return v;
-		}
 
-		public static string TextField(Rect r, string t) => Field(r, t, -1, "textfield");
-		public static string TextField(Rect r, string t, int max) => Field(r, t, max, "textfield");
-		public static string TextField(Rect r, string t, GUIStyle s) => Field(r, t, -1, "textfield");
-		public static string TextField(Rect r, string t, int max, GUIStyle s) => Field(r, t, max, "textfield");
-		public static string TextArea(Rect r, string t) => Field(r, t, -1, "textfield");
-		public static string TextArea(Rect r, string t, int max) => Field(r, t, max, "textfield");
-		public static string TextArea(Rect r, string t, GUIStyle s) => Field(r, t, -1, "textfield");
-		public static string TextArea(Rect r, string t, int max, GUIStyle s) => Field(r, t, max, "textfield");
-		public static string PasswordField(Rect r, string t, char mask) => Field(r, t, -1, "password");
-		public static string PasswordField(Rect r, string t, char mask, int max) => Field(r, t, max, "password");
-		public static string PasswordField(Rect r, string t, char mask, GUIStyle s) => Field(r, t, -1, "password");
-		public static string PasswordField(Rect r, string t, char mask, int max, GUIStyle s) => Field(r, t, max, "password");
 		// Typed text goes to the field last clicked, or to the first field drawn when none was clicked.
 		static string Field(Rect r, string t, int max, string kind)
 		{
@@ -359,28 +271,6 @@ namespace UnityEngine
 			Record(kind, r, t, null, true);
 			return t;
 		}
-		public static void SetNextControlName(string n) { }
-		public static string GetNameOfFocusedControl() => "";
-		public static void FocusControl(string n) { }
-		public static void FocusWindow(int id) { }
-		public static void BringWindowToFront(int id) { }
-		public static void DragWindow() { }
-		public static void DragWindow(Rect r) { }
-		public delegate void WindowFunction(int id);
-		public static Rect Window(int id, Rect r, WindowFunction f, string t) => Window(id, r, f, t, skin.window);
-		public static Rect Window(int id, Rect r, WindowFunction f, string t, GUIStyle s)
-		{
-			Record("box", r, t, Bg(s));
-			BeginGroup(r); try { f(id); } finally { EndGroup(); }
-			return r;
-		}
-		public static Rect Window(int id, Rect r, WindowFunction f, Texture t) { Record("box", r, null, t); BeginGroup(r); try { f(id); } finally { EndGroup(); } return r; }
-		public static Rect ModalWindow(int id, Rect r, WindowFunction f, string t) => Window(id, r, f, t);
-		public static void BeginGroup(Rect r) { groups.Push(offset); offset += r.position; }
-		public static void BeginGroup(Rect r, GUIStyle s) => BeginGroup(r);
-		public static void BeginGroup(Rect r, string t) => BeginGroup(r);
-		public static void BeginGroup(Rect r, string t, GUIStyle s) => BeginGroup(r);
-		public static void BeginGroup(Rect r, Texture t) => BeginGroup(r);
 		public static void EndGroup() { if (groups.Count > 0) offset = groups.Pop(); }
 		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view) { groups.Push(offset); offset += r.position - scroll - view.position; return scroll; }
 		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view, bool alwaysH, bool alwaysV) => BeginScrollView(r, scroll, view);
@@ -388,8 +278,6 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view, bool alwaysH, bool alwaysV, GUIStyle h, GUIStyle v) => BeginScrollView(r, scroll, view);
 		public static void EndScrollView() => EndGroup();
 		public static void EndScrollView(bool handle) => EndGroup();
-		public static void ScrollTo(Rect r) { }
-		public static void UnfocusWindow() { }
 	}
 
 	internal static class FlipExt

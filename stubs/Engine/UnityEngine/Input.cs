@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
 	public partial struct Touch
 	{
@@ -65,13 +64,7 @@ namespace UnityEngine
 		public static int touchCount => touchList.Length;
 		public static Touch[] touches => (Touch[])touchList.Clone();
 		public static Touch GetTouch(int i) => touchList[i];
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static bool touchSupported => true;
-		public static bool mousePresent => false;
 		public static bool anyKey => held || keysHeld.Count > 0;
-		public static bool anyKeyDown => down || keysDown.Count > 0;
-		public static string inputString => typed;
 		public static bool GetKey(KeyCode k) => keysHeld.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => keysUp.Contains(k);
@@ -79,16 +72,8 @@ namespace UnityEngine
 		public static bool GetKey(string n) => GetKey(Code(n));
 		public static bool GetKeyDown(string n) => GetKeyDown(Code(n));
 		public static bool GetKeyUp(string n) => GetKeyUp(Code(n));
-		public static bool GetButton(string n) => n == "Fire1" && held;
-		public static bool GetButtonDown(string n) => n == "Fire1" && down;
-		public static bool GetButtonUp(string n) => n == "Fire1" && up;
-		public static float GetAxis(string n) => 0;
-		public static float GetAxisRaw(string n) => 0;
 		// The phone lies still in landscape: gravity only.
 		public static Vector3 acceleration => new Vector3(0, 0, -1);
-		public static int accelerationEventCount => 1;
-		public static DeviceOrientation deviceOrientation => DeviceOrientation.LandscapeLeft;
-		public static bool compensateSensors { get; set; } = true;
 	}
 
 	public partial class TouchScreenKeyboard
@@ -97,11 +82,7 @@ namespace UnityEngine
 		public string text { get; set; }
 		public bool active { get; set; } = true;
 		public bool done { get; private set; }
-		public bool wasCanceled { get; private set; }
 		public static bool visible => open != null && open.active && !open.done;
-		public static bool isSupported => true;
-		public static bool hideInput { get; set; }
-		public static Rect area => visible ? new Rect(0, Screen.height / 2f, Screen.width, Screen.height / 2f) : new Rect(0, 0, 0, 0);
 		public static TouchScreenKeyboard Open(string text) => Open(text, TouchScreenKeyboardType.Default);
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType t, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string placeholder = "")
 			=> open = new TouchScreenKeyboard { text = text ?? "" };

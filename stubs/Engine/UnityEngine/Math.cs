@@ -18,7 +18,6 @@ namespace UnityEngine
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public void Normalize() { this = normalized; }
 		public void Set(float x, float y) { this.x = x; this.y = y; }
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
@@ -57,21 +56,14 @@ namespace UnityEngine
 		public void Normalize() { this = Normalize(this); }
 		public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
-		public static float Magnitude(Vector3 v) => v.magnitude;
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) => Lerp(a, b, t);
-		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d) { Vector3 v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
-		public static float Angle(Vector3 a, Vector3 b) { float d = Mathf.Sqrt(a.sqrMagnitude * b.sqrMagnitude); return d < 1e-15f ? 0 : Mathf.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg; }
 		public static Vector3 Project(Vector3 v, Vector3 n) { float s = Dot(n, n); return s < 1e-15f ? zero : n * (Dot(v, n) / s); }
-		public static Vector3 Reflect(Vector3 d, Vector3 n) => d - 2 * Dot(d, n) * n;
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
-		public static Vector3 ClampMagnitude(Vector3 v, float m) => v.sqrMagnitude > m * m ? v.normalized * m : v;
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -177,8 +169,6 @@ namespace UnityEngine
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 		}
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Slerp(a, b, t);
-		public static Quaternion RotateTowards(Quaternion a, Quaternion b, float maxDeg) { float ang = Angle(a, b); return ang == 0 ? b : Slerp(a, b, Mathf.Min(1, maxDeg / ang)); }
-		public static float Angle(Quaternion a, Quaternion b) => Mathf.Acos(Mathf.Min(Mathf.Abs(Dot(a, b)), 1)) * 2 * Mathf.Rad2Deg;
 		static Quaternion Normalize(Quaternion q) { float m = Mathf.Sqrt(Dot(q, q)); return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m); }
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
@@ -213,16 +203,7 @@ namespace UnityEngine
 			return m;
 		}
 		public static Matrix4x4 Scale(Vector3 s) => TRS(Vector3.zero, Quaternion.identity, s);
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33; if (w == 0) w = 1;
-			return new Vector3((m00 * p.x + m01 * p.y + m02 * p.z + m03) / w, (m10 * p.x + m11 * p.y + m12 * p.z + m13) / w, (m20 * p.x + m21 * p.y + m22 * p.z + m23) / w);
-		}
 		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		public Vector3 MultiplyVector(Vector3 p) => new Vector3(m00 * p.x + m01 * p.y + m02 * p.z, m10 * p.x + m11 * p.y + m12 * p.z, m20 * p.x + m21 * p.y + m22 * p.z);
-		public Vector4 GetColumn(int c) => new Vector4(this[0, c], this[1, c], this[2, c], this[3, c]);
-		public void SetColumn(int c, Vector4 v) { this[0, c] = v.x; this[1, c] = v.y; this[2, c] = v.z; this[3, c] = v.w; }
-		public Vector4 GetRow(int r) => new Vector4(this[r, 0], this[r, 1], this[r, 2], this[r, 3]);
 		public Matrix4x4 inverse
 		{
 			get
@@ -244,7 +225,6 @@ namespace UnityEngine
 				return res;
 			}
 		}
-		public bool isIdentity => this == identity;
 		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) { for (int i = 0; i < 16; i++) if (a[i] != b[i]) return false; return true; }
 		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => !(a == b);
 		public override bool Equals(object o) => o is Matrix4x4 m && this == m;
@@ -259,7 +239,6 @@ namespace UnityEngine
 		public static float Tan(float f) => (float)Math.Tan(f);
 		public static float Asin(float f) => (float)Math.Asin(f);
 		public static float Acos(float f) => (float)Math.Acos(f);
-		public static float Atan(float f) => (float)Math.Atan(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Abs(float f) => Math.Abs(f);
@@ -270,15 +249,10 @@ namespace UnityEngine
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static float Max(params float[] v) { float m = v[0]; foreach (float f in v) if (f > m) m = f; return m; }
 		public static int Max(int a, int b) => a > b ? a : b;
-		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Exp(float p) => (float)Math.Exp(p);
 		public static float Log(float f) => (float)Math.Log(f);
 		public static float Log(float f, float b) => (float)Math.Log(f, b);
-		public static float Log10(float f) => (float)Math.Log10(f);
-		public static float Ceil(float f) => (float)Math.Ceiling(f);
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 		public static float Sign(float f) => f >= 0 ? 1f : -1f;
@@ -286,17 +260,8 @@ namespace UnityEngine
 		public static int Clamp(int v, int a, int b) => v < a ? a : v > b ? b : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
-		public static float LerpAngle(float a, float b, float t) { float d = Repeat(b - a, 360); if (d > 180) d -= 360; return a + d * Clamp01(t); }
-		public static float MoveTowards(float c, float t, float d) => Abs(t - c) <= d ? t : c + Sign(t - c) * d;
 		public static float Repeat(float t, float l) => Clamp(t - Floor(t / l) * l, 0, l);
-		public static float PingPong(float t, float l) { t = Repeat(t, l * 2); return l - Abs(t - l); }
 		public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360); if (d > 180) d -= 360; return d; }
-		public static float SmoothStep(float a, float b, float t) { t = Clamp01(t); t = -2 * t * t * t + 3 * t * t; return b * t + a * (1 - t); }
-		public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
-		public static float SmoothDamp(float c, float t, ref float v, float st) { float d = Time.deltaTime; st = Max(0.0001f, st); float o = 2 / st, x = o * d, e = 1 / (1 + x + 0.48f * x * x + 0.235f * x * x * x), ch = c - t, tmp = (v + o * ch) * d; v = (v - o * tmp) * e; return t + (ch + tmp) * e; }
-		public static bool IsPowerOfTwo(int v) => v > 0 && (v & (v - 1)) == 0;
 	}
 
 	public partial struct Rect
@@ -320,7 +285,6 @@ namespace UnityEngine
 		public Vector2 max => new Vector2(xMax, yMax);
 		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 		public bool Contains(Vector3 p) => Contains((Vector2)p);
-		public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
 		public void Set(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
 		public static Rect MinMaxRect(float l, float t, float r, float b) => new Rect(l, t, r - l, b - t);
 		public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
@@ -339,12 +303,8 @@ namespace UnityEngine
 		public static Color black => new Color(0, 0, 0, 1);
 		public static Color red => new Color(1, 0, 0, 1);
 		public static Color green => new Color(0, 1, 0, 1);
-		public static Color blue => new Color(0, 0, 1, 1);
 		public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
 		public static Color cyan => new Color(0, 1, 1, 1);
-		public static Color magenta => new Color(1, 0, 1, 1);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
-		public static Color grey => gray;
 		public static Color clear => new Color(0, 0, 0, 0);
 		public float this[int i] { get => i == 0 ? r : i == 1 ? g : i == 2 ? b : a; set { if (i == 0) r = value; else if (i == 1) g = value; else if (i == 2) b = value; else a = value; } }
 		public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
@@ -377,8 +337,6 @@ namespace UnityEngine
 		public static float value => (float)rnd.NextDouble();
 		public static float Range(float a, float b) => a + (b - a) * (float)rnd.NextDouble();
 		public static int Range(int a, int b) => b <= a ? a : rnd.Next(a, b);
-		public static Vector2 insideUnitCircle { get { float a = Range(0, 2 * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
-		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
 		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
 	}
 
@@ -400,17 +358,5 @@ namespace UnityEngine
 		public Vector3 max => center + extents;
 		public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 		public bool Intersects(Bounds b) => min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
-	}
-
-	public partial struct Plane
-	{
-		public Vector3 normal; public float distance;
-		public Plane(Vector3 n, Vector3 p) { normal = n.normalized; distance = -Vector3.Dot(normal, p); }
-		public bool Raycast(Ray r, out float enter)
-		{
-			float a = Vector3.Dot(r.direction, normal), n = -Vector3.Dot(r.origin, normal) - distance;
-			if (Mathf.Approximately(a, 0)) { enter = 0; return false; }
-			enter = n / a; return enter > 0;
-		}
 	}
 }

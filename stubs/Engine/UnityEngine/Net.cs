@@ -18,7 +18,6 @@ namespace UnityEngine
 		public void AddField(string name, string value) => AddField(name, value, Encoding.UTF8);
 		public void AddField(string name, string value, Encoding e) => fields.Add((name, e.GetBytes(value ?? ""), null, null));
 		public void AddField(string name, int value) => AddField(name, value.ToString());
-		public void AddBinaryData(string name, byte[] data, string file = "file.dat", string mime = "application/octet-stream") => fields.Add((name, data, file ?? "file.dat", mime));
 		bool Multipart => fields.Any(f => f.file != null);
 		const string Boundary = "----StandInFormBoundary";
 		public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = Multipart ? "multipart/form-data; boundary=" + Boundary : "application/x-www-form-urlencoded" };
@@ -81,25 +80,14 @@ namespace UnityEngine
 		void Wait() { try { task.Wait(); } catch { } }
 		public bool isDone { get { Wait(); return true; } }
 		public float progress { get { Wait(); return 1; } }
-		public float uploadProgress => 1;
 		public string error { get { Wait(); return err; } }
 		public byte[] bytes { get { Wait(); return body; } }
-		public int bytesDownloaded => bytes.Length;
 		public string text { get { Wait(); int skip = body.Length >= 3 && body[0] == 0xEF && body[1] == 0xBB && body[2] == 0xBF ? 3 : 0; return Encoding.UTF8.GetString(body, skip, body.Length - skip); } }
 		public Texture2D texture { get { if (tex == null) { tex = new Texture2D(2, 2) { name = url }; tex.LoadImage(bytes); } return tex; } }
-		public Texture2D textureNonReadable => texture;
-		public AudioClip audioClip => new AudioClip { name = url };
-		public AudioClip GetAudioClip(bool threeD) => audioClip;
-		public AssetBundle assetBundle => null;
-		public void LoadImageIntoTexture(Texture2D t) => t.LoadImage(bytes);
 		public void Dispose() { }
-		public static string EscapeURL(string s) => EscapeURL(s, Encoding.UTF8);
-		public static string EscapeURL(string s, Encoding e) => s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+");
 		public static string UnEscapeURL(string s) => UnEscapeURL(s, Encoding.UTF8);
 		public static string UnEscapeURL(string s, Encoding e) => s == null ? null : Uri.UnescapeDataString(s.Replace("+", " "));
-		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
 	}
-	public partial class AssetBundle : Object { public Object Load(string n) => null; public void Unload(bool all) { } }
 
 	public partial class AndroidJavaObject : IDisposable
 	{
@@ -185,14 +173,9 @@ namespace UnityEngine
 		}
 		public void Call(string method, params object[] args) => Invoke(false, method, args);
 		public T Call<T>(string method, params object[] args) => As<T>(Invoke(false, method, args));
-		public void CallStatic(string method, params object[] args) => Invoke(true, method, args);
-		public T CallStatic<T>(string method, params object[] args) => As<T>(Invoke(true, method, args));
 		public T Get<T>(string field) => As<T>(Member(false, field));
 		public T GetStatic<T>(string field) => As<T>(Member(true, field));
 		public void Set<T>(string field, T v) => SetMember(false, field, v);
-		public void SetStatic<T>(string field, T v) => SetMember(true, field, v);
-		public IntPtr GetRawObject() => IntPtr.Zero;
-		public IntPtr GetRawClass() => IntPtr.Zero;
 		public void Dispose() { }
 	}
 	public partial class AndroidJavaClass : AndroidJavaObject
@@ -200,6 +183,5 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) { ClassName = className; type = Find(className); }
 	}
 	public partial class AndroidJavaException : Exception { public AndroidJavaException(string m, Exception inner) : base(m, inner) { } }
-	public static partial class AndroidJNI { public static int AttachCurrentThread() => 0; public static int DetachCurrentThread() => 0; }
-	public partial class AndroidJavaProxy { public AndroidJavaProxy(string javaInterface) { } }
+	public static partial class AndroidJNI { public static int AttachCurrentThread() => 0; }
 }

@@ -14,8 +14,6 @@ namespace UnityEngine
 		internal readonly int id = ++nextId;
 		string objName = "";
 		public virtual string name { get => objName; set => objName = value ?? ""; }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		internal static bool Dead(Object o) => o is null || o.destroyed;
 		public static implicit operator bool(Object o) => !Dead(o);
@@ -30,9 +28,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 pos, Quaternion rot) where T : Object => (T)World.Clone(original, pos, rot);
 		public static void Destroy(Object o) => World.Destroy(o, 0);
 		public static void Destroy(Object o, float t) => World.Destroy(o, t);
-		public static void DestroyImmediate(Object o) => World.DestroyNow(o);
-		public static void DestroyImmediate(Object o, bool allowAssets) => World.DestroyNow(o);
-		public static void DestroyObject(Object o) => World.Destroy(o, 0);
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject g = o as GameObject ?? (o as Component)?.gameObject;
@@ -48,10 +43,8 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed partial class GameObject : Object
 	{
@@ -77,7 +70,6 @@ namespace UnityEngine
 		public bool activeSelf => selfActive;
 		public bool activeInHierarchy => !destroyed && selfActive && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public bool isStatic { get; set; }
 		public void SetActive(bool v) => World.ChangeActive(this, () => selfActive = v);
 		public void SetActiveRecursively(bool v) => World.ChangeActive(this, () => { foreach (Transform t in transform.SelfAndDescendants()) t.gameObject.selfActive = v; });
 
@@ -99,12 +91,9 @@ namespace UnityEngine
 		public Component GetComponent(string t) => comps.FirstOrDefault(c => !c.destroyed && c.GetType().Name == t);
 		public Component[] GetComponents(Type t) => comps.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
 		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
-		public Component GetComponentInChildren(Type t) => GetComponentsInChildren(t, false).FirstOrDefault();
-		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) =>
 			transform.SelfAndDescendants().Select(x => x.gameObject).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents(t)).ToArray();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-		public T GetComponentInParent<T>() { for (Transform p = transform; p != null; p = p.parent) { T c = p.gameObject.GetComponent<T>(); if (c != null) return c; } return default; }
 
 		public void SendMessage(string m) => SendMessage(m, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string m, object v) => SendMessage(m, v, SendMessageOptions.RequireReceiver);
@@ -115,14 +104,9 @@ namespace UnityEngine
 			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour && !c.destroyed) got |= World.Call(c, m, v);
 			if (!got && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + m + " has no receiver! (" + name + ")");
 		}
-		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { for (Transform p = transform; p != null; p = p.parent) p.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver); }
-		public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { foreach (Transform t in transform.SelfAndDescendants().ToArray()) if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(m, v, SendMessageOptions.DontRequireReceiver); }
 
 		public static GameObject Find(string path) => World.Find(path);
-		public static GameObject FindWithTag(string tag) => World.objects.FirstOrDefault(g => g.activeInHierarchy && g.objTag == tag);
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => World.objects.Where(g => g.activeInHierarchy && g.objTag == tag).ToArray();
-		public static GameObject CreatePrimitive(PrimitiveType t) { GameObject g = new GameObject(t.ToString()); g.AddComponent<MeshRenderer>(); return g; }
 
 		internal T Shortcut<T>(bool create) where T : Component => GetComponent<T>() ?? (create && !destroyed ? AddComponent<T>() : null);
 		public Renderer renderer => GetComponent<Renderer>() ?? Shortcut<MeshRenderer>(true);
@@ -131,10 +115,6 @@ namespace UnityEngine
 		public AudioSource audio => Shortcut<AudioSource>(true);
 		public Rigidbody rigidbody => Shortcut<Rigidbody>(true);
 		public Collider collider => GetComponent<Collider>();
-		public GUITexture guiTexture => Shortcut<GUITexture>(true);
-		public GUIText guiText => Shortcut<GUIText>(true);
-		public ParticleSystem particleSystem => Shortcut<ParticleSystem>(true);
-		public Light light => GetComponent<Light>();
 	}
 
 	public partial class Component : Object
@@ -150,17 +130,12 @@ namespace UnityEngine
 		public Component GetComponent(string t) => go.GetComponent(t);
 		public Component[] GetComponents(Type t) => go.GetComponents(t);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public Component GetComponentInChildren(Type t) => go.GetComponentInChildren(t);
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public Component[] GetComponentsInChildren(Type t, bool inactive = false) => go.GetComponentsInChildren(t, inactive);
 		public T[] GetComponentsInChildren<T>(bool inactive = false) => go.GetComponentsInChildren<T>(inactive);
-		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 		public void SendMessage(string m) => go.SendMessage(m);
 		public void SendMessage(string m, object v) => go.SendMessage(m, v);
 		public void SendMessage(string m, object v, SendMessageOptions o) => go.SendMessage(m, v, o);
 		public void SendMessage(string m, SendMessageOptions o) => go.SendMessage(m, o);
-		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => go.SendMessageUpwards(m, v, o);
-		public void BroadcastMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(m, v, o);
 		public bool active { get => go.activeInHierarchy; set => go.SetActive(value); }
 		public Renderer renderer => go.renderer;
 		public Camera camera => go.camera;
@@ -168,10 +143,6 @@ namespace UnityEngine
 		public AudioSource audio => go.audio;
 		public Rigidbody rigidbody => go.rigidbody;
 		public Collider collider => go.collider;
-		public GUITexture guiTexture => go.guiTexture;
-		public GUIText guiText => go.guiText;
-		public ParticleSystem particleSystem => go.particleSystem;
-		public Light light => go.light;
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -190,7 +161,6 @@ namespace UnityEngine
 			if (keepWorld) { position = pos; rotation = rot; }
 		}
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount => kids.Count(k => !k.destroyed);
 		public Transform GetChild(int i) => kids.Where(k => !k.destroyed).ElementAt(i);
 		public Transform Find(string path)
 		{
@@ -203,8 +173,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) => Find(path);
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (ReferenceEquals(t, p)) return true; return false; }
-		public void DetachChildren() { foreach (Transform k in kids.ToArray()) k.parent = null; }
 		public IEnumerator GetEnumerator() => kids.Where(k => !k.destroyed).ToList().GetEnumerator();
 		internal IEnumerable<Transform> SelfAndDescendants() { yield return this; foreach (Transform k in kids.ToArray()) foreach (Transform d in k.SelfAndDescendants()) yield return d; }
 
@@ -220,21 +188,12 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
-		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
-		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p) { Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position); return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z); }
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public void Translate(Vector3 d) => Translate(d, Space.Self);
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space s) => Translate(new Vector3(x, y, z), s);
-		public void Translate(Vector3 d, Space s) => position += s == Space.Self ? rotation * d : d;
 		public void Rotate(Vector3 e) => Rotate(e, Space.Self);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
 		public void Rotate(float x, float y, float z, Space s) => Rotate(new Vector3(x, y, z), s);
@@ -245,7 +204,6 @@ namespace UnityEngine
 		}
 		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 		public void Rotate(Vector3 axis, float angle, Space s) { if (s == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis); else rotation = Quaternion.AngleAxis(angle, axis) * rotation; }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle) { Quaternion q = Quaternion.AngleAxis(angle, axis); position = point + q * (position - point); rotation = q * rotation; }
 		public void LookAt(Transform t) => LookAt(t.position, Vector3.up);
 		public void LookAt(Transform t, Vector3 up) => LookAt(t.position, up);
 		public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
@@ -265,8 +223,6 @@ namespace UnityEngine
 
 	public partial class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-		public static void print(object m) => Debug.Log(m);
 		public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
 		public Coroutine StartCoroutine(string method, object arg)
@@ -275,17 +231,7 @@ namespace UnityEngine
 			if (m == null) { Debug.LogError("Coroutine '" + method + "' couldn't be started!"); return null; }
 			return World.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { arg }), method);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-		public void StopCoroutine(string method) => World.StopCoroutines(this, method, null);
-		public void StopCoroutine(IEnumerator routine) => World.StopCoroutines(this, null, routine);
-		public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
-		public void StopAllCoroutines() => World.StopCoroutines(this, null, null);
 		public void Invoke(string method, float time) => World.invokes.Add(new World.Invocation { owner = this, method = method, at = Time.time + time, rate = -1 });
-		public void InvokeRepeating(string method, float time, float rate) => World.invokes.Add(new World.Invocation { owner = this, method = method, at = Time.time + time, rate = rate });
-		public void CancelInvoke() => World.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-		public void CancelInvoke(string method) => World.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == method);
-		public bool IsInvoking() => World.invokes.Any(i => ReferenceEquals(i.owner, this));
-		public bool IsInvoking(string method) => World.invokes.Any(i => ReferenceEquals(i.owner, this) && i.method == method);
 	}
 
 	public partial class YieldInstruction { }
@@ -295,8 +241,7 @@ namespace UnityEngine
 	}
 	public sealed partial class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
-	public partial class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; public bool allowSceneActivation { get; set; } = true; public int priority { get; set; } }
+	public partial class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed partial class RequireComponent : Attribute
@@ -306,21 +251,8 @@ namespace UnityEngine
 		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
 		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
-	public sealed partial class SerializeField : Attribute { }
-	public sealed partial class HideInInspector : Attribute { }
-	public sealed partial class ExecuteInEditMode : Attribute { }
-	public sealed partial class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-	public sealed partial class ContextMenu : Attribute { public ContextMenu(string m) { } }
-	public sealed partial class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	public sealed partial class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	public sealed partial class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	public sealed partial class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	public sealed partial class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int l) { } }
-	public sealed partial class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
 	public sealed partial class NotConvertedAttribute : Attribute { }
 	public sealed partial class NotRenamedAttribute : Attribute { }
-	public sealed partial class NotFlashValidatedAttribute : Attribute { }
-	public sealed partial class ImplementedInActionScriptAttribute : Attribute { public ImplementedInActionScriptAttribute(string s) { } }
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = true)]
 	public sealed partial class AndroidJavaStandInAttribute : Attribute { public string ClassName; public AndroidJavaStandInAttribute(string className) { ClassName = className; } }
 }

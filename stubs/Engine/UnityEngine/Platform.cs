@@ -11,10 +11,7 @@ namespace UnityEngine
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum iPhoneNetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaWiFiNetwork, ReachableViaLocalAreaNetwork = 2 }
-	public enum SystemLanguage { Catalan = 3, English = 10, French = 14, German = 15, Italian = 21, Portuguese = 28, Spanish = 34, Unknown = 42 }
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static partial class Application
 	{
@@ -36,13 +33,9 @@ namespace UnityEngine
 			}
 		}
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
 		public static bool isPlaying => true;
 		public static bool isLoadingLevel => World.pendingLevel != null;
 		public static string loadedLevelName => level;
-		public static int loadedLevel => levelIndex;
-		public static int levelCount => levels.Length;
 		public static string persistentDataPath
 		{
 			get
@@ -53,22 +46,11 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static string temporaryCachePath => persistentDataPath;
 		public static string streamingAssetsPath => Path.Combine(rootPath, "Assets", "StreamingAssets");
-		public static string dataPath => Path.Combine(rootPath, "Assets");
-		public static string version => "1.0";
-		public static string unityVersion => "4.6.0f3";
-		public static string bundleIdentifier => "com.game.football";
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
-		public static bool genuine => true;
-		public static bool genuineCheckAvailable => true;
 		public static void LoadLevel(string name) { if (World.pendingLevel == null) World.pendingLevel = name; }
 		public static void LoadLevel(int index) => LoadLevel(index >= 0 && index < levels.Length ? levels[index] : "level" + index);
-		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
 		public static void OpenURL(string url) { openedUrls.Add(url); EngineHost.Log("openurl: " + url); }
 		public static void CaptureScreenshot(string file) => CaptureScreenshot(file, 1);
 		public static void CaptureScreenshot(string file, int size) { screenshots.Add(file); EngineHost.Log("screenshot: " + file); }
@@ -91,16 +73,7 @@ namespace UnityEngine
 		public static int height { get; internal set; } = 720;
 		public static float dpi => 320;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-		public static bool fullScreen { get; set; } = true;
-		public static bool showCursor { get; set; }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
 	}
-	public static partial class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public static partial class Time
 	{
@@ -108,16 +81,10 @@ namespace UnityEngine
 		public const float FrameTime = 1f / 30f;
 		public static float timeScale { get; set; } = 1;
 		public static float deltaTime => inFixed ? fixedDeltaTime : dt;
-		public static float unscaledDeltaTime => FrameTime;
-		public static float smoothDeltaTime => dt;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333f;
 		public static float time => now;
-		public static float fixedTime => now;
-		public static float unscaledTime => real;
 		public static float timeSinceLevelLoad => now - levelStart;
 		public static float realtimeSinceStartup => real;
-		public static int frameCount => frames;
 		internal static void Advance() { dt = FrameTime * timeScale; now += dt; real += FrameTime; frames++; }
 		// The clock runs on for the whole process, as Unity's does: a new run starts a level, not the time.
 		internal static void Reset() { levelStart = now; timeScale = 1; dt = FrameTime; }
@@ -125,7 +92,6 @@ namespace UnityEngine
 
 	public static partial class Debug
 	{
-		public static bool isDebugBuild => false;
 		public static void Log(object m) => EngineHost.Log(m?.ToString() ?? "Null");
 		public static void Log(object m, Object ctx) => Log(m);
 		public static void LogWarning(object m) => EngineHost.Log("warning: " + m);
@@ -140,13 +106,9 @@ namespace UnityEngine
 		}
 		// The same exception is told once, as a collapsed console would.
 		internal static readonly HashSet<string> told = new HashSet<string>();
-		public static void LogFormat(string f, params object[] a) => Log(string.Format(f, a));
-		public static void Break() { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	// Saved as lines "type<TAB>key<TAB>value" in persistentDataPath/prefs.txt, written at the end of each frame that changed them.
@@ -218,16 +180,6 @@ namespace UnityEngine
 			if (o != null) cache[key] = o;
 			return o;
 		}
-		public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-		public static Object[] LoadAll(string path, Type type)
-		{
-			string d = Path.Combine(Dir, path);
-			if (!Directory.Exists(d)) return new Object[0];
-			return Directory.GetFiles(d).Where(f => !f.EndsWith(".meta")).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/'), type == typeof(Object) ? null : type)).Where(x => x != null).ToArray();
-		}
-		public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).OfType<T>().ToArray();
-		public static void UnloadUnusedAssets() { }
-		public static void UnloadAsset(Object o) { }
 
 		// Missing art: a blank texture, of the size the host gives for that path (the art's size), else 2x2.
 		static int blankSize(string path) => EngineHost.ArtSize?.Invoke(path) ?? 2;
@@ -269,39 +221,21 @@ namespace UnityEngine
 	public static partial class SystemInfo
 	{
 		public static int systemMemorySize => 2048;
-		public static int graphicsMemorySize => 512;
 		public static int processorCount => Environment.ProcessorCount;
 		public static string deviceUniqueIdentifier => "0123456789abcdef";
-		public static string deviceModel => "Android Device";
 		public static string deviceName => "android";
-		public static string operatingSystem => "Android OS 4.4.2 / API-19";
-		public static DeviceType deviceType => DeviceType.Handheld;
-		public static bool supportsVibration => true;
-		public static bool supportsAccelerometer => true;
-		public static string graphicsDeviceName => "Stand-in GPU";
-		public static int graphicsShaderLevel => 30;
 	}
 
 	public static partial class QualitySettings
 	{
 		static int level = 2;
 		public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		public static int GetQualityLevel() => level;
 		public static void SetQualityLevel(int i) => level = i;
 		public static void SetQualityLevel(int i, bool applyExpensive) => level = i;
-		public static int vSyncCount { get; set; }
-		public static int antiAliasing { get; set; }
 	}
 
 	public static partial class iPhoneSettings
 	{
 		public static iPhoneNetworkReachability internetReachability => iPhoneNetworkReachability.ReachableViaLocalAreaNetwork;
-	}
-
-	public static partial class Handheld
-	{
-		public static void Vibrate() { }
-		public static void StartActivityIndicator() { }
-		public static void StopActivityIndicator() { }
 	}
 }
