@@ -17,6 +17,19 @@ public class PurchasesTests
 		for (int i = 0; i < n; i++) EngineHost.Frame();
 	}
 
+	// A new player whose purchases the billing pays (a test alone may switch it to paid); unpaid again afterwards.
+	static void Pagado(Action prueba)
+	{
+		FreshData();
+		BillingStandIn.paid = true;
+		try { prueba(); }
+		finally {
+			BillingStandIn.paid = false;
+			UnityPlayerStandIn.currentActivity = new UnityActivityStandIn();
+			InAppAndroid.currentActivity = null;
+		}
+	}
+
 	// The player reaches the coin packs from a menu's golden-ball icon.
 	const string Store = "wait 1; click fondo_balones; wait 2; ";
 
@@ -37,24 +50,16 @@ public class PurchasesTests
 	[Fact]
 	public void PaidPackAwardsItsCoinsOnce()
 	{
-		FreshData();
-		BillingStandIn.paid = true;
-		try {
+		Pagado(() => {
 			Host.Runner.Run("career_levels", Store + "click BUY; wait 4");
 			Assert.Equal(1000, PlayerPrefs.GetInt("GoldenBalls", 0));
-		} finally {
-			BillingStandIn.paid = false;
-			UnityPlayerStandIn.currentActivity = new UnityActivityStandIn();
-			InAppAndroid.currentActivity = null;
-		}
+		});
 	}
 
 	[Fact]
 	public void IncreaseLimitRaisesCapAndIsRestoredOnNextStart()
 	{
-		FreshData();
-		BillingStandIn.paid = true;
-		try {
+		Pagado(() => {
 			Host.Runner.Run("store", "frames 5");
 			InAppBase.GetInstance().RequestPurchase(InAppSSAmerica.increase_limit);
 			Frames(60);
@@ -64,11 +69,7 @@ public class PurchasesTests
 			FreshData();
 			Host.Runner.Run("store", "wait 3");
 			Assert.Equal(10, PlayerPrefs.GetInt("GamesLeftLimit", 0));
-		} finally {
-			BillingStandIn.paid = false;
-			UnityPlayerStandIn.currentActivity = new UnityActivityStandIn();
-			InAppAndroid.currentActivity = null;
-		}
+		});
 	}
 
 	// The best score kept while signed out goes up at the next sign-in.

@@ -7,7 +7,7 @@ namespace Host
 	public static class MenuScenes
 	{
 		// Opened straight from the host, a screen finds the first scene's services object as the game would.
-		static T Screen<T>(string name, Transform parent = null) where T : Component
+		internal static T Screen<T>(string name, Transform parent = null) where T : Component
 		{
 			IapScene.AddGameServicesObject();
 			GameObject g = new GameObject(name);

@@ -35,19 +35,13 @@ namespace Host
 				if (f.FieldType == typeof(Text) || f.FieldType == typeof(Image)) f.SetValue(c, Nodo(f.Name, panel(f.Name)).AddComponent(f.FieldType));
 		}
 
-		static T Pantalla<T>(string name, GameObject parent) where T : Component
-		{
-			IapScene.AddGameServicesObject();
-			return Scenes.Screen<T>(Nodo(name, parent));
-		}
-
-		[Scene("career_options")] public static void CareerOptions() => Pantalla<CareerOptions>("CareerOptions", null);
+		[Scene("career_options")] public static void CareerOptions() => MenuScenes.Screen<CareerOptions>("CareerOptions");
 
 		[Scene("eventos")]
 		public static void Eventos()
 		{
 			GameObject canvas = Nodo("Canvas", null);
-			EventosView v = Pantalla<EventosView>("EventosView", null);
+			EventosView v = MenuScenes.Screen<EventosView>("EventosView");
 			v.panelEscoger = Nodo("panelEscoger", canvas);
 			v.panelEvent = Nodo("panelEvent", canvas);
 			v.panelRanking = Nodo("panelRanking", canvas);
@@ -79,7 +73,7 @@ namespace Host
 		public static void UpgradeHabilities()
 		{
 			GameObject canvas = Nodo("Canvas", null);
-			UpgradeHabilities u = Pantalla<UpgradeHabilities>("UpgradeHabilities", null);
+			UpgradeHabilities u = MenuScenes.Screen<UpgradeHabilities>("UpgradeHabilities");
 			u.guideTransform = canvas.transform;
 			u.fillRects = new Image[5];
 			u.payButtons = new Button[5];
