@@ -71,12 +71,13 @@ public class FinalsGames : DefaultGUI {
 		int num_teams=GlobalData.currentcompetition.competitions[0].competition.getNumTeams(database);
 		int offset=0;
 		if (num_teams==18) offset=2;
+		int vuelta=savedcomp.competition.away_home_cup;
 
 		DataTable matches =	database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and round in ("+(4+offset)+") and id_competition="+savedcomp.id_competition +" order by eliminatoria,round,id;");
 		matches4=getMatchesArray(matches);
-		matches =	database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and round in ("+(5+offset)+") and id_competition="+savedcomp.id_competition +" order by eliminatoria,round,id;");		
+		matches =	database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and round in ("+(5+offset+vuelta)+") and id_competition="+savedcomp.id_competition +" order by eliminatoria,round,id;");		
 		matches2=getMatchesArray(matches);
-		matches =	database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and round in ("+(6+offset)+") and id_competition="+savedcomp.id_competition +" order by eliminatoria,round,id;");		
+		matches =	database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and round in ("+(6+offset+vuelta)+") and id_competition="+savedcomp.id_competition +" order by eliminatoria,round,id;");		
 		if (matches.Rows.Count>0) {
 			match_final=getMatchesArray(matches)[0];
 			state=1;
@@ -116,7 +117,9 @@ public class FinalsGames : DefaultGUI {
 	}
 	
 	public virtual void showPartidoSingle(Match match1,GUIObject basebox, float x, float y,int type,string title) {
-		showPartido(match1,null,basebox,x,y,type,title);	
+		Match ida=match1.getPartidoDeIda(database);
+		if (ida!=null) ida.loadTeams(database);
+		showPartido(ida??match1,ida==null?null:match1,basebox,x,y,type,title);	
 	}
 	
 	public virtual void showPartido(Match match1,Match match2,GUIObject basebox, float x, float y,int type,string title) {

@@ -124,8 +124,8 @@ public class SavedCompetition
 						Match.generarPartido(cal[j][1], cal[j][2], cal[j][0], g, id, c.id, false, (cal[j][0] - 1) * paso + dia, j);
 				}
 			} else {
-				// Una copa empieza de modo que el partido que decide cada eliminatoria quede en la ronda con que el cuadro
-				// (FinalsGames) la lee: 4 cuartos, 5 semifinales, 6 la final; la ida, si la hay, una ronda antes.
+				// Una copa empieza de modo que la vuelta de cuartos quede en la ronda 4, donde el cuadro (FinalsGames) la lee;
+				// a partido unico, semifinales 5 y final 6; a ida y vuelta, la ida de cuartos en la 3, semifinales 5 y 6, final 7.
 				c.fase = 2;
 				c.round = 7 - (int)System.Math.Round(System.Math.Log(eq.Length, 2)) - c.away_home_cup;
 				for (int j = 0; j < eq.Length / 2; j++) {

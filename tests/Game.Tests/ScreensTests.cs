@@ -180,7 +180,6 @@ public class ScreensTests
 	// The standings button opens the table of the competition's kind: group board, knock-out bracket or league table.
 	[Theory]
 	[InlineData(19, 1, "\"Group A\"")]
-	[InlineData(3, 9, "\"C. Sol\"")]
 	public void StandingsShowTheTableOfTheCompetition(int competicion, int equipo, string shown)
 	{
 		Fresh();
@@ -188,6 +187,20 @@ public class ScreensTests
 		string o = Run("competition_menu", "wait 8; click STANDINGS; frames 10; dump");
 		Assert.DoesNotContain("exception", o);
 		Assert.Contains(shown, o);
+	}
+
+	// A two-leg cup's board opens on its final once it is drawn; before it, each tie with both legs and the aggregate.
+	[Fact]
+	public void TwoLegCupBoardReachesTheFinal()
+	{
+		Fresh();
+		NewCompetition(3, 9, "");
+		string dia = "click DASHBOARD; frames 5; click boto_next; frames 40; set GlobalData.goals_1 2; set GlobalData.goals_2 0; load match_competition_end; frames 10; load competition_menu; wait 8; ";
+		string o = Run("competition_menu", string.Concat(Enumerable.Repeat(dia, 5)) + "click STANDINGS; frames 10; dump; click boton_previous_petit; frames 5; dump");
+		Assert.DoesNotContain("exception", o);
+		string l = string.Join(",", o.Split('\n').Where(x => x.StartsWith("label [")).Select(x => x.Substring(x.IndexOf("] ") + 2)));
+		Assert.Contains("\"I. Brava\",\"C. Sol\",\"2\",\"2\",\"4\",\"0\",\"0\",\"0\"", l);
+		Assert.Matches("\"Final\",\"Isla Brava\",\"[^\"]+\",\"2\",\"2\",\"0\",\"0\"", l);
 	}
 
 	// With no match of the user's left that day, next plays the round: the other fixtures are simulated.
