@@ -22,6 +22,7 @@ public class FinalsGames : DefaultGUI {
 	public int lastescut;
 	public GUIObject[] guiteamsgames;
 	public Dictionary<int,int> dict;
+	private Dictionary<int,Match> idas;
 	private float shrink;
 	private float shrink2;
 
@@ -45,6 +46,7 @@ public class FinalsGames : DefaultGUI {
 	    SavedGameCompetitions savedcomp = GlobalData.currentcompetition.getInternationalLeague();
 		
 		dict=new Dictionary<int, int>();
+		idas=new Dictionary<int, Match>();
 		guiteamsgames=new GUIObject[18];
 
 		boxq1=new GUIObject("newGUI/pastilla_qualifying01",TextAnchor.MiddleCenter,0,0,null);
@@ -108,6 +110,8 @@ public class FinalsGames : DefaultGUI {
 		foreach(DataRow row in matches.Rows) {
 			array[index]=Match.loadMatch(row);
 			array[index].loadTeams(database);
+			Match ida=array[index].getPartidoDeIda(database);
+			if (ida!=null) { ida.loadTeams(database); idas[array[index].id]=ida; }
 			insertEscut(array[index].team1);
 			insertEscut(array[index].team2);
 			index++;
@@ -117,9 +121,8 @@ public class FinalsGames : DefaultGUI {
 	}
 	
 	public virtual void showPartidoSingle(Match match1,GUIObject basebox, float x, float y,int type,string title) {
-		Match ida=match1.getPartidoDeIda(database);
-		if (ida!=null) ida.loadTeams(database);
-		showPartido(ida??match1,ida==null?null:match1,basebox,x,y,type,title);	
+		Match ida;
+		if (idas.TryGetValue(match1.id,out ida)) showPartido(ida,match1,basebox,x,y,type,title); else showPartido(match1,null,basebox,x,y,type,title);	
 	}
 	
 	public virtual void showPartido(Match match1,Match match2,GUIObject basebox, float x, float y,int type,string title) {
