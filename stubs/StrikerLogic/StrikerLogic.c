@@ -3,8 +3,8 @@
    their tactic, the controlled player moved by the stick, shots and passes that travel, goals, outs and statistics.
    The side not controlled plays by simple rules, no tactics AI: its nearest player goes for the ball, the holder runs
    at the goal it attacks and shoots in range, speed and aim from the stats set and the difficulty given to init.
-   Keepers save a shot within reach as likely as their defence says; a tackle from behind is a foul and a free kick,
-   every second foul of a player a yellow card. A random generator seeded by init keeps a match repeatable.
+   Keepers save a shot within reach as likely as their defence says; one tackle from behind in eight is a foul and a free
+   kick, every second foul of a player a yellow card. A random generator seeded by init keeps a match repeatable.
    Unity units: goal lines at z = +-690, touchlines at x = +-450, posts at x = +-74, bar at y = 56.
    The camera looks from the +x touchline: stick right is +z, stick down is +x. One updateState is one 1/30 s frame.
    C# bools arrive and leave as 4-byte ints. */
@@ -36,7 +36,7 @@ static int push[2], push2[2], lastPush[2], lastPush2[2];
 static float force[2], skill;
 static unsigned seed;
 static int shots[2][10], gate[2][10], goalsP[2][10], passes[2][10], passOk[2][10], yellow[2][10], red[2][10], fireBoots[2][10], faults[2][10];
-static int corners[2], outs[2], poss[2], goalsT[2];
+static int corners[2], poss[2], goalsT[2];
 static float energy[2][10], speedStat[2][10], shootStat[2][10], defStat[2][10], techStat[2][10], keeperDef[2], accel[2], fkIn[3], hands[6];
 static int gMin[MAXG], gTeam[MAXG], gPlayer[MAXG], nGoals;
 static int collision = -1, netType = -1;
@@ -95,7 +95,7 @@ static void restart(int st, int t, float x, float z)
 	for (s = 0; s < 2; s++) for (p = 0; p < 10; p++) { baseSpot(s, p, &men[s][p].x, &men[s][p].z); men[s][p].st = STOPPED; men[s][p].dx = 0; men[s][p].dz = dirOf(s); }
 	for (s = 0; s < 2; s++) { men[s][10].x = 0; men[s][10].z = -dirOf(s) * (LINE - 10); men[s][10].st = 0; }
 	bx = x; by = 0; bz = z;
-	p = st == G_START ? 9 : nearest(t, x, z);
+	p = st == G_START && !red[t][9] ? 9 : nearest(t, x, z);
 	men[t][p].x = x; men[t][p].z = z - dirOf(t) * 8;
 	give(t, p);
 	men[t][p].st = STOPPED_BALL;
@@ -112,13 +112,13 @@ static void foul(int t, int p)
 	restart(G_FAULT, 1 - t, clampf(bx, 5 - SIDE, SIDE - 5), dirOf(1 - t) * clampf(bz * dirOf(1 - t), 150 - LINE, LINE - 10));
 }
 
-/* t's player p takes the ball from its holder, once he has held it half a second: a foul when he comes from behind him,
-   running the way the holder faces */
+/* t's player p takes the ball from its holder, once he has held it half a second: one time in eight a foul when he comes
+   from behind him, running the way the holder faces */
 static void tackle(int t, int p)
 {
 	Man *h = &men[own_t][own_p], *m = &men[t][p];
 	if (held < 15) return;
-	if (h->dx * m->dx + h->dz * m->dz > 0) foul(t, p); else give(t, p);
+	if (h->dx * m->dx + h->dz * m->dz > 0 && rnd() < 0.125f) foul(t, p); else give(t, p);
 }
 
 /* turns m toward (x, z) and moves him up to step there; returns the distance he had to go */
@@ -139,7 +139,7 @@ int init(unsigned char *tactic0, unsigned char *tactic1, int online, unsigned ch
 	memset(shots, 0, sizeof shots); memset(gate, 0, sizeof gate); memset(goalsP, 0, sizeof goalsP);
 	memset(passes, 0, sizeof passes); memset(passOk, 0, sizeof passOk); memset(yellow, 0, sizeof yellow);
 	memset(red, 0, sizeof red); memset(fireBoots, 0, sizeof fireBoots); memset(faults, 0, sizeof faults);
-	memset(corners, 0, sizeof corners); memset(outs, 0, sizeof outs); memset(poss, 0, sizeof poss); memset(goalsT, 0, sizeof goalsT);
+	memset(corners, 0, sizeof corners); memset(poss, 0, sizeof poss); memset(goalsT, 0, sizeof goalsT);
 	for (t = 0; t < 2; t++) for (p = 0; p < 10; p++) { energy[t][p] = 99; speedStat[t][p] = 60; shootStat[t][p] = defStat[t][p] = techStat[t][p] = 40; }
 	skill = (float[]){ 0.85f, 1.0f, 1.15f, 0.7f }[typeOfIA & 3];	/* easy, medium, hard, dumb */ seed = 1 + typeOfIA * 7919u + minutes; card = lastYellow = 0;
 	readTactic(0, tactic0); readTactic(1, tactic1);
@@ -237,13 +237,13 @@ static void ball(void)
 			vz = -vz * 0.6f; bz = oz; collision = 0;	/* post or bar */
 		} else if (ax < POST && by < BAR) scored(t);
 		else {
-			outs[last_t]++; lastEvTeam = last_t;
+			lastEvTeam = last_t;
 			if (last_t == t) restart(G_GOALKICK, 1 - t, 0, (bz > 0 ? 1 : -1) * (LINE - 60));
 			else { corners[t]++; restart(G_CORNER, t, bx > 0 ? SIDE - 5 : 5 - SIDE, (bz > 0 ? 1 : -1) * (LINE - 5)); }
 		}
 		return;
 	}
-	if (fabsf(bx) > SIDE) { outs[last_t]++; lastEvTeam = last_t; restart(G_THROWIN, 1 - last_t, bx > 0 ? SIDE - 5 : 5 - SIDE, clampf(bz, -LINE + 10, LINE - 10)); return; }
+	if (fabsf(bx) > SIDE) { lastEvTeam = last_t; restart(G_THROWIN, 1 - last_t, bx > 0 ? SIDE - 5 : 5 - SIDE, clampf(bz, -LINE + 10, LINE - 10)); return; }
 	if (by < 20 && hypotf(vx, vz) < 300) {	/* a player at the ball takes it; the team that just kicked it waits a moment */
 		int t, p;
 		for (t = 0; t < 2; t++) for (p = 0; p < 10; p++)
@@ -392,7 +392,7 @@ int getRedCards(int t, int p) { return OK(t, p) ? red[t][p] : 0; }
 int getYellowCards(int t, int p) { return OK(t, p) ? yellow[t][p] : 0; }
 int getFaults(int t, int p) { return OK(t, p) ? faults[t][p] : 0; }
 int getCorners(int t) { return corners[t & 1]; }
-int getOutsides(int t) { return outs[t & 1]; }
+int getOutsides(int t) { return 0; }	/* offsides: the stand-in calls none */
 int getTotalPasses(int t, int p) { return OK(t, p) ? passes[t][p] : 0; }
 int getSuccessfulPasses(int t, int p) { return OK(t, p) ? passOk[t][p] : 0; }
 int getPossession(int t) { int s = poss[0] + poss[1]; return s ? poss[t & 1] * 100 / s : 50; }

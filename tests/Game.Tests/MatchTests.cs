@@ -58,17 +58,17 @@ public class MatchTests
 		Assert.EndsWith(local.name + " 0 1 0 0 1 " + GlobalData.goals_1 + " " + GlobalData.goals_2, fila);	// PTS GP W D L GF GA
 	}
 
-	// The user runs toward his own goal, with the ball or after its holder: from the kick-off the other side's nearest player
-	// takes it from behind, a foul and the user's free kick (swiped); tackles from behind follow on both sides until a
-	// player's second foul is a yellow card. The pause screen's stats show them.
+	// The user runs toward his own goal, with the ball or after its holder, in a 3-minute match: now and then the other
+	// side's player takes it from behind, a foul and the user's free kick (swiped); a player's second foul is a yellow card.
+	// The pause screen's stats show them. A side whose 9 is sent off (here a career level's red-carded player) kicks off
+	// with a player still on the pitch: the stick drives him, named at the foot of the screen.
 	[Fact]
 	public void FoulFromBehindGivesAFreeKickAndTheSecondAYellowCard()
 	{
 		NuevaPartida();
-		GlobalData.TestMode = true;
-		string vuelta = "swipe 230 490 80 490; swipe 230 490 80 490; wait 1; dump; swipe 640 600 640 300; wait 2; dump; ";	// stick left, the free kick
-		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + string.Concat(Enumerable.Repeat(vuelta, 40)) + "key Escape; frames 5; dump");
-		GlobalData.TestMode = false;
+		GlobalData.currentcompetition.match_time = 0;
+		string vuelta = "swipe 230 490 80 490; swipe 230 490 80 490; frames 5; dump; swipe 640 600 640 300; frames 5; click boto_next; ";	// stick left, the free kick
+		string o = Host.Runner.Run("competition_menu", "click Next; load sma_dayStadiumLevel; frames 40; " + string.Concat(Enumerable.Repeat(vuelta, 200)) + "key Escape; frames 5; dump");
 		Assert.Contains("flecha4", o);	// the free kick's swipe hint
 		Assert.True(GlobalData.team2.faults > 0);
 		Assert.Equal(1, GlobalData.team1.yellowCards + GlobalData.team2.yellowCards);
@@ -76,6 +76,21 @@ public class MatchTests
 		Assert.True(tarjeta.faults >= 2, "faults " + tarjeta.faults);
 		string stats = o.Substring(o.LastIndexOf("\"Faults\""));	// its column: faults, then yellow cards
 		Assert.Matches("\\[(\\d+),\\d+,\\d+,\\d+\\] \"" + tarjeta.faults + "\"\n[^\n]*\\[\\1,\\d+,\\d+,\\d+\\] \"1\"", stats);
+
+		NuevaPartida();
+		GlobalData.state = GameState.CAREER;
+		CareerConfig.part = 1;
+		CareerConfig.minutePart = 0;
+		CareerConfig.eventType = 0;	// the user's kick-off
+		CareerConfig.redcarded_players = new[] { 9 };
+		o = Host.Runner.Run("dayStadiumLevel", "frames 40; dump");
+		CareerConfig.redcarded_players = new int[0];
+		CareerConfig.part = 2;
+		CareerConfig.minutePart = 45;
+		CareerConfig.eventType = 1;
+		GlobalData.state = GameState.COMPETITION;
+		Assert.Contains("\"" + GlobalData.team1.players[8].name + "\"", o);
+		Assert.DoesNotContain("\"" + GlobalData.team1.players[9].name + "\"", o);
 	}
 
 	// A career match that starts with the user's free kick, 500 ahead and 80 aside: the swipe ends on the top corner
