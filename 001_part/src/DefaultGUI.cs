@@ -595,7 +595,8 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 		
 		if( GlobalData.golden_balls == golden_balls_award_current) return;
 		
-		golden_balls_award_current = (int) Mathf.Lerp( golden_balls_award_current, GlobalData.golden_balls, Time.deltaTime * 0.6f ) ;
+		float award = Mathf.Lerp( golden_balls_award_current, GlobalData.golden_balls, Time.deltaTime * 0.6f );
+		golden_balls_award_current = golden_balls_award_current < GlobalData.golden_balls ? Mathf.CeilToInt( award ) : (int) award;
 		
 		updateGoldenBalls( golden_balls_award_current );
 		

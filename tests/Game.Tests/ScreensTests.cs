@@ -90,12 +90,14 @@ public class ScreensTests
 		Assert.Equal(0, PlayerPrefs.GetInt("career_level_2"));
 	}
 
+	// The user bar counts up to the reward within a few seconds.
 	[Fact]
 	public void CareerRestartsAfterAllTenWithTheChallengeReward()
 	{
 		Fresh();
 		for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("career_level_" + i, 1);
-		string o = Run("career_levels", "frames 5; click restart; frames 40");
+		string o = Run("career_levels", "frames 5; wait 8; dump; click restart; frames 40");
+		Assert.Contains("\"1,000\"", o);
 		Assert.Contains("scene: career_level_1", o);
 		Assert.Equal(1000, GlobalData.golden_balls);
 		Assert.False(PlayerPrefs.HasKey("career_level_10"));

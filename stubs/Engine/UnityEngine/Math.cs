@@ -254,6 +254,7 @@ namespace UnityEngine
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 		public static float Sign(float f) => f >= 0 ? 1f : -1f;
 		public static float Clamp(float v, float a, float b) => v < a ? a : v > b ? b : v;
