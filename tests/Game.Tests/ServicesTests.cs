@@ -84,7 +84,7 @@ public class ServicesTests
 	{
 		God.evento = God.cargarEvento();	// as at launch
 		Evento ev = God.evento;
-		string o = Run("eventos", "frames 10; click Equipo1; frames 5; click boto_next; frames 60; click Team name; type Sants; click Player name; type Pep; click boto_next; frames 60; "
+		string o = Run("eventos", "frames 10; click Equipo1; frames 5; click boto_next; frames 60; click Player name; click Team name; type Sants; click Player name; type Pep; click boto_next; frames 60; "
 			+ "click boto_next; frames 30; load dayStadiumLevel; " + string.Concat(Enumerable.Repeat("wait 8; swipe 640 600 640 300; click boto_next; ", 100)));	// free kicks taken, screens passed
 		Assert.True(o.IndexOf("scene: career_options") < o.IndexOf("scene: match_preview"), o);
 		Assert.Contains("scene: summary_match", o);
