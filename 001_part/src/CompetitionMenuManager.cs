@@ -686,7 +686,7 @@ public override void  CustomPostGUI()
 
 
 
-	if (!this.finished)
+	if (!this.finished || this.next_match == null)
 
 	{
 

@@ -138,6 +138,7 @@ public class Credits : DefaultGUI
 		r.yMax = y + h;
 		gs.alignment=a;
 		gs.normal.textColor = c;
+		Color oldcolor = GUI.color;
 		var tempColor2 = GUI.color;
 		var alphaVar5 = anim_alpha;
 		
@@ -145,6 +146,7 @@ public class Credits : DefaultGUI
 		
 		GUI.color = tempColor2;
 		GUI.Label(r,credits[t],gs);
+		GUI.color = oldcolor;
 	}
 	
 	public override void goBack()

@@ -1052,7 +1052,7 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 					
 					float textTime = Time.time - time_tutorial_text;
 		
-					if( !(textTime <= 0.07f * tutorial_text_tut.Length) ) {
+					if( !hiding_tutorial_text && !(textTime <= 0.07f * tutorial_text_tut.Length) ) {
 						time_tutorial_text = Time.time;
 						hiding_tutorial_text = true;
 						textTime = Time.time - time_tutorial_text;
@@ -2032,7 +2032,7 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 		public virtual void moveTo(float x, float y) {
 
 			rect.x = x - (tx.width / 2) * DefaultGUI.xp;
-			rect.y = y - (tx.width / 2) * DefaultGUI.yp;
+			rect.y = y - (tx.height / 2) * DefaultGUI.yp;
 
 		}
 		
@@ -2917,9 +2917,9 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 				
 			} else {
 				
-				valor_actual = 0;
+				valor_actual = val;
 				
-				valor_final = val;
+				valor_final = 0;
 				
 				bajando = true;
 				
@@ -4045,12 +4045,11 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 			setPastilla( pastilla );
 			
             average = new GUIObject("newGUI/fondo_energia", TextAnchor.UpperLeft, back.rect.xMin / xp + 23, back.rect.yMin / yp + 1, null );
+			animation_base_width = average.rect.width;
 			average.rect.width = average.rect.width * player.average / 99;
 			average.rect.height = average.rect.height * 2;
 			
 			average_color = getColorBarra( player.average );
-			
-			animation_base_width = average.rect.width;
 			
 			string spr = "icon_tarjetas01";
 			

@@ -46,7 +46,7 @@ public partial class EventosRankingView : MonoBehaviour {
 		var _data = new System.Collections.Hashtable();
 		_data.Add("acc","rank");
 		_data.Add("eid",God.evento.id);
-		_data.Add("n",10);
+		_data.Add("n",numResults);
 		_data.Add("p",page);
 		God.connection.postUrl(Connection.americaUrl + "evento.php", _data, fillAsyncData);
 	}

@@ -164,7 +164,7 @@ public class SelectCompetition : DefaultGUI
 		GUI.Label (textTeams, LocaleManager.getLiteral ("Teams") + ": " + teams.Rows.Count, "leftlabelblack");
 		GUI.Label (textLevel, LocaleManager.getLiteral ("League_Level") + ": ", "leftlabelblack");
 
-		if(teams.Rows.Count>4)
+		if(teams.Rows.Count>=4)
 		{
 			GUI.Label (textMain,LocaleManager.getLiteral ("Best_Teams")+": ","leftlabelblack");
 			for(int i=0; i<4; i++)

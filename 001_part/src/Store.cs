@@ -281,7 +281,7 @@ public class Store : DefaultGUI {
 			}
 			
 			bool buyvisible = true;
-			if (selected_type == 4 && players[i].id_team_new==GlobalData.currentcompetition.user_team) buyvisible=false;
+			if (selected_type == 4 && players[i] != null && players[i].id_team_new==GlobalData.currentcompetition.user_team) buyvisible=false;
 
 				if(buyvisible && buybuttons[i].button() && selected_type==0) {
 				

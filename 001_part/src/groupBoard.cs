@@ -68,7 +68,6 @@ private GUIObject[] linia_champions;
 		
 		
 		competition = Competition.getByPK(DefaultGUI.database, GlobalData.currentcompetition.id_competition, GlobalData.currentcompetition.id);
-		linia_champions = new GUIObject[competition.number_classified_teams];
 		if(competition.league_groups == 1)
 		{
 			DataTable grav = DefaultGUI.database.ExecuteQuery("select * from competitions c, saved_games_competitions sgc where c.league_groups>1 and c.id=sgc.id_competition and sgc.id_saved_game="+GlobalData.currentcompetition.id+";");
@@ -77,6 +76,7 @@ private GUIObject[] linia_champions;
 			else
 			 	DefaultGUI.jumpScene("competition_menu");
 		}
+		linia_champions = new GUIObject[competition.number_classified_teams];
 		
 		DataTable winnerData = DefaultGUI.database.ExecuteQuery("select * from league_groups where id_saved_game="+GlobalData.currentcompetition.id+" and id_competition="+competition.id+" order by points desc, (goals_favour-goals_against) desc, goals_favour desc limit "+competition.number_classified_teams+";");
 		int i;

@@ -47,6 +47,19 @@ public class PurchasesTests
 		Assert.Equal(0, PlayerPrefs.GetInt("GoldenBalls", 0));
 	}
 
+	// Opened on the star players' tab, the store shows its packs as on the others.
+	[Fact]
+	public void StoreOpensOnTheStarPlayersTab()
+	{
+		FreshData();
+		global::Store.selected_type = 4;
+		try {
+			string o = Host.Runner.Run("store", "frames 5; dump");
+			Assert.DoesNotContain("exception", o);
+			Assert.Contains("\"1,000 golden balls\"", o);
+		} finally { global::Store.selected_type = 1; }
+	}
+
 	[Fact]
 	public void PaidPackAwardsItsCoinsOnce()
 	{

@@ -191,6 +191,20 @@ public class ScreensTests
 		Assert.Contains(shown, o);
 	}
 
+	// After a match of its international cup, a league's standings show the cup's groups, though the league classifies fewer.
+	[Fact]
+	public void LeagueStandingsShowItsCupGroupsAfterACupMatch()
+	{
+		SqliteDatabase db = Fresh();
+		NewCompetition(1, 1, "");
+		db.ExecuteNonQuery("update competitions set number_classified_teams=4 where id=1;");
+		db.ExecuteNonQuery("update matches set played=1 where data<=2;");	// a league day, then a cup day
+		GlobalData.currentcompetition.data = 3;
+		string o = Run("competition_menu", "wait 8; click STANDINGS; frames 10; dump");
+		Assert.DoesNotContain("exception", o);
+		Assert.Contains("\"Group A\"", o);
+	}
+
 	// A two-leg cup's board opens on its final once it is drawn; before it, each tie with both legs and the aggregate.
 	[Fact]
 	public void TwoLegCupBoardReachesTheFinal()
@@ -215,6 +229,17 @@ public class ScreensTests
 		int jugados = N(db, "select sum(played_games) as n from league_groups;");
 		Run("competition_menu", "frames 10; click boto_next; frames 40");
 		Assert.True(N(db, "select sum(played_games) as n from league_groups;") > jugados);
+	}
+
+	// Once every competition of the saved game has ended, next goes to the season's end.
+	[Fact]
+	public void CompetitionMenuGoesToTheSeasonEndOnceAllIsPlayed()
+	{
+		SqliteDatabase db = Fresh();
+		NewCompetition(1, 1, "");
+		db.ExecuteNonQuery("update matches set played=1;");
+		db.ExecuteNonQuery("update saved_games_competitions set fase=100;");
+		Assert.Contains("scene: season_end", Run("create_competition", "wait 8; click boton_next; frames 40; wait 8; click boto_next; frames 40"));
 	}
 
 	[Fact]
@@ -278,6 +303,19 @@ public class ScreensTests
 		Assert.Equal(4400, GlobalData.golden_balls);
 		Assert.NotEqual(primera.id, Missions.misiones_actuales[0].id);
 		Assert.Contains("\"" + LocaleManager.getLiteral(Missions.misiones_actuales[0].description) + "\"", o);
+	}
+
+	// A tutorial hint shorter than its fade (a short text) fades out and the tutorial closes.
+	[Fact]
+	public void ShortTutorialHintFadesAndCloses()
+	{
+		Fresh();
+		var vistos = (System.Collections.Generic.Dictionary<string, int>)typeof(TutorialBeginner).GetField("last_group_showed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		vistos.Remove("SelectCompetition");	// its hint not yet seen, as on a new install
+		Run("select_competition", "frames 5");
+		UnityEngine.Object.FindObjectOfType<SelectCompetition>().setTutorialText("Pick a cup.");
+		for (int i = 0; i < 90; i++) EngineHost.Frame();
+		Assert.DoesNotContain(EngineHost.Draws, d => d.Text == "Pick a cup.");
 	}
 
 	[Theory]
