@@ -86,5 +86,6 @@ public class GenEscuts : MonoBehaviour {
 		Texture2D tex = getTexture2D();
 		byte[] bytes = tex.EncodeToPNG();
 		System.IO.File.WriteAllBytes(path, bytes);
+		Destroy(tex);
 	}
 }

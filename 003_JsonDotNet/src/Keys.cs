@@ -90,8 +90,8 @@ public class Keys {
 	}
 
 	public static void DeleteKey(string key) {
-        // For a tracked key Refresh drops its entry and rewrites the stored list; the String type
-        // is only used if the key is not tracked yet.
+        // For a tracked key Refresh drops its entry and rewrites the stored list; an untracked key
+        // is not added.
         Refresh(key, Key.Type.String, string.Empty, Action.Delete);
         PlayerPrefs.DeleteKey(key);
     }
@@ -126,8 +126,9 @@ public class Keys {
 
         }
 
-        // With no tracked keys nothing is written, so any earlier list stays in PlayerPrefs.
+        // With no tracked keys the earlier list is removed, so it is not reloaded.
         if (store == string.Empty) {
+            PlayerPrefs.DeleteKey("Keys List");
             return;
         }
 
@@ -201,7 +202,7 @@ public class Keys {
             keys.Remove(DelKey.key);
         }
 
-        if (!found) {
+        if (!found && action != Action.Delete) {
             Key newKey = new Key();
             newKey.key = key;
             newKey.type = type;
@@ -227,8 +228,9 @@ public class Keys {
 		public Type type;
 		
 		public string serialize () {
-            // Produces name|value|type, e.g. "score|42|0" for an Int.
-            return key + "|" + value + "|" + (int)type;
+            // Produces name|value|type, e.g. "score|42|0" for an Int; "%", ";" and "|" in the value
+            // are escaped as %25, %3B and %7C.
+            return key + "|" + value?.Replace("%", "%25").Replace(";", "%3B").Replace("|", "%7C") + "|" + (int)type;
         }
 		
 		public static Key deserialize (string data) {
@@ -238,7 +240,7 @@ public class Keys {
             if (keys.Length != 3) {
                 return null;
             }
-            return new Keys.Key() { key = keys[0], type = (Keys.Key.Type)(int.Parse(keys[2])), value = keys[1] };
+            return new Keys.Key() { key = keys[0], type = (Keys.Key.Type)(int.Parse(keys[2])), value = Uri.UnescapeDataString(keys[1]) };
         }
 	}
 

@@ -49,7 +49,7 @@ public struct UniWebViewMessage
 			
 			string fullPath = string.Empty;
 			for(int i=1; i<comp.Length ; i++) {
-				fullPath += comp[i];
+				fullPath += (i > 1 ? "://" : "") + comp[i];
 			}
 			
 			var pathComp = fullPath.Split('?');

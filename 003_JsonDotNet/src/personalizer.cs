@@ -121,9 +121,9 @@ public class personalizer : MonoBehaviour {
 		if(this.gameObject.tag.Equals("referee"))
 			return;
 		
-		keeperChangeTexture(0);
-		
 		if(!doautotexture)
 			return;
+		
+		keeperChangeTexture(0);
 	}
 }

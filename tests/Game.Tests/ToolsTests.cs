@@ -19,14 +19,16 @@ public class ToolsTests
 		Keys.SetInt("tools_goles", 42);
 		Keys.SetFloat("tools_volumen", 0.5f);
 		Keys.SetString("tools_nombre", "Ana Sol");
+		Keys.SetString("tools_equipo", "Sants; Gracia|B 100%");
 		string s = Keys.SerializePrefs();
 		Assert.Contains("tools_goles|42|0", s);
 		Assert.Contains("tools_nombre|Ana Sol|2", s);
-		foreach (string k in new[] { "tools_goles", "tools_volumen", "tools_nombre" }) PlayerPrefs.DeleteKey(k);
+		foreach (string k in new[] { "tools_goles", "tools_volumen", "tools_nombre", "tools_equipo" }) PlayerPrefs.DeleteKey(k);
 		Keys.ParsePrefs(s + ";roto", false);
 		Assert.Equal(42, PlayerPrefs.GetInt("tools_goles"));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("tools_volumen"));
 		Assert.Equal("Ana Sol", PlayerPrefs.GetString("tools_nombre"));
+		Assert.Equal("Sants; Gracia|B 100%", PlayerPrefs.GetString("tools_equipo"));
 	}
 
 	[Fact]
@@ -44,16 +46,11 @@ public class ToolsTests
 	[Fact]
 	public void VectorConvertersListTheAxesFirst()
 	{
-		// JToken.FromObject meets Vector.normalized again and again: the caller lets Json.NET skip that loop.
-		Func<JsonSerializerSettings> prev = JsonConvert.DefaultSettings;
-		JsonConvert.DefaultSettings = () => new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore };
-		try {
-			JsonSerializerSettings set = new JsonSerializerSettings { Converters = { new Vector2Converter(), new Vector3Converter() } };
-			Assert.StartsWith("{\"Keys\":[\"x\",\"y\"],\"x\":1.5,\"y\":-2.0,", JsonConvert.SerializeObject(new Vector2(1.5f, -2), set));
-			Assert.StartsWith("[{\"Keys\":[\"x\",\"y\",\"z\"],\"x\":0.0,\"y\":1.0,\"z\":0.0,", JsonConvert.SerializeObject(new[] { Vector3.up }, set));
-		}
-		finally {
-			JsonConvert.DefaultSettings = prev;
-		}
+		JsonSerializerSettings set = new JsonSerializerSettings { Converters = { new Vector2Converter(), new Vector3Converter() } };
+		string v2 = JsonConvert.SerializeObject(new Vector2(1.5f, -2), set), v3 = JsonConvert.SerializeObject(new[] { Vector3.up }, set);
+		Assert.Equal("{\"Keys\":[\"x\",\"y\"],\"x\":1.5,\"y\":-2.0}", v2);
+		Assert.Equal("[{\"Keys\":[\"x\",\"y\",\"z\"],\"x\":0.0,\"y\":1.0,\"z\":0.0}]", v3);
+		Assert.Equal(new Vector2(1.5f, -2), JsonConvert.DeserializeObject<Vector2>(v2, set));
+		Assert.Equal(Vector3.up, JsonConvert.DeserializeObject<Vector3[]>(v3, set)[0]);
 	}
 }

@@ -19,7 +19,7 @@ namespace JsonDotNet.Extras.CustomConverters
         /// <param name="serializer">The calling serializer.</param>
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            JToken t = JToken.FromObject(value);
+            JToken t = JToken.FromObject(new { ((Vector2) value).x, ((Vector2) value).y });
 
             if (t.Type != JTokenType.Object) {
                 t.WriteTo(writer);

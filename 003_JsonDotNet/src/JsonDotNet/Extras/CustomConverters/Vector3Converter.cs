@@ -19,7 +19,7 @@ namespace JsonDotNet.Extras.CustomConverters
         /// <param name="serializer">The calling serializer.</param>
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            JToken t = JToken.FromObject(value);
+            JToken t = JToken.FromObject(new { ((Vector3) value).x, ((Vector3) value).y, ((Vector3) value).z });
 
             if (t.Type != JTokenType.Object) {
                 t.WriteTo(writer);
