@@ -310,7 +310,7 @@ public class AnimationController : MonoBehaviour {
 		if (lastControl != control || (lastAction != Globals.player_controlled_action && !isKeeperLocal) || (lastKeeperAction != Globals.player_keeper_action && isKeeperLocal) ){
 			if (player_id >= 0){
 				if (!GlobalData.pauseState){
-					if (!isKeeper){
+					if (!isKeeper || isKeeperLocal){
 						checkPlayer(control);
 						lastControl = control;
 						if (isKeeperLocal){

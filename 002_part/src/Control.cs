@@ -53,9 +53,12 @@ public class Control : MonoBehaviour
 
 	private int current_ronda;
 
-	private void OnApplicationPause()
+	private void OnApplicationPause(bool pause)
 	{
-		GlobalData.pauseState = true;
+		if (pause)
+		{
+			GlobalData.pauseState = true;
+		}
 	}
 
 	private void Start()
@@ -268,6 +271,7 @@ public class Control : MonoBehaviour
 		zero.Normalize();
 		float d = UnityEngine.Random.value * 60f + 180f;
 		GlobalData.penaltyForce = zero * d;
+		this.maxTime = Time.realtimeSinceStartup + 5f;
 		this.ai_shoot = true;
 	}
 

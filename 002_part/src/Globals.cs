@@ -377,8 +377,12 @@ public class Globals : MonoBehaviour {
 	private int lastGoalType;
 	#endregion
 
-	private void OnApplicationPause()
+	private void OnApplicationPause(bool pause)
 	{
+		if( ! pause )
+		{
+			return;
+		}
 		GlobalData.pauseState = true;
 		pause_menu.SetActive(true);
 		updateStatsVars();
@@ -546,7 +550,7 @@ public class Globals : MonoBehaviour {
 			break;
 		case SHOOT_TUTORIAL:
 			shotGUIStyle.normal.background = shotGUIText;
-			if( pass ) { color2Buttons.a = 0.75f; } else { color2Buttons.a = 0.5f; }
+			if( shoot ) { color2Buttons.a = 0.75f; } else { color2Buttons.a = 0.5f; }
 			GUI.color = color2Buttons;
 			GUI.Label(shotGUIRect,"",shotGUIStyle);
 			color2Buttons.a = 1.0f;
@@ -582,7 +586,7 @@ public class Globals : MonoBehaviour {
 			break;
 		case HARD_STEAL_TUTORIAL:
 			shotGUIStyle.normal.background = tackleGUIText;
-			if( pass ) { color2Buttons.a = 0.75f; } else { color2Buttons.a = 0.5f; }
+			if( shoot ) { color2Buttons.a = 0.75f; } else { color2Buttons.a = 0.5f; }
 			GUI.color = color2Buttons;
 			GUI.Label(shotGUIRect,"",shotGUIStyle);
 			color2Buttons.a = 1.0f;
@@ -1884,22 +1888,20 @@ public class Globals : MonoBehaviour {
 
 	private void updateCameraReply()
 	{
+		// A failed career condition (a card, a goal against) closes the match five seconds on, with or without a replay.
+		if( career_fail_timer > 0 )
+		{
+			if( Time.realtimeSinceStartup - career_fail_timer > 5 )
+			{
+				closeGame(true);
+			}
+		}
 		if (! replayState ) {
 			if( currentReplayCam != null )
 			{
 				currentReplayCam.camera.enabled = false;
 			}
 			return;		
-		}
-		else
-		{
-			if( career_fail_timer > 0 )
-			{
-				if( Time.realtimeSinceStartup - career_fail_timer > 5 )
-				{
-					closeGame(true);
-				}
-			}
 		}
 				
 		endTransitionAnim();

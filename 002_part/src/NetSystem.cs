@@ -66,15 +66,16 @@ public class NetSystem : MonoBehaviour
 		timer1 -= Time.deltaTime;
 		if (timer0 < 0) {
 			timer0=0;
-			porteria0.SetFloat("use",0);
+			if (porteria0 != null) porteria0.SetFloat("use",0);
 		}
 		if (timer1 < 0) {
 			timer1=0;
-			porteria1.SetFloat("use",0);
+			if (porteria1 != null) porteria1.SetFloat("use",0);
 		}
-		// The shader's time runs from 0 at a hit up to 7 when the timer has run out.
-		porteria0.SetFloat ("time", 7 - timer0);
-		porteria1.SetFloat ("time", 7 - timer1);
+		// The shader's time runs from 0 at a hit up to 7 when the timer has run out. A net no Start
+		// has found is skipped, and the touches are still polled.
+		if (porteria0 != null) porteria0.SetFloat ("time", 7 - timer0);
+		if (porteria1 != null) porteria1.SetFloat ("time", 7 - timer1);
 		
 		//Pregunta la colision
 		int typeCollisionNet = getNetTouchPos (data);
@@ -113,12 +114,12 @@ public class NetSystem : MonoBehaviour
 			return;
 		}
 		porteria0.SetFloat("use",0);
-		porteria1.SetFloat("use",0);
+		if (porteria1 != null) porteria1.SetFloat("use",0);
 	}
 
 	public static void setShoot (bool local, Vector4 center, Vector4 plane, float magnitude)
 	{
-		if (porteria0 == null) {
+		if ((local ? porteria1 : porteria0) == null) {
 			return;
 		}
 		float timerN = 7;

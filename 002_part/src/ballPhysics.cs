@@ -375,9 +375,10 @@ public class ballPhysics : MonoBehaviour {
 		if (Time.deltaTime <= 0)
 			return;
 
-		float speed = velocity.magnitude / Time.deltaTime;
+		// The turn follows the way the ball goes this frame: at the game's 30 frames a second, |v| * 30 / 50 degrees a frame.
+		float speed = velocity.magnitude * Time.deltaTime;
 
-		ball.transform.Rotate(speed/50, 0.0f, 0.0f);
+		ball.transform.Rotate(speed*18, 0.0f, 0.0f);
 	}
 
 	static float angle(float incy, float incx){

@@ -119,14 +119,19 @@ public class guiPenalty : MonoBehaviour {
 		
 	}
 	
-	void OnApplicationPause(){
-		this.pauseGame();
+	void OnApplicationPause(bool pause){
+		if (pause) {
+			this.pauseGame();
+		}
 	}
 	
 	private void pauseGame()
 	{
 		GlobalData.pauseState = true;
-		pause_menu.SetActive(true);	
+		if (pause_menu != null)
+		{
+			pause_menu.SetActive(true);
+		}
 	}
 	
 	// Update is called once per frame

@@ -93,6 +93,26 @@ public class MatchTests
 		Assert.DoesNotContain("\"" + GlobalData.team1.players[9].name + "\"", o);
 	}
 
+	// With the defence power-up on, the user's keeper diving in play lights its fire, and standing again puts it out. The
+	// match stand-in's keeper never dives: once the match has started, the library's frame (play, the keeper's action) is set here.
+	[Fact]
+	public void KeeperDivingWithTheDefencePowerUpLightsItsFire()
+	{
+		NuevaPartida();
+		Host.Runner.Run("competition_menu", "click Next; set GlobalData.defensa_activat 1; load sma_dayStadiumLevel; frames 40");	// the preview screen's power-up
+		GameObject.Find("Globals").GetComponent<Globals>().enabled = false;
+		ParticleSystem fuego = GameObject.Find("gk(Clone)/Fire_particles").GetComponent<ParticleSystem>();
+		Globals.game_state = Globals.GAME_PLAYING;
+		Globals.player_keeper_action = 5;	// dives right
+		Frames(1);
+		bool encendido = fuego.isPlaying;
+		Globals.player_keeper_action = 0;
+		Frames(1);
+		GlobalData.defensa_activat = 0;
+		Assert.True(encendido);
+		Assert.False(fuego.isPlaying);
+	}
+
 	// A career match that starts with the user's free kick, 500 ahead and 80 aside: the swipe ends on the top corner
 	// (a goal there, out of the keeper's reach) or wide of the post, on the stand (no goal, the ball reaches the line wide).
 	[Fact]
@@ -120,6 +140,15 @@ public class MatchTests
 			if (goles == 1) Assert.True(cruce.x < -50 && cruce.x > -74 && cruce.y > 35 && cruce.y < 56, "in at " + cruce);
 			else Assert.True(cruce.x > 150 && cruce.x < 300 && cruce.y > 10, "out at " + cruce);
 		}
+	}
+
+	// A scene with no goal, before any net was found (as when the game starts): the nets' system still polls the touches.
+	[Fact]
+	public void NetSystemRunsWhereNoNetIsFound()
+	{
+		foreach (string m in new[] { "porteria0", "porteria1" })
+			typeof(NetSystem).GetField(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		Assert.DoesNotContain("exception", Host.Runner.Run("NetSystem", "frames 3"));
 	}
 
 	// Five rounds: the user shoots high in the middle and dives left as keeper; the board fills, a winner, EndMatch once.
