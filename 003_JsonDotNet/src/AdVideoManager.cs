@@ -200,7 +200,7 @@ public class AdVideoManager : MonoBehaviour
 			// started at 10:00 with count 3; at 11:05 the 65 minutes exceed 60, so the count
 			// resets to 1 and the window restarts; at 10:30 the count becomes 4.
 			int num2 = Math.Abs ((int)t.TotalMinutes);
-			if (num2 > AdVideoManager.MINUTES_UNTIL_NEW_VIDEOAVAILABLE) {
+			if (num2 >= AdVideoManager.MINUTES_UNTIL_NEW_VIDEOAVAILABLE) {
 				// ReSharper disable once ExceptionNotDocumentedOptional
 				// ReSharper disable once ExceptionNotDocumentedOptional
 				PlayerPrefsEncrypted.SetInt ("Num-userCanSeeVideo-" + idGameLocation, 1);

@@ -1,8 +1,8 @@
 /*
- * Wraps Unity Ads behind AdVideoPlatform. Init stores the callback and initializes the SDK. Both
- * availability checks make the same isReady(null) call, so they always agree. A rewarded show
- * reports completion only when the result is Finished, and it passes an empty name with a zero
- * amount.
+ * Wraps Unity Ads behind AdVideoPlatform. Init stores the callback and initializes the SDK. Each
+ * availability check asks for the zone that its show uses: the rewarded zone, or the default
+ * one (isReady(null)). A rewarded show reports completion only when the result is Finished, and
+ * it passes an empty name with a zero amount.
  */
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -24,7 +24,7 @@ public class AdVideoPlatformUnityAds : AdVideoPlatform
 
     public override bool isRewardedVideoAvailable()
     {
-        return Advertisement.isReady(null);
+        return Advertisement.isReady("rewardedVideoZone");
     }
 
 

@@ -55,7 +55,7 @@ public abstract class GameServicesBase : MonoBehaviour
 			PlayerPrefs.SetInt("pendingBestScore",valor);
 			PlayerPrefs.Save();
 		} else {
-			instance.sendScoreNative (val, board);
+			instance.sendScoreNative (valor, board);
 		}
 	}
 	protected abstract void sendScoreNative(int val, string board);

@@ -139,6 +139,11 @@ public class GlobalData : MonoBehaviour
 	/// </summary>
 	public static int penalty_winner = 0;
 	/// <summary>
+	/// Set when a competition EndMatch leaves for the penalty scene, so that the call after the
+	/// shootout does not start the same matchday again.
+	/// </summary>
+	public static bool penaltis_pendientes = false;
+	/// <summary>
 	/// 1 means team1 won, 2 means team2 won and 0 means a draw. EndMatch and checkCareerSuccess set
 	/// it for the summary scene.
 	/// </summary>
@@ -828,15 +833,22 @@ public class GlobalData : MonoBehaviour
 			goToInterstital("summary_match", string.Empty);
 		}else if(state == GameState.Career){
 			checkCareerSuccess();
+			// A draw that checkCareerSuccess sent to penalties is counted by the call after the shootout.
+			if(goals_1 == goals_2 && CareerConfig.career_penalty_shootout && penalty_winner == 0){
+				return;
+			}
 			updateMissions();
 		}else if(state == GameState.Competition){
 			exit_scene = "competition_menu";
 			Match partido = null;
 			Competition competition = null;
 			// Before fixtures are read, every injury in this save drops by one match, and a player
-			// with a sanction has it and their cards cleared.
-			database.ExecuteNonQuery("update players_stats set injured=injured-1 where id_saved_game=" + currentcompetition.id + " and injured>0;");
-			database.ExecuteNonQuery("update players_stats set sanction=0,red_cards=0,yellow_cards=0 where id_saved_game=" + currentcompetition.id + " and sanction>0;");
+			// with a sanction has it and their cards cleared; once per matchday, not again after a shootout.
+			if(!penaltis_pendientes){
+				database.ExecuteNonQuery("update players_stats set injured=injured-1 where id_saved_game=" + currentcompetition.id + " and injured>0;");
+				database.ExecuteNonQuery("update players_stats set sanction=0,red_cards=0,yellow_cards=0 where id_saved_game=" + currentcompetition.id + " and sanction>0;");
+			}
+			penaltis_pendientes = false;
 			competition = Competition.getByPK(database, currentcompetition.id_competition, currentcompetition.id);
 			
 			// Fetches the unplayed fixtures of the current matchday (data). The user's fixture
@@ -853,6 +865,7 @@ public class GlobalData : MonoBehaviour
 					//Comprovar sempre al comencar el partit per si judruga uns penals
 					if(penalty_winner == 0 && competition.pasarDeRonda(competition.round+1) && m.irAPenaltis(database, currentcompetition.user_team, competition.fase, competition.away_home_cup, goals_1, goals_2)){
 						Missions.addMission(Missions.partido_penaltis, 1);
+						penaltis_pendientes = true;
 						Application.LoadLevel("PenaltiesLevel");
 						return;
 					}
@@ -895,7 +908,7 @@ public class GlobalData : MonoBehaviour
 						partido = m;
 						m.goals_2 = goals_1;
 						m.goals_1 = goals_2;
-						m.penalty_winner = 3-penalty_winner;
+						m.penalty_winner = penalty_winner == 0 ? 0 : 3-penalty_winner;
 						m.played = 1;
 						m.update(database);
 						if(m.goals_2 > m.goals_1){
@@ -1036,11 +1049,11 @@ public class GlobalData : MonoBehaviour
 					}else{
 						if(classificados[0] == currentcompetition.user_team){
 							exit_scene = "youwinLevel";
+							Missions.addMission(Missions.ganar_champions, 1);
+							Missions.addMission(Missions.ganar_liga, 1);
 						}
 						// A single remaining winner ends the cup with fase 100.
 						competition.fase = 100;
-						Missions.addMission(Missions.ganar_champions, 1);
-						Missions.addMission(Missions.ganar_liga, 1);
 					}
 				}
 				competition.update(database);
@@ -1059,8 +1072,8 @@ public class GlobalData : MonoBehaviour
 				goToInterstital("competition_menu", string.Empty);
 			}
 		}
-		// Runs after every branch except the competition penalty exit, which returns from EndMatch
-		// first.
+		// Runs after every branch except the competition and career penalty exits, which return from
+		// EndMatch first.
 		calculateMatchPoints();
 		sendGlobalScore();
 

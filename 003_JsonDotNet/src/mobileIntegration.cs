@@ -224,7 +224,7 @@ public class mobileIntegration : MonoBehaviour {
 	public static bool hasInternet()
 	{
 		bool hasInternet = false;
-		if (iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaLocalAreaNetwork)
+		if (iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable)
 		{
 			hasInternet = true;
 		}

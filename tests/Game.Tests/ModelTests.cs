@@ -63,12 +63,16 @@ public class ModelTests
 	}
 
 	// Groups then knock-out: each day the user's score is recorded, the other fixtures are simulated and the table
-	// updated; the top eight go to quarter finals (round 4), then semis (5) and the final (6), won by the user.
+	// updated; the top eight go to quarter finals (round 4), then semis (5) and the final (6), won by the user, who
+	// gets the cup's mission.
 	[Fact]
 	public void EndMatchPlaysAGroupsAndKnockoutCompetitionToTheEnd()
 	{
 		SqliteDatabase db = NuevaBase();
 		SavedCompetition s = Partida(db, 19, 1);
+		PlayerPrefs.SetInt("mision_hueco_0", Missions.ganar_champions);	// the cup's mission among the user's three
+		PlayerPrefs.Save();
+		Missions.initMisiones();
 		Assert.Equal(24, N(db, "select count(*) as n from matches where id_saved_game=1;"));
 		string salida = Jugar(db, 3, 1);
 		Assert.Contains("scene: summary_match", salida);
@@ -84,27 +88,37 @@ public class ModelTests
 		Assert.Equal(1, N(db, "select count(*) as n from matches where round=6 and played=1 and (id_team_1=1 or id_team_2=1);"));
 		Assert.Equal(100, Competition.getByPK(db, 19, 1).fase);
 		Assert.Equal(0, N(db, "select count(*) as n from matches where played=0;"));
+		Assert.Equal(1, PlayerPrefs.GetInt("mision_" + Missions.ganar_champions, 0));
 	}
 
 	// Two-leg ties: the return leg goes two days later with the sides swapped; a level aggregate sends the user
-	// to penalties without recording anything, and the shoot-out winner then goes through.
+	// to penalties without recording anything (injuries go down one match, once for the day), and the shoot-out
+	// winner then goes through; the user out, the cup goes on to its end with no cup won for the user.
 	[Fact]
 	public void TwoLegTiesGoToPenaltiesOnALevelAggregate()
 	{
 		SqliteDatabase db = NuevaBase();
 		SavedCompetition s = Partida(db, 3, 9);
+		PlayerPrefs.SetInt("mision_hueco_0", Missions.ganar_champions);	// the cup's mission among the user's three
+		PlayerPrefs.Save();
+		Missions.initMisiones();
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=1;"));
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=3 and round=4;"));	// the deciding legs, where the board reads the quarter-finals
 		Jugar(db, 2, 0);
 		Assert.Equal(3, s.data);
+		db.ExecuteNonQuery("update players_stats set injured=5 where id_saved_game=1;");
 		string salida = Jugar(db, 0, 2);
 		Assert.Contains("scene: PenaltiesLevel", salida);
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=3 and played=0;"));
 		GlobalData.penalty_winner = 2;
 		Jugar(db, 0, 2);
+		Assert.Equal(4, N(db, "select max(injured) as n from players_stats where id_saved_game=1;"));
 		Assert.Equal(0, N(db, "select count(*) as n from matches where id_saved_game=1 and data>3 and (id_team_1=9 or id_team_2=9);"));
 		Assert.Equal(2, N(db, "select count(*) as n from matches where data=4;"));
 		Assert.Equal(3, Competition.getByPK(db, 3, 1).fase);
+		for (int dia = 0; dia < 8 && Competition.getByPK(db, 3, 1).fase != 100; dia++) Jugar(db, 1, 0);
+		Assert.Equal(100, Competition.getByPK(db, 3, 1).fase);
+		Assert.Equal(0, PlayerPrefs.GetInt("mision_" + Missions.ganar_champions, 0));
 	}
 
 	// Coins are there at the next start, which the splash loads; edited without their checksum they are 0.

@@ -77,6 +77,28 @@ public class ScreensTests
 		}
 	}
 
+	// A level drawn where shoot-outs are on goes from the match's end to penalties; the match counts once, after them.
+	[Fact]
+	public void CareerDrawGoesToPenaltiesAndCountsOnce()
+	{
+		SqliteDatabase db = Fresh();
+		GlobalData.team1 = Team.loadTeam(db, 1);
+		GlobalData.team2 = Team.loadTeam(db, 2);
+		CareerConfig.career_penalty_shootout = true;
+		GlobalData.penalty_winner = 0;	// as the match's start leaves it
+		UnityEngine.Random.InitState(7);
+		string ronda = "swipe 640 505 640 200; wait 2; click 640 360; frames 5; swipe 640 380 480 380; wait 3; click 640 360; frames 5; ";
+		try {
+			string o = Run("career_levels", "frames 10; click boto_next; frames 40; set GlobalData.state CAREER; set GlobalData.goals_1 1; set GlobalData.goals_2 1; "
+				+ "load match_competition_end; frames 10; " + string.Concat(Enumerable.Repeat(ronda, 8)) + "wait 2");
+			int penaltis = o.IndexOf("scene: PenaltiesLevel");
+			Assert.True(penaltis > 0 && o.IndexOf("scene: summary_match", penaltis) > penaltis, o);
+			Assert.Equal(1, PlayerPrefs.GetInt("mision_" + Missions.jugar_partido_2, 0));
+		} finally {
+			CareerConfig.career_penalty_shootout = false;
+		}
+	}
+
 	[Fact]
 	public void CareerSkipCostsGoldenBallsOrSendsToTheStore()
 	{

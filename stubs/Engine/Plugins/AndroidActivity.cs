@@ -78,6 +78,7 @@ public class UnityActivityStandIn
 	public bool showInterstitial() { return false; }
 	public bool showInterstitial(string unit) { return false; }
 	public bool isInterstitialReady() { return false; }
+	public bool isInterstitialReady(string unit) { return false; }
 
 	public int getVersionCode() { return 1; }
 	public void setInmersiveMode() { }
