@@ -27,6 +27,14 @@ public class ModelTests
 		return s;
 	}
 
+	// The cup's mission among the user's three.
+	static void MisionDeCopa()
+	{
+		PlayerPrefs.SetInt("mision_hueco_0", Missions.ganar_champions);
+		PlayerPrefs.Save();
+		Missions.initMisiones();
+	}
+
 	static int N(SqliteDatabase db, string sql, params object[] v)
 	{
 		return int.Parse(db.ExecuteQuery(sql, v).Rows[0]["n"]);
@@ -70,9 +78,7 @@ public class ModelTests
 	{
 		SqliteDatabase db = NuevaBase();
 		SavedCompetition s = Partida(db, 19, 1);
-		PlayerPrefs.SetInt("mision_hueco_0", Missions.ganar_champions);	// the cup's mission among the user's three
-		PlayerPrefs.Save();
-		Missions.initMisiones();
+		MisionDeCopa();
 		Assert.Equal(24, N(db, "select count(*) as n from matches where id_saved_game=1;"));
 		string salida = Jugar(db, 3, 1);
 		Assert.Contains("scene: summary_match", salida);
@@ -99,9 +105,7 @@ public class ModelTests
 	{
 		SqliteDatabase db = NuevaBase();
 		SavedCompetition s = Partida(db, 3, 9);
-		PlayerPrefs.SetInt("mision_hueco_0", Missions.ganar_champions);	// the cup's mission among the user's three
-		PlayerPrefs.Save();
-		Missions.initMisiones();
+		MisionDeCopa();
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=1;"));
 		Assert.Equal(4, N(db, "select count(*) as n from matches where data=3 and round=4;"));	// the deciding legs, where the board reads the quarter-finals
 		Jugar(db, 2, 0);
