@@ -82,6 +82,7 @@ public class ServicesTests
 	[Fact]
 	public void EventMatchFromTheEventsScreenIsRankedAndItsPrizeIsPaidWhenTheEventEnds()
 	{
+		Pantalla.SinMisionesPendientes();
 		God.evento = God.cargarEvento();	// as at launch
 		Evento ev = God.evento;
 		string o = Run("eventos", "frames 10; click Equipo1; frames 5; click boto_next; frames 60; click Player name; click Team name; type Sants; click Player name; type Pep; click boto_next; frames 60; "
