@@ -29,12 +29,6 @@ public class AdVideoManager : MonoBehaviour
 
 	private static List<AdVideoPlatform> plataformas;
 
-	private static Dictionary<string, int> cp;
-
-	public AdVideoManager()
-	{
-	}
-
 	private void Start()
 	{
 		// Keeps this object alive across scene loads, so the platforms it set up keep running.
@@ -45,16 +39,9 @@ public class AdVideoManager : MonoBehaviour
 		string adPlatforms = "unityads";
 		if (!string.IsNullOrEmpty(adPlatforms))
 		{
-			string[] array = adPlatforms.Split(",".ToCharArray());
-			string[] array2 = array;
-			foreach (string str in array2)
+			foreach (string platform in adPlatforms.Split(",".ToCharArray()))
 			{
-				// ReSharper disable once ExceptionNotDocumentedOptional
-				// ReSharper disable once ExceptionNotDocumentedOptional
-				string text = str;
-				string text2 = text;
-				// ReSharper disable once ExceptionNotDocumentedOptional
-				switch (text2)
+				switch (platform)
 				{
 				case "adcolony":
 					AdVideoManager.plataformas.Add (new AdVideoPlatformAdcolony ());
@@ -188,30 +175,28 @@ public class AdVideoManager : MonoBehaviour
 	public static void registerVideoShown(string idGameLocation)
 	{
 		// ReSharper disable once ExceptionNotDocumentedOptional
-		int num = PlayerPrefsEncrypted.GetInt("Num-userCanSeeVideo-" + idGameLocation, 0);
-		num++;
+		int count = PlayerPrefsEncrypted.GetInt("Num-userCanSeeVideo-" + idGameLocation, 0);
+		count++;
 		// ReSharper disable once ExceptionNotDocumentedOptional
-		string @string = PlayerPrefsEncrypted.GetString("Start-userCanSeeVideo-" + idGameLocation, string.Empty);
-		if (!string.IsNullOrEmpty (@string)) {
-			DateTime d = DateTime.Parse (@string);
+		string start = PlayerPrefsEncrypted.GetString("Start-userCanSeeVideo-" + idGameLocation, string.Empty);
+		if (!string.IsNullOrEmpty (start)) {
+			DateTime d = DateTime.Parse (start);
 			DateTime now = DateTime.Now;
 			TimeSpan t = now.Subtract (d);
 			// Math.Abs makes a clock set backward count as elapsed time too. Example: window
 			// started at 10:00 with count 3; at 11:05 the 65 minutes exceed 60, so the count
 			// resets to 1 and the window restarts; at 10:30 the count becomes 4.
-			int num2 = Math.Abs ((int)t.TotalMinutes);
-			if (num2 >= AdVideoManager.MINUTES_UNTIL_NEW_VIDEOAVAILABLE) {
-				// ReSharper disable once ExceptionNotDocumentedOptional
+			int minutes = Math.Abs ((int)t.TotalMinutes);
+			if (minutes >= AdVideoManager.MINUTES_UNTIL_NEW_VIDEOAVAILABLE) {
 				// ReSharper disable once ExceptionNotDocumentedOptional
 				PlayerPrefsEncrypted.SetInt ("Num-userCanSeeVideo-" + idGameLocation, 1);
 				// ReSharper disable once ExceptionNotDocumentedOptional
 				PlayerPrefsEncrypted.SetString ("Start-userCanSeeVideo-" + idGameLocation, DateTime.Now.ToString ());
 			} else {
 				// ReSharper disable once ExceptionNotDocumentedOptional
-				PlayerPrefsEncrypted.SetInt ("Num-userCanSeeVideo-" + idGameLocation, num);
+				PlayerPrefsEncrypted.SetInt ("Num-userCanSeeVideo-" + idGameLocation, count);
 			}
 		} else {
-			// ReSharper disable once ExceptionNotDocumentedOptional
 			// ReSharper disable once ExceptionNotDocumentedOptional
 			PlayerPrefsEncrypted.SetInt ("Num-userCanSeeVideo-" + idGameLocation, 1);
 			// ReSharper disable once ExceptionNotDocumentedOptional
@@ -227,19 +212,19 @@ public class AdVideoManager : MonoBehaviour
 	public static bool userCanSeeVideo(string idGameLocation)
 	{
 		// ReSharper disable once ExceptionNotDocumentedOptional
-		int @int = PlayerPrefsEncrypted.GetInt("Num-userCanSeeVideo-" + idGameLocation, 0);
-		if (@int < AdVideoManager.MAX_VIDEOS_PER_HOUR) {
+		int count = PlayerPrefsEncrypted.GetInt("Num-userCanSeeVideo-" + idGameLocation, 0);
+		if (count < AdVideoManager.MAX_VIDEOS_PER_HOUR) {
 			return true;
 		}
 
 		// ReSharper disable once ExceptionNotDocumentedOptional
-		string @string = PlayerPrefsEncrypted.GetString("Start-userCanSeeVideo-" + idGameLocation, string.Empty);
-		if (!string.IsNullOrEmpty (@string)) {
-			DateTime dateTime = DateTime.Parse (@string);
+		string start = PlayerPrefsEncrypted.GetString("Start-userCanSeeVideo-" + idGameLocation, string.Empty);
+		if (!string.IsNullOrEmpty (start)) {
+			DateTime dateTime = DateTime.Parse (start);
 			DateTime now = DateTime.Now;
 			TimeSpan timeSpan = now.Subtract (dateTime);
-			int num2 = Math.Abs ((int)timeSpan.TotalMinutes);
-			if (num2 >= AdVideoManager.MINUTES_UNTIL_NEW_VIDEOAVAILABLE) {
+			int minutes = Math.Abs ((int)timeSpan.TotalMinutes);
+			if (minutes >= AdVideoManager.MINUTES_UNTIL_NEW_VIDEOAVAILABLE) {
 				return true;
 			}
 			return false;
