@@ -31,8 +31,7 @@ public class AmazonGameServices : GameServicesBase
 
 	protected override bool isLoggedNative()
 	{
-		bool isLogged = false;
-		return isLogged;
+		return false;
 	}
 
 	protected override void signInNative()
@@ -45,13 +44,11 @@ public class AmazonGameServices : GameServicesBase
 
 	protected override string getShowNameNative()
 	{
-		string retValue = string.Empty;
-		return retValue;
+		return string.Empty;
 	}
 	
 	protected override string getPlayerIDNative()
 	{
-		string retValue = string.Empty;
-		return retValue;
+		return string.Empty;
 	}	
 }

@@ -3,7 +3,6 @@
  * by category and total sums them.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class CashFlow {
 	public int id_team;
@@ -17,8 +16,6 @@ public class CashFlow {
 	public int gold;
 	public int points;
 
-	private static Dictionary<string, int> cr;
-	
 
 	public CashFlow(int idt, int sg, int m) {
 		id_team = idt;

@@ -44,8 +44,7 @@ public class GenEscuts : MonoBehaviour {
 		setPartColor(col_over, "03_pla_colors_principals");
 		setPartColor(col_aro, "01_pla_aro");
 		setPartTexture(type);
-		Texture2D tx = getTexture2D();
-		return (tx);
+		return getTexture2D();
 	}
 
 	void setPartTexture(int type)

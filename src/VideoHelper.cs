@@ -17,8 +17,6 @@ public class VideoHelper {
 		}
 		}
 
-	static AdVideoManager.OnVideoViewed hr;
-
 	public static bool IsThereAwardVideo(){
 		return  AdVideoManager.isAwardedVideoAvailable("RefillBalls");
 
