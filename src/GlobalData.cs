@@ -753,7 +753,7 @@ public class GlobalData : MonoBehaviour
 	//actualitza estadístiques
 	//puja missions
 	public static void EndMatch(){
-		bool user_team_won = false;
+		bool user_team_played = false;
 		last_winner = 0;
 		// Friendly, tutorial and penalty-mode matches only update missions and, for event
 		// friendlies, post the result. They always leave through the summary toward the events
@@ -872,7 +872,7 @@ public class GlobalData : MonoBehaviour
 					
 					// The user is the fixture's first team, so the score copies across unchanged.
 					if(m.id_team_1 == currentcompetition.user_team){
-						user_team_won = true;
+						user_team_played = true;
 						partido = m;
 						m.goals_1 = goals_1;
 						m.goals_2 = goals_2;
@@ -904,7 +904,7 @@ public class GlobalData : MonoBehaviour
 						team1.savePlayersStats(database, currentcompetition.id, isLeague);
 						team2.savePlayersStats(database, currentcompetition.id, isLeague);						
 					}else if(m.id_team_2 == currentcompetition.user_team){
-						user_team_won = true;
+						user_team_played = true;
 						partido = m;
 						m.goals_2 = goals_1;
 						m.goals_1 = goals_2;
@@ -1062,9 +1062,9 @@ public class GlobalData : MonoBehaviour
 			currentcompetition.update(database);
 			currentcompetition.loadCompetitions(database);
 			currentcompetition.nextRound(partido);
-			// user_team_won is set whenever the user's fixture was among today's matches, whatever
+			// user_team_played is set whenever the user's fixture was among today's matches, whatever
 			// the score, and only then is the summary shown.
-			if(user_team_won){
+			if(user_team_played){
 				Tracker.trackMatchDifficultyEvent(Difficult, goals_1, goals_2);
 				updateMissions();
 				goToInterstital("summary_match", string.Empty);
