@@ -84,9 +84,7 @@ public class Keys {
 	/// Queries PlayerPrefs only and leaves the dictionary untouched.
 	/// </summary>
 	public static bool HasKey(string key) {
-		bool value = PlayerPrefs.HasKey(key);
-
-		return value;
+		return PlayerPrefs.HasKey(key);
 	}
 
 	public static void DeleteKey(string key) {
