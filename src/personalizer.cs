@@ -7,7 +7,7 @@ public class personalizer : MonoBehaviour {
 	
 	public bool doautotexture=true;
 
-	public bool nigger;
+	public bool darkSkin;
 	public int teamTexture;	
 	
 	private Texture2D gk0Text;
@@ -35,7 +35,7 @@ public class personalizer : MonoBehaviour {
 	private int calculateRandomHair()
 	{
 		int rnd = (int)(Random.value *100) % 9;
-		if(nigger){
+		if(darkSkin){
 			if(rnd ==3 || rnd==5 ||rnd==9)
 				rnd++;
 		}
@@ -46,7 +46,7 @@ public class personalizer : MonoBehaviour {
 	private int calculateRandomHairMaterial()
 	{
 		int rnd = (int)(Random.value *100) % 5;
-		if(nigger){
+		if(darkSkin){
 			if(rnd ==1 || rnd==3 )
 				rnd++;
 		}
