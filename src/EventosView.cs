@@ -141,14 +141,14 @@ public class EventosView : DefaultGUI
 		escudo2.sprite = image;
 		raningPos.text = Utils.formatNumber(God.evento.pos);
 		score.text = Utils.formatNumber(God.evento.score);
-		int num = God.gameStates.LoadState<int>(God.evento.id + "-misvictorias");
-		int num2 = God.gameStates.LoadState<int>(God.evento.id + "-misderrotas");
-		myWins.text = LocaleManager.getLiteral("_partidos_ganados") + ": " + Utils.formatNumber(num);
-		myLoses.text = LocaleManager.getLiteral("_partidos_perdidos") + ": " + Utils.formatNumber(num2);
+		int victorias = God.gameStates.LoadState<int>(God.evento.id + "-misvictorias");
+		int derrotas = God.gameStates.LoadState<int>(God.evento.id + "-misderrotas");
+		myWins.text = LocaleManager.getLiteral("_partidos_ganados") + ": " + Utils.formatNumber(victorias);
+		myLoses.text = LocaleManager.getLiteral("_partidos_perdidos") + ": " + Utils.formatNumber(derrotas);
 		float fillAmount = 0f;
-		if (num > 0 || num2 > 0)
+		if (victorias > 0 || derrotas > 0)
 		{
-			fillAmount = (0f + (float)num) / (0f + (float)num + (float)num2);
+			fillAmount = (0f + victorias) / (0f + victorias + derrotas);
 		}
 		percent.fillAmount = fillAmount;
 		contador.text = Utils.formatTimeCounter(Utils.getTiempoRestante((int)God.evento.fecha_fin));
@@ -280,13 +280,13 @@ public class EventosView : DefaultGUI
 		GlobalData.MATCH_EVENTO = true;
 		GlobalData.goals_1_ida = -1;
 		GlobalData.goals_2_ida = -1;
-		string @string = PlayerPrefs.GetString("last_tactic", "433");
-		GlobalData.TacticTeam0 = "newTactics/" + @string;
+		string lastTactic = PlayerPrefs.GetString("last_tactic", "433");
+		GlobalData.TacticTeam0 = "newTactics/" + lastTactic;
 		GlobalData.TacticTeam1 = "newTactics/" + GlobalData.team2.tactic;
-		int @int = PlayerPrefs.GetInt("DifficultyLevel", 0);
-		int int2 = PlayerPrefs.GetInt("Duration", 1);
-		GlobalData.setDifficult(@int);
-		GlobalData.setDuration(int2);
+		int dificultad = PlayerPrefs.GetInt("DifficultyLevel", 0);
+		int duracion = PlayerPrefs.GetInt("Duration", 1);
+		GlobalData.setDifficult(dificultad);
+		GlobalData.setDuration(duracion);
 		GlobalData.state = GameState.PREPARTIDO;
 		GlobalData.local_team = 1;
 		jumpScene("match_preview");
@@ -318,14 +318,9 @@ public class EventosView : DefaultGUI
 
 	public virtual void OnButtonInfo()
 	{
-		int num = 0;
-		GameObject[] array = infoPanels;
-		int length = array.Length;
-		while (num < length)
+		foreach (GameObject panel in infoPanels)
 		{
-			GameObject panel = array[num];
 			panel.SetActive(true);
-			num++;
 		}
 		botCobrarPermio.gameObject.SetActive(false);
 		panelEscoger.SetActive(false);
@@ -337,14 +332,9 @@ public class EventosView : DefaultGUI
 	public virtual void OnButtonCobrar()
 	{
 		OnButtonInfo();
-		int num = 0;
-		GameObject[] array = infoPanels;
-		int length = array.Length;
-		while (num < length)
+		foreach (GameObject panel in infoPanels)
 		{
-			GameObject panel = array[num];
 			panel.SetActive(false);
-			num++;
 		}
 		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(God.evento.unpaid);
 		while (enumerator.MoveNext())
@@ -357,9 +347,9 @@ public class EventosView : DefaultGUI
 			PendingEvent pendingEvent = (PendingEvent)current;
 			if (Utils.formatTime(pendingEvent.fecha_fin) < Utils.getNow())
 			{
-				bool flag = pendingEvent.ganador == 1;
+				bool doble = pendingEvent.ganador == 1;
 				UnityRuntimeServices.Update(enumerator, pendingEvent);
-				Debug.Log("Paying prize with x2? " + flag.ToString());
+				Debug.Log("Paying prize with x2? " + doble.ToString());
 				if (pendingEvent.rank >= 1 && pendingEvent.rank <= 5)
 				{
 					infoPanels[0].SetActive(true);
