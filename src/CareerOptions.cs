@@ -62,7 +62,7 @@ public class CareerOptions : DefaultGUI {
 			
 
 
-		rik = new GUIObject("newGUI/richard_happy", TextAnchor.LowerLeft, (float)-20, (float)footerBar.rect.height / yp, null);
+		rik = new GUIObject("newGUI/richard_happy", TextAnchor.LowerLeft, -20f, footerBar.rect.height / yp, null);
     }
     public override void CustomUpdate()
     {
@@ -90,12 +90,10 @@ public class CareerOptions : DefaultGUI {
 		GUI.Label(label_rect_name, LocaleManager.getLiteral("Player_name"), "rightlabelblack");
 		GUI.Label(label_rect_team, LocaleManager.getLiteral("Player_team"), "rightlabelblack");
 
-		var new_playerName = InputText(player_name, false, input_rect_name, 1, player_name);
-        player_name = new_playerName;
+		player_name = InputText(player_name, false, input_rect_name, 1, player_name);
 		if (player_name.Length > 18) player_name=player_name.Substring(0,18);
  
-		var new_teamName = InputText(team_name, false, input_rect_team, 2, LocaleManager.getLiteral("Player_team"));
-        team_name = new_teamName;
+		team_name = InputText(team_name, false, input_rect_team, 2, LocaleManager.getLiteral("Player_team"));
 		if (team_name.Length > 18) team_name=team_name.Substring(0,18);
 		
 		rik.draw ();

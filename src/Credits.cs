@@ -139,12 +139,11 @@ public class Credits : DefaultGUI
 		gs.alignment=a;
 		gs.normal.textColor = c;
 		Color oldcolor = GUI.color;
-		var tempColor2 = GUI.color;
-		var alphaVar5 = anim_alpha;
+		Color color = GUI.color;
 		
-		tempColor2.a = alphaVar5;
+		color.a = anim_alpha;
 		
-		GUI.color = tempColor2;
+		GUI.color = color;
 		GUI.Label(r,credits[t],gs);
 		GUI.color = oldcolor;
 	}

@@ -332,13 +332,13 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 			
 			Screenwidth = Screen.width;
 			Screenheight = Screen.height;
-            float aspecte = (Screenwidth + 0) / (Screenheight + 0);
+            float aspecte = Screenwidth / Screenheight;
 
             finalw = 960;
             finalh = finalw / aspecte;
 
-            xp = (Screenwidth + 0) / finalw;
-            yp = (Screenheight + 0) / finalh;
+            xp = Screenwidth / finalw;
+            yp = Screenheight / finalh;
 		 	
 			default_skin = (GUISkin)Resources.Load("newGUI/default");
 				
@@ -880,10 +880,9 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
     	
 		GUI.depth = (int) gui_depth;
 		
-		float alp = alpha;
 		Color c = GUI.color;
 		
-		c.a = alp;
+		c.a = alpha;
 		
 		GUI.color = c;
 
@@ -906,9 +905,8 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 		CustomGUI();
         
 		// Always Alpha
-		float pa = alpha;
 		c = GUI.color;
-		c.a = pa;
+		c.a = alpha;
 		GUI.color = c;
         
 		if( hasTitle )
@@ -1122,8 +1120,7 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 	}
 	
 	public virtual void showLoading() {
-		float fulla = 1;
-		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, fulla);
+		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 1);
 		
 		GUI.DrawTexture( fullWindowRect, textoverlay );
 
@@ -1778,9 +1775,7 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 			float g = GUI.color.g;
 			float b = GUI.color.b;
 			
-			float a = alpha;
-			
-			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, a);
+			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 			
 			GUI.color = new Color(0, GUI.color.g, GUI.color.b, GUI.color.a);
 			GUI.color = new Color(GUI.color.r, 0, GUI.color.b, GUI.color.a);
@@ -2113,7 +2108,7 @@ public partial class DefaultGUI : UnityEngine.MonoBehaviour
 			if( bprev.button() ) {
 					selectval--;
 					if( selectval < 0 )
-						selectval = selectval = values.Length -1;
+						selectval = values.Length -1;
 					
 					changed = true;
 			}
