@@ -27,7 +27,7 @@ public class Champions : DefaultGUI {
         team.loadPlayers(database, !(GlobalData.state == GameState.CHAMPIONS || GlobalData.state == GameState.CAREER_LEVELS || GlobalData.state == GameState.CHALLENGE) ? GlobalData.currentcompetition.id : 0);
 
         champ = new GUIObject("newGUI/titol_champions", TextAnchor.LowerRight, 80f, 50f, null);
-        logo = new GUIObject("newGUI/logo_striker_soccer", TextAnchor.UpperRight, (float)0, (float)-10, null);
+        logo = new GUIObject("newGUI/logo_striker_soccer", TextAnchor.UpperRight, 0f, -10f, null);
         gs = new GUIStyle();
         gs.font = default_skin.font;
         gs.wordWrap = true;

@@ -171,7 +171,7 @@ public class SelectCompetition : DefaultGUI
 			{
 				escudos[i].drawShrink(46);
 				
-				string nameteam = (string)teams.Rows[i]["name"];
+				string nameteam = teams.Rows[i]["name"];
 				
 				GUI.Label(textTeamNames[i],nameteam,"leftlabelblack");
 				

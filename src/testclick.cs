@@ -46,10 +46,10 @@ public class testclick : DefaultGUI
 		this.guiteams = new DefaultGUI.GUIObject[this.maxsaved_comp];
 		for (i = 0; i < this.maxsaved_comp; i++)
 		{
-			this.bar[i] = new DefaultGUI.GUIObject("newGUI/pastilla_cargar_partida", UnityEngine.TextAnchor.MiddleCenter, -30f, -150 + i * 120, (UnityEngine.GUIStyle)null);
-			this.but[i] = new DefaultGUI.GUIObject("newGUI/boton_next", UnityEngine.TextAnchor.MiddleCenter, 240f, -150 + i * 120, (UnityEngine.GUIStyle)null);
-			this.tit[i] = new UnityEngine.Rect((float)(this.bar[i].rect.xMin + 90 * DefaultGUI.xp), (float)(this.bar[i].rect.yMin + 5 * DefaultGUI.yp), (float)(310 * DefaultGUI.xp), (float)(40 * DefaultGUI.yp));
-			this.desc[i] = new UnityEngine.Rect((float)(this.bar[i].rect.xMin + 90 * DefaultGUI.xp), (float)(this.bar[i].rect.yMin + 47 * DefaultGUI.yp), (float)(410 * DefaultGUI.xp), (float)(40 * DefaultGUI.yp));
+			this.bar[i] = new DefaultGUI.GUIObject("newGUI/pastilla_cargar_partida", UnityEngine.TextAnchor.MiddleCenter, -30f, -150 + i * 120, null);
+			this.but[i] = new DefaultGUI.GUIObject("newGUI/boton_next", UnityEngine.TextAnchor.MiddleCenter, 240f, -150 + i * 120, null);
+			this.tit[i] = new UnityEngine.Rect(this.bar[i].rect.xMin + 90 * DefaultGUI.xp, this.bar[i].rect.yMin + 5 * DefaultGUI.yp, 310 * DefaultGUI.xp, 40 * DefaultGUI.yp);
+			this.desc[i] = new UnityEngine.Rect(this.bar[i].rect.xMin + 90 * DefaultGUI.xp, this.bar[i].rect.yMin + 47 * DefaultGUI.yp, 410 * DefaultGUI.xp, 40 * DefaultGUI.yp);
 		}
 		for (i = 0; i < this.saved_games.Rows.Count; i++)
 		{
@@ -62,8 +62,8 @@ public class testclick : DefaultGUI
 			this.competition_type[i] = Competition.loadCompetition(data[0]);
 			data = DefaultGUI.database.ExecuteQuery(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("select * from teams where id = ", (object)this.competitions[i].user_team), ";"));
 			this.teams[i] = Team.loadTeam(data[0]);
-			this.guiteams[i] = new DefaultGUI.GUIObject(this.teams[i].getEscudoURL(), UnityEngine.TextAnchor.UpperLeft, (float)(this.bar[i].rect.xMin / DefaultGUI.xp + 15 - 30), (float)(this.bar[i].rect.yMin / DefaultGUI.yp + 10 - 30), (UnityEngine.GUIStyle)null);
-			this.del[i] = new DefaultGUI.GUIObject("newGUI/boton_borrar", UnityEngine.TextAnchor.MiddleCenter, 164f, -150 + i * 120, (UnityEngine.GUIStyle)null);
+			this.guiteams[i] = new DefaultGUI.GUIObject(this.teams[i].getEscudoURL(), UnityEngine.TextAnchor.UpperLeft, this.bar[i].rect.xMin / DefaultGUI.xp + 15 - 30, this.bar[i].rect.yMin / DefaultGUI.yp + 10 - 30, null);
+			this.del[i] = new DefaultGUI.GUIObject("newGUI/boton_borrar", UnityEngine.TextAnchor.MiddleCenter, 164f, -150 + i * 120, null);
 		}
 		this.popDelete = new DefaultGUI.GUIPopUp(LocaleManager.getLiteral("Delete_saved_competition"), LocaleManager.getLiteral("Sure_to_delete_competition"), LocaleManager.getLiteral("YES"), LocaleManager.getLiteral("NO"), false);
 		this.title = LocaleManager.getLiteral("Saved_competitions");
