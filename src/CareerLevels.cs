@@ -51,7 +51,7 @@ public class CareerLevels : DefaultGUI {
         title_anim = true;
         has_home_button = true;
 
-        if (last_level_completed < 10)
+        if (last_level_completed < GlobalData.carrer_levels_count)
         {
             float _x = botons[last_level_completed].rect.xMin / DefaultGUI.xp-18;
             float _y = 5+botons[last_level_completed].rect.yMax / DefaultGUI.yp;
@@ -83,7 +83,7 @@ public class CareerLevels : DefaultGUI {
 
         bar1.draw();
         bar2.draw();
-        if (last_level_completed >= 10)
+        if (last_level_completed >= GlobalData.carrer_levels_count)
             trofeo.drawShrink(80);
 
         for (var i = 0; i < GlobalData.carrer_levels_count; i++)
@@ -104,7 +104,7 @@ public class CareerLevels : DefaultGUI {
 
         }
         if (skip.button())
-            if (last_level_completed < 10) popupBalones(Coins.skip_career_level, "skip_career_level", last_level_completed);
+            if (last_level_completed < GlobalData.carrer_levels_count) popupBalones(Coins.skip_career_level, "skip_career_level", last_level_completed);
             else
             {
                 for (var i = 0; i < GlobalData.carrer_levels_count; i++)

@@ -514,7 +514,7 @@ public class Lottery:DefaultGUI
 	{
 	  if (lottery_type==4)
 	  {
-		float a=(Mathf.Cos(newval*2*3.1415927f)+1)/2f*0.4f+0.6f;
+		float a=(Mathf.Cos(newval*2*Mathf.PI)+1)/2f*0.4f+0.6f;
 		baraja[animation_index].alpha=a;
 		
 		

@@ -232,7 +232,7 @@ public class Store : DefaultGUI {
 		float leftofset = competition_menu_margin + 30;
 		float topofset = competition_menu_margin/2 + headerBar1.rect.height/yp;
 		
-		for(int i=0; i<5; i++) botons[i]= new GUIObject(LocaleManager.getLiteral(type_names[i]), TextAnchor.UpperLeft, leftofset + i*170, topofset, default_skin.GetStyle("buttontactic"));
+		for(int i=0; i<type_names.Length; i++) botons[i]= new GUIObject(LocaleManager.getLiteral(type_names[i]), TextAnchor.UpperLeft, leftofset + i*170, topofset, default_skin.GetStyle("buttontactic"));
 		
 		back_button= "main_menu";
 
@@ -253,7 +253,7 @@ public class Store : DefaultGUI {
 			
 		int i;
 		
-		int num_moninpmonedes = 0;
+		int num_product = 0;
 		
 		for (i=0; i < box.Length; i++) {
 			
@@ -264,9 +264,9 @@ public class Store : DefaultGUI {
 			
 			GUI.Label (tit[i], grnames [i], "leftlabelwhite");
 	
-			if (num_moninpmonedes < products.Length) {
-				GUI.Label (numgold[i], products[num_moninpmonedes].price, "leftlabelwhite");
-				num_moninpmonedes++;
+			if (num_product < products.Length) {
+				GUI.Label (numgold[i], products[num_product].price, "leftlabelwhite");
+				num_product++;
 
 			} else {
 				GUI.Label (numgold[i], numgoldballs [i], "leftlabelwhite");
