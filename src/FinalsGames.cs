@@ -105,19 +105,19 @@ public class FinalsGames : DefaultGUI {
 	}
 	
 	public virtual Match[] getMatchesArray(DataTable matches) {
-		Match[] array=new Match[matches.Rows.Count];
+		Match[] partidos=new Match[matches.Rows.Count];
 		int index=0;
 		foreach(DataRow row in matches.Rows) {
-			array[index]=Match.loadMatch(row);
-			array[index].loadTeams(database);
-			Match ida=array[index].getPartidoDeIda(database);
-			if (ida!=null) { ida.loadTeams(database); idas[array[index].id]=ida; }
-			insertEscut(array[index].team1);
-			insertEscut(array[index].team2);
+			partidos[index]=Match.loadMatch(row);
+			partidos[index].loadTeams(database);
+			Match ida=partidos[index].getPartidoDeIda(database);
+			if (ida!=null) { ida.loadTeams(database); idas[partidos[index].id]=ida; }
+			insertEscut(partidos[index].team1);
+			insertEscut(partidos[index].team2);
 			index++;
 		}
 		
-		return array;	
+		return partidos;	
 	}
 	
 	public virtual void showPartidoSingle(Match match1,GUIObject basebox, float x, float y,int type,string title) {

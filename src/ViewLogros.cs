@@ -109,10 +109,10 @@ public class ViewLogros : DefaultGUI
 		if (scrollingY) {
 			if (Input.GetMouseButton (0)) {
 					
-				float prev_x = scrollPositionY.y ;
+				float prev_y = scrollPositionY.y ;
 				scrollPositionY.y = Input.mousePosition.y - scrollStartY;
 					
-				scroll_speedY = (scrollPositionY.y - prev_x) / Time.deltaTime;
+				scroll_speedY = (scrollPositionY.y - prev_y) / Time.deltaTime;
 
 			} else {
 				scrollingY = false;
