@@ -64,9 +64,7 @@ public class TutorialInGame  : DefaultGUI
 
 		bot_skip 		= new GUIObject ("skip", TextAnchor.UpperLeft, GUIX (30), GUIY (30),DefaultGUI.default_skin.GetStyle("buttontactic"));
 
-		GameObject main_menu_obj = gameObject;
-		
-		iTween.ValueTo (main_menu_obj, iTween.Hash ("from", 0.0f, "to", 1.0f, "delay", 1,
+		iTween.ValueTo (gameObject, iTween.Hash ("from", 0.0f, "to", 1.0f, "delay", 1,
 		                                           "onupdate", "startAnimUpdate", "oncomplete", "completeAnim", "time", 2, "easetype", "easeOutCubic"));
 		
 		//disable public options object
@@ -112,14 +110,12 @@ public class TutorialInGame  : DefaultGUI
 				//show
 				tutorial_text.text = tutorial_texts[current_tutorial];
 				
-				GameObject main_menu_obj = gameObject;
-				iTween.ValueTo (main_menu_obj, iTween.Hash ("from", 0.0f, "to", 1.0f, "delay", pause_times[current_tutorial],"onstart", "startAnim", "onupdate", "startAnimUpdate", "oncomplete", "completeAnim", "time", 2, "easetype", "easeOutCubic"));
+				iTween.ValueTo (gameObject, iTween.Hash ("from", 0.0f, "to", 1.0f, "delay", pause_times[current_tutorial],"onstart", "startAnim", "onupdate", "startAnimUpdate", "oncomplete", "completeAnim", "time", 2, "easetype", "easeOutCubic"));
 			}
 		}else{
 			//hide
 			
-			GameObject main_menu_obj = gameObject;
-			iTween.ValueTo (main_menu_obj, iTween.Hash ("from", 1.0f, "to", 0.0f, "delay", 4,"onstart", "startAnim", "onupdate", "startAnimUpdate", "oncomplete", "completeAnim", "time", 2, "easetype", "easeOutCubic"));
+			iTween.ValueTo (gameObject, iTween.Hash ("from", 1.0f, "to", 0.0f, "delay", 4,"onstart", "startAnim", "onupdate", "startAnimUpdate", "oncomplete", "completeAnim", "time", 2, "easetype", "easeOutCubic"));
 			
 		}
 		
