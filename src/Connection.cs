@@ -8,7 +8,7 @@ public class Connection : MonoBehaviour
 {
 	public delegate void GeneralCallback(string data, bool success);
 
-	// Base URL of the server: env GAME_SERVER_URL, by default the local server stand-in.
+	// Base URL of the server: env GAME_SERVER_URL, by default a server on this machine (port 8089).
 	public static string americaUrl = urlServidor();
 
 	private static string urlServidor()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The half of DefaultGUI that its callers use and the first half lacks.
+// DefaultGUI helpers: coin-count formatting, layout coordinates, and the shorter overloads of popupBalonesRich and GUIObject.
 public partial class DefaultGUI
 {
 	// Coin counts with a comma before every third digit, as GlobalData.formatCurrency without "$".
@@ -27,7 +27,7 @@ public partial class DefaultGUI
 
 	public partial class GUIObject
 	{
-		public GUIObject( string tname, TextAnchor anchor, float offsetx, float offsety ) : this( tname, anchor, offsetx, offsety, (GUIStyle)null ) {
+		public GUIObject( string tname, TextAnchor anchor, float offsetx, float offsety ) : this( tname, anchor, offsetx, offsety, null ) {
 		}
 
 		public GUIObject( string tname, TextAnchor anchor, float offsetx, float offsety, GUIStyle style, bool audio ) : this( tname, anchor, offsetx, offsety, style ) {
