@@ -85,8 +85,7 @@ public class Lottery:DefaultGUI
 		baraja=new GUIObject[10];
 		for(int i=0;i<10;i++)
 		{
-			string sample=samples[i];
-			createCard(i,sample);
+			createCard(i,samples[i]);
 		}
 		
 		if (!VideoHelper.IsThereAwardVideo())

@@ -88,11 +88,10 @@ public class testclick : DefaultGUI
 		{
 			UnityEngine.GUI.enabled = false;
 		}
-		int i = default(int);
-		i = 0; for (; i < this.maxsaved_comp; i++)
+		for (int i = 0; i < this.maxsaved_comp; i++)
 		{
 			this.bar[i].draw();
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator((object)this.competitions[i], (object)null))
+			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.competitions[i], null))
 			{
 				UnityEngine.GUI.Label(this.tit[i], this.teams[i].name, "leftlabelwhite");
 				UnityEngine.GUI.Label(this.desc[i], this.competition_type[i].name, "leftlabelblack");
