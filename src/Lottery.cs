@@ -85,8 +85,7 @@ public class Lottery:DefaultGUI
 		baraja=new GUIObject[10];
 		for(int i=0;i<10;i++)
 		{
-			string sample=samples[i];
-			createCard(i,sample);
+			createCard(i,samples[i]);
 		}
 		
 		if (!VideoHelper.IsThereAwardVideo())
@@ -514,7 +513,7 @@ public class Lottery:DefaultGUI
 	{
 	  if (lottery_type==4)
 	  {
-		float a=(Mathf.Cos(newval*2*3.1415927f)+1)/2f*0.4f+0.6f;
+		float a=(Mathf.Cos(newval*2*Mathf.PI)+1)/2f*0.4f+0.6f;
 		baraja[animation_index].alpha=a;
 		
 		
