@@ -138,22 +138,22 @@ public class Control : MonoBehaviour
 				Rect rect;
 				if (this.teamTorn == 0)
 				{
-					Vector3 vector = this.cam.WorldToScreenPoint(this.ball.transform.position);
-					float num = (float)Screen.width * 0.12f;
-					rect = new Rect(vector.x - num, (float)Screen.height - vector.y - num, num * 2f, num * 2f);
+					Vector3 ballOnScreen = this.cam.WorldToScreenPoint(this.ball.transform.position);
+					float radius = Screen.width * 0.12f;
+					rect = new Rect(ballOnScreen.x - radius, Screen.height - ballOnScreen.y - radius, radius * 2f, radius * 2f);
 				}
 				else
 				{
-					Vector3 vector2 = this.cam.WorldToScreenPoint(this.portero.transform.position);
-					float num2 = (float)Screen.width * 0.12f;
-					rect = new Rect(vector2.x - num2, (float)Screen.height - vector2.y - 4f * num2, num2 * 2f, num2 * 4f);
+					Vector3 keeperOnScreen = this.cam.WorldToScreenPoint(this.portero.transform.position);
+					float radius = Screen.width * 0.12f;
+					rect = new Rect(keeperOnScreen.x - radius, Screen.height - keeperOnScreen.y - 4f * radius, radius * 2f, radius * 4f);
 				}
-				this.initPoint = new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y);
+				this.initPoint = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 				if (rect.Contains(this.initPoint))
 				{
 					TouchShootTutorial.stopTutorialAnimation();
 					this.state = 1;
-					this.initPoint.y = (float)Screen.height - this.initPoint.y;
+					this.initPoint.y = Screen.height - this.initPoint.y;
 					this.initTime = Time.realtimeSinceStartup;
 				}
 			}
@@ -205,13 +205,13 @@ public class Control : MonoBehaviour
 		GlobalData.keeperDecision = -1;
 		this.keeperChangeTexture(this.teamTorn);
 		this.goalTime = 0f;
-		int num = GlobalData.checkPenaltyResult();
-		if (num != -1)
+		int winner = GlobalData.checkPenaltyResult();
+		if (winner != -1)
 		{
-			GlobalData.penalty_winner = num + 1;
+			GlobalData.penalty_winner = winner + 1;
 			this.timerEnd = Time.realtimeSinceStartup + 1.2f;
 			this.goal.transform.renderer.enabled = true;
-			if (num == 0)
+			if (winner == 0)
 			{
 				this.goal.transform.renderer.material.mainTexture = this.you_win;
 			}
@@ -229,13 +229,13 @@ public class Control : MonoBehaviour
 
 	private void setVectorForceAndKeeperDir()
 	{
-		float num = this.endPoint.x - this.initPoint.x;
+		float swipeX = this.endPoint.x - this.initPoint.x;
 		GlobalData.keeperDecision = 0;
-		if (num < -20f)
+		if (swipeX < -20f)
 		{
 			GlobalData.keeperDecision = 5;
 		}
-		else if (num > 20f)
+		else if (swipeX > 20f)
 		{
 			GlobalData.keeperDecision = 6;
 		}
@@ -252,59 +252,59 @@ public class Control : MonoBehaviour
 			return;
 		}
 		GlobalData.penaltyShoot = true;
-		float num = (float)((int)(UnityEngine.Random.value * 100f % 45f)) * 3.1415927f / 180f;
-		if (num < 0.098174767f)
+		float angle = (int)(UnityEngine.Random.value * 100f % 45f) * Mathf.PI / 180f;
+		if (angle < 0.098174767f)
 		{
-			num = 0f;
+			angle = 0f;
 		}
-		Vector3 zero = Vector3.zero;
-		zero.x = UnityEngine.Random.value - 0.5f;
-		zero.z = 1f;
-		if (num != 0f)
+		Vector3 direction = Vector3.zero;
+		direction.x = UnityEngine.Random.value - 0.5f;
+		direction.z = 1f;
+		if (angle != 0f)
 		{
-			zero.y = zero.z * Mathf.Tan(num);
+			direction.y = direction.z * Mathf.Tan(angle);
 		}
 		else
 		{
-			zero.y = 0f;
+			direction.y = 0f;
 		}
-		zero.Normalize();
-		float d = UnityEngine.Random.value * 60f + 180f;
-		GlobalData.penaltyForce = zero * d;
+		direction.Normalize();
+		float force = UnityEngine.Random.value * 60f + 180f;
+		GlobalData.penaltyForce = direction * force;
 		this.maxTime = Time.realtimeSinceStartup + 5f;
 		this.ai_shoot = true;
 	}
 
 	private void setVectorAndForce()
 	{
-		float num = this.max(240f / this.max(this.endTime - this.initTime + 0.5f, 1f), 86f);
-		float num2 = 0f;
-		if (this.endPoint.y > (float)(Screen.height / 2))
+		float force = this.max(forceMax / this.max(this.endTime - this.initTime + 0.5f, 1f), forceMin);
+		float angle = 0f;
+		if (this.endPoint.y > Screen.height / 2)
 		{
-			num2 = this.min(0.7853982f, 0.7853982f * (this.endPoint.y * 2f - (float)Screen.height) / (float)Screen.height);
-			if (num2 < 0.098174767f)
+			angle = this.min(maxAngle, maxAngle * (this.endPoint.y * 2f - Screen.height) / Screen.height);
+			if (angle < 0.098174767f)
 			{
-				num2 = 0f;
+				angle = 0f;
 			}
 		}
-		Vector3 zero = Vector3.zero;
-		zero.x = (this.endPoint.x - this.initPoint.x) / (float)Screen.width;
-		zero.z = (this.endPoint.y - this.initPoint.y) / (float)Screen.height;
-		if (num2 != 0f)
+		Vector3 direction = Vector3.zero;
+		direction.x = (this.endPoint.x - this.initPoint.x) / Screen.width;
+		direction.z = (this.endPoint.y - this.initPoint.y) / Screen.height;
+		if (angle != 0f)
 		{
-			zero.y = zero.z * Mathf.Tan(num2);
+			direction.y = direction.z * Mathf.Tan(angle);
 		}
 		else
 		{
-			num *= 0.8f;
-			zero.y = 0f;
+			force *= 0.8f;
+			direction.y = 0f;
 		}
-		zero.Normalize();
-		GlobalData.penaltyForce = zero * num;
+		direction.Normalize();
+		GlobalData.penaltyForce = direction * force;
 		GlobalData.penaltyForce.z = this.max(80f, GlobalData.penaltyForce.z);
-		float num3 = 205f * (GlobalData.penaltyForce.z / (1f + Mathf.Abs(GlobalData.penaltyForce.x)));
-		GlobalData.penaltyForce.x = this.min(GlobalData.penaltyForce.x, num3);
-		GlobalData.penaltyForce.x = this.max(-num3, GlobalData.penaltyForce.x);
+		float maxSide = 205f * (GlobalData.penaltyForce.z / (1f + Mathf.Abs(GlobalData.penaltyForce.x)));
+		GlobalData.penaltyForce.x = this.min(GlobalData.penaltyForce.x, maxSide);
+		GlobalData.penaltyForce.x = this.max(-maxSide, GlobalData.penaltyForce.x);
 	}
 
 	private float max(float a, float b)
