@@ -112,17 +112,17 @@ public class GateKeeperAI : MonoBehaviour
 			if (position.z > 690f)
 			{
 				this.setAction(0);
-				this.speed = 0f;
+				this.speed = speedStopped;
 			}
 			else if (this.getDistance(this.xDest, this.zDest) > 5f)
 			{
-				this.speed = 60f;
+				this.speed = speedRunning;
 				this.setAction(2);
 				this.setDestination(this.ball.transform.position.x, this.ball.transform.position.z);
 			}
 			else
 			{
-				this.speed = 0f;
+				this.speed = speedStopped;
 				this.setAction(0);
 			}
 			this.auxiliar = base.transform.position;
@@ -147,21 +147,21 @@ public class GateKeeperAI : MonoBehaviour
 
 	private int getCorrectJump()
 	{
-		float d = base.transform.position.z;
-		float d2 = GlobalData.penaltyForce.z;
-		if (Mathf.Abs(d2) < 0.01f)
+		float keeperZ = base.transform.position.z;
+		float forceZ = GlobalData.penaltyForce.z;
+		if (Mathf.Abs(forceZ) < 0.01f)
 		{
 			return 4;
 		}
-		float d3 = GlobalData.penaltyForce.x / d2;
-		float num = this.ball.transform.position.x - d3 * this.ball.transform.position.z;
-		float num2 = d3 * d + num;
-		float num3 = num2 - base.transform.position.x;
-		if (num3 < -10f)
+		float slope = GlobalData.penaltyForce.x / forceZ;
+		float intercept = this.ball.transform.position.x - slope * this.ball.transform.position.z;
+		float crossX = slope * keeperZ + intercept;
+		float offset = crossX - base.transform.position.x;
+		if (offset < -10f)
 		{
 			return 5;
 		}
-		if (num3 > 10f)
+		if (offset > 10f)
 		{
 			return 6;
 		}
@@ -183,28 +183,28 @@ public class GateKeeperAI : MonoBehaviour
 			this.blocketTime = Time.realtimeSinceStartup + 0.5f;
 			this.setDestination(this.ball.transform.position.x, this.ball.transform.position.z);
 			this.setAction(2);
-			this.speed = 60f;
+			this.speed = speedRunning;
 			this.timeAtSpeed = 0f;
 			return;
 		}
 		if (result == 5)
 		{
 			this.setAction(result);
-			this.speed = -70f;
+			this.speed = -speedLateralSave;
 			this.blocketTime = Time.realtimeSinceStartup + 1.14f;
 			this.timeAtSpeed = Time.realtimeSinceStartup + 0.55f;
 		}
 		else if (result == 6)
 		{
 			this.setAction(result);
-			this.speed = 70f;
+			this.speed = speedLateralSave;
 			this.blocketTime = Time.realtimeSinceStartup + 1.14f;
 			this.timeAtSpeed = Time.realtimeSinceStartup + 0.55f;
 		}
 		else
 		{
 			this.setAction(result);
-			this.speed = 0f;
+			this.speed = speedStopped;
 			this.blocketTime = Time.realtimeSinceStartup + 1f;
 			this.timeAtSpeed = 0f;
 		}
@@ -229,7 +229,7 @@ public class GateKeeperAI : MonoBehaviour
 		if (!GlobalData.penaltyShoot)
 		{
 			this.blocketTime = 0f;
-			this.speed = 0f;
+			this.speed = speedStopped;
 			this.setAction(0);
 			this.firstSelect = false;
 			base.transform.position = this.initialPos;
