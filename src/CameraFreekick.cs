@@ -135,13 +135,13 @@ public class CameraFreekick : MonoBehaviour
 			this.tutorial_first_time = false;
 			this.state = 1;
 			this.initPoint = Input.mousePosition;
-			if (this.initPoint.x > (float)Screen.width * 0.8f && this.initPoint.y > (float)Screen.height * 0.8f || this.initPoint.x > (float)Screen.width * 0.7f || this.initPoint.x < (float)Screen.width * 0.3f)
+			if (this.initPoint.x > Screen.width * 0.8f && this.initPoint.y > Screen.height * 0.8f || this.initPoint.x > Screen.width * 0.7f || this.initPoint.x < Screen.width * 0.3f)
 			{
 				this.state = 0;
 				return;
 			}
 			this.initTime = Time.realtimeSinceStartup;
-			if (!(this.initPoint.y < (float)Screen.height * 0.5f))
+			if (!(this.initPoint.y < Screen.height * 0.5f))
 			{
 				this.state = 0;
 			}
@@ -196,11 +196,11 @@ public class CameraFreekick : MonoBehaviour
 
 	private void setVectorAndForce()
 	{
-		float num = this.max(280f / this.max(this.endTime - this.initTime + 0.5f, 1f), 86f);
+		float force = this.max(forceMax / this.max(this.endTime - this.initTime + 0.5f, 1f), forceMin);
 		Vector3 result = Vector3.zero;
 		result = this.getCorrectedVector(result);
 		result.Normalize();
-		this.aux = result * num;
+		this.aux = result * force;
 	}
 
 	private float max(float a, float b)
