@@ -13,14 +13,14 @@ public class Replay
 	private const int secondsReply = 12;
 	
 	//frame de datos de los huesos
-	float[][] frames = new float[magicNum][];
+	float[][] frames = new float[bufferFrames][];
 	
 	//frame de los estados de las animaciones
-	int[][] animatinStates = new int[magicNum][];
+	int[][] animatinStates = new int[bufferFrames][];
 	
 	public Replay (float[] initFrame, int[] initAnimState)
 	{
-		for (int i=0; i<magicNum; ++i) {
+		for (int i=0; i<bufferFrames; ++i) {
 			frames [i] = new float[111];
 			animatinStates [i] = new int[25];
 			System.Array.Copy (initFrame, frames [i], 111);
@@ -32,11 +32,11 @@ public class Replay
 		}
 	}
 	
-	static int magicNum = 360;
-	static Vector4[][] centerPlaneV = new Vector4[magicNum][];
+	static int bufferFrames = framesPerSecond * secondsReply;
+	static Vector4[][] centerPlaneV = new Vector4[bufferFrames][];
 	
-	static float[] magnitudeV = new float[magicNum];
-	static int[] localV = new int[magicNum];
+	static float[] magnitudeV = new float[bufferFrames];
+	static int[] localV = new int[bufferFrames];
 	
 	static bool cleaned = true;
 	static int count = 0;
@@ -48,7 +48,7 @@ public class Replay
 	public static void setColisionNet (bool local, Vector4 center, Vector4 plane, float magnitude)
 	{
 		// The hit goes into the slot that setFrame will write next.
-		int i = count % magicNum;
+		int i = count % bufferFrames;
 		
 		if (local) {
 			localV [i] = 1; 
@@ -76,7 +76,7 @@ public class Replay
 			
 		cleaned = true;
 		
-		for (int i=0; i<magicNum; i++) {
+		for (int i=0; i<bufferFrames; i++) {
 			// A value of -1 means the slot has no hit, and getFrame then skips setShoot.
 			localV [i] = -1;
 		}
@@ -91,7 +91,7 @@ public class Replay
 	{
 		// Once the buffer is full, offset 0 is the oldest frame; for example, count 100 with num
 		// 300 reads slot 40.
-		num = (count + num) % magicNum;
+		num = (count + num) % bufferFrames;
 		
 		if (localV [num] != -1) {
 			NetSystem.setShoot (localV [num] == 1, centerPlaneV [num] [0], centerPlaneV [num] [1], magnitudeV [num]);
@@ -102,14 +102,14 @@ public class Replay
 	
 	public int[] getAnimState (int num)
 	{
-		num = (count + num) % magicNum;
+		num = (count + num) % bufferFrames;
 		
 		return animatinStates [num];
 	}
 	
 	public int size ()
 	{
-		return magicNum;
+		return bufferFrames;
 	}
 
 	/**
@@ -119,10 +119,10 @@ public class Replay
 	 */
 	public void setFrame (float[] frame, int[] animState)
 	{
-		System.Array.Copy (frame, frames [count % magicNum], 111);
-		System.Array.Copy (animState, animatinStates [count % magicNum], 25);
+		System.Array.Copy (frame, frames [count % bufferFrames], 111);
+		System.Array.Copy (animState, animatinStates [count % bufferFrames], 25);
 		
-		count = (count + 1) % magicNum;
+		count = (count + 1) % bufferFrames;
 	}
 
 }
