@@ -85,17 +85,17 @@ public class NetSystem : MonoBehaviour
 		}
 
 		bool local = true;
-		int num = typeCollisionNet;
+		int planeIndex = typeCollisionNet;
 
 		// Types from 4 up belong to the other net: 5 becomes 1 with local false, and anything
 		// still above 2 is clamped to 2.
-		if(num>3){
-			num-=4;
+		if(planeIndex>3){
+			planeIndex-=4;
 			local=false;
 		}
-		if(num>2) num=2;
+		if(planeIndex>2) planeIndex=2;
 
-		Vector4 plane = planes[num];
+		Vector4 plane = planes[planeIndex];
 
 		center.x = data [0];
 		center.y = data [1];
