@@ -251,7 +251,7 @@ public class AnimationController : MonoBehaviour {
 			break;
 		case KEEPER_SHOOTING:
 			animation.Stop ();
-			audioController.playAnimation (0);
+			audioController.playAnimation (AudioController.KICK);
 			animation.CrossFade("gkIdle");
 			animation.CrossFadeQueued ("gkIdleKick", 0.3F, QueueMode.PlayNow);
 			break;
@@ -332,21 +332,20 @@ public class AnimationController : MonoBehaviour {
 	private void checkPlayer(bool control){
 		bool fireEnable = false;
 		bool prireraActive = false;
-		// The keeper codes 4, 5, 6, 13, 14 and 15 are the dive and pick-up states of
-		// setStateKeeper, and they light the fire when the defence power-up is active during
-		// game_state 1.
-		if(GlobalData.defensa_activat > 0 && isKeeperLocal && (Globals.player_keeper_action == 4 || 
-		                                                    Globals.player_keeper_action == 5 ||
-		                                                    Globals.player_keeper_action == 6 ||
-		                                                    Globals.player_keeper_action == 13 ||
-		                                                    Globals.player_keeper_action == 14 ||
-		                                                    Globals.player_keeper_action == 15) && Globals.game_state == 1){
+		// The keeper's dive and pick-up states of setStateKeeper light the fire when the defence
+		// power-up is active during play.
+		if(GlobalData.defensa_activat > 0 && isKeeperLocal && (Globals.player_keeper_action == KEEPER_JUMPING || 
+		                                                    Globals.player_keeper_action == KEEPER_JUMPING_RIGHT ||
+		                                                    Globals.player_keeper_action == KEEPER_JUMPING_LEFT ||
+		                                                    Globals.player_keeper_action == SHORT_JUMP_RIGHT ||
+		                                                    Globals.player_keeper_action == SHORT_JUMP_LEFT ||
+		                                                    Globals.player_keeper_action == TAKE_BALL_FROM_FLOOR) && Globals.game_state == Globals.GAME_PLAYING){
 			fireEnable = true;
 		}
-		else if (control && Globals.game_state == 1) {
-			// && binds tighter than ||, so this reads as (velocitat and action 1, RUNNING) or
-			// (defensa and action 4, TACKLE).
-			if (GlobalData.velocitat_activat > 0 && Globals.player_controlled_action == 1 || GlobalData.defensa_activat > 0 && Globals.player_controlled_action == 4) {
+		else if (control && Globals.game_state == Globals.GAME_PLAYING) {
+			// && binds tighter than ||, so this reads as (velocitat and RUNNING) or (defensa and
+			// TACKLE).
+			if (GlobalData.velocitat_activat > 0 && Globals.player_controlled_action == RUNNING || GlobalData.defensa_activat > 0 && Globals.player_controlled_action == TACKLE) {
 				fireEnable = true;
 			}
 
@@ -355,12 +354,11 @@ public class AnimationController : MonoBehaviour {
 				prireraActive = true;
 			}
 
-			// The isPlaying check keeps an explosion already in progress from restarting. The
-			// action codes 2, 4 and 11 match JUMPING, TACKLE and PUSH.
+			// The isPlaying check keeps an explosion already in progress from restarting.
 			if(GlobalData.tecnica_activat > 0 && explode != null && !explode.animation.isPlaying ){
-				if (Globals.player_controlled_action == 2 ||
-				    Globals.player_controlled_action == 4 ||
-				    Globals.player_controlled_action == 11 ||
+				if (Globals.player_controlled_action == JUMPING ||
+				    Globals.player_controlled_action == TACKLE ||
+				    Globals.player_controlled_action == PUSH ||
 				    Globals.player_controlled_action == ENCOUNTER ||
 				    Globals.player_controlled_action == STEAL){
 					explode.gameObject.SetActive(true);
@@ -430,7 +428,7 @@ public class AnimationController : MonoBehaviour {
 			animation.CrossFadeQueued ("headShot", 0.3F, QueueMode.PlayNow);			
 			break;
 		case SHOOTING:
-			audioController.playAnimation(0);
+			audioController.playAnimation(AudioController.KICK);
 			animation.Stop ();
 			// actualAnimation still holds the old state here, so a player who was running gets
 			// runshot and any other gets idleshot, both with shorter 0.1 s fades.
@@ -447,7 +445,7 @@ public class AnimationController : MonoBehaviour {
 			animation.Stop();
 			animation.CrossFade("idle");
 			animation.CrossFadeQueued ("tackle", 0.3F, QueueMode.PlayNow);
-			audioController.playAnimation(3);
+			audioController.playAnimation(AudioController.TACKLE);
 			break;
 		case CELEBRATION:
 			if ( (int)(Random.value*100)%2 == 0)
@@ -456,7 +454,7 @@ public class AnimationController : MonoBehaviour {
 				animation.CrossFade ("scorerCelebration");
 			break;
 		case ONFLOOR: 
-			audioController.playAnimation(2);
+			audioController.playAnimation(AudioController.FALL);
 			animation.Stop ();
 			animation.CrossFade ("idle");			
 			animation.CrossFadeQueued ("fall", 0.3F, QueueMode.PlayNow);				
@@ -467,7 +465,7 @@ public class AnimationController : MonoBehaviour {
 			animation.CrossFadeQueued ("push", 0.3F, QueueMode.PlayNow);	
 			break;
 		case FLOOR:
-			audioController.playAnimation(2);
+			audioController.playAnimation(AudioController.FALL);
 			animation.Stop();
 			animation.CrossFade ("idle");			
 			animation.CrossFadeQueued ("fallBack", 0.3F, QueueMode.PlayNow);	
