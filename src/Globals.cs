@@ -1125,30 +1125,30 @@ public class Globals : MonoBehaviour {
 		if ( previousStateOnGUI != result ) {
 			previousStateOnGUI = result;
 			switch(result) {
-				case 0:
+				case GAME_START:
 					break;
-				case 1:
+				case GAME_PLAYING:
 					endTransitionAnim();
 					fingerMode = 0;
 					break;	
-				case 2: 
+				case GAME_END: 
 					GlobalData.endGameState = true;
 					timeEndGame = Time.realtimeSinceStartup;
 					goalTime = Time.realtimeSinceStartup;
 					break;
-				case 3:
+				case GAME_PAUSE:
 					break;
-				case 4://FREEKICK no MANUAL, sequence of freekick not need to be shown
+				case GAME_FREEKICK://no MANUAL, sequence of freekick not need to be shown
 					if( fingerMode == 1 )
 					{
 						fingerMode = 2;
 					}
 					break;
-				case 5:
+				case GAME_THROWIN:
 					timeStartNotification = Time.realtimeSinceStartup;
 					hudNotificationsStyle.normal.background = dictionary["icon_falta"];
 					break;
-				case 6:
+				case GAME_GOAL:
 					lastTimeAd = Time.time;
 					bAdVisible = true;
 					if( GlobalData.state == GameState.CAREER )
@@ -1163,24 +1163,24 @@ public class Globals : MonoBehaviour {
 					}
 							
 					break;
-				case 7://OUTSIDE we don't inform about it
+				case GAME_GOALKICK://OUTSIDE we don't inform about it
 					break;
-				case 8:
+				case GAME_CORNER:
 					timeStartNotification = Time.realtimeSinceStartup;
 					hudNotificationsStyle.normal.background = dictionary["icon_corner"];
 					break;
-				case 9:
+				case GAME_WAITING:
 					break;
-				case 10:
+				case GAME_FAULT:
 					fingerMode = 1;
 					timeStartNotification = Time.realtimeSinceStartup;
 					hudNotificationsStyle.normal.background = dictionary["icon_falta"];
 					break;
-				case 11:
+				case GAME_PENALTY:
 					timeStartNotification = Time.realtimeSinceStartup;
 					hudNotificationsStyle.normal.background = dictionary["icon_falta"];
 					break;
-				case 12: //notificar final de la primera mitad
+				case GAME_HALFTIME: //notificar final de la primera mitad
 					current_half = 1;
 					if( GlobalData.state == GameState.TUTORIAL )
 					{
@@ -1198,11 +1198,11 @@ public class Globals : MonoBehaviour {
 						}
 					}
 					break;
-				case 13:
+				case GAME_OFFSIDE:
 					timeStartNotification = Time.realtimeSinceStartup;
 					hudNotificationsStyle.normal.background = dictionary["icon_fuerajuego"];
 					break;
-				case 14:
+				case GAME_YELLOW:
 					startLastGoal(2,getIDTeamLastEvent());
 					timeStartNotification = Time.realtimeSinceStartup;
 				
@@ -1228,7 +1228,7 @@ public class Globals : MonoBehaviour {
 					}
 					
 					break;
-				case 15:
+				case GAME_RED:
 					startLastGoal(1,getIDTeamLastEvent());
 					timeStartNotification = Time.realtimeSinceStartup;
 					
@@ -2299,13 +2299,13 @@ public class Globals : MonoBehaviour {
 		}
 		previousState = state;
 		switch (state) {
-		case 6: //GAME_GOAL
+		case GAME_GOAL:
 			if( joystick != null )
 			{
 				joystick.Disable();
 			}
-			audioController.playAnimation(1);	
-			audioController.playAnimation(6);
+			audioController.playAnimation(AudioController.WHISTLE);	
+			audioController.playAnimation(AudioController.GOAL);
 			goal.renderer.enabled = true;
 			goal.animation.Stop();
 			goal.animation.Play();
@@ -2316,18 +2316,18 @@ public class Globals : MonoBehaviour {
 				replayStartTime = Time.realtimeSinceStartup+3.0f;
 			}
 			break;
-		case 5: //GAME_THROWIN
-		case 8: //GAME_CORNER
-		case 7: //GAME_GOALKICK
-			audioController.playAnimation(1);	
+		case GAME_THROWIN:
+		case GAME_CORNER:
+		case GAME_GOALKICK:
+			audioController.playAnimation(AudioController.WHISTLE);	
 			break;
-		case 10: //GAME_FAULT
-			audioController.playAnimation(7);	
-			audioController.playAnimation(1);	
+		case GAME_FAULT:
+			audioController.playAnimation(AudioController.BUUUH);	
+			audioController.playAnimation(AudioController.WHISTLE);	
 			break;
-		case 2: //GAME_END
-		case 12: //GAME_HALFTIME
-			audioController.playAnimation(5);
+		case GAME_END:
+		case GAME_HALFTIME:
+			audioController.playAnimation(AudioController.WHISTLE3);
 			break;
 		}
 	}
