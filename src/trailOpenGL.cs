@@ -16,7 +16,7 @@ public class trailOpenGL : MonoBehaviour
 		public Material trailMaterial;
 		public string goName = "ball";
 
-		private GameObject g;
+		private GameObject target;
 
 		private List<TronTrailSection> wayPoints = null;
 		private Vector3 upDir = new Vector3(0,1,0);
@@ -42,7 +42,7 @@ public class trailOpenGL : MonoBehaviour
 				return;
 			}
 			active = true;
-			aux = g.transform.position;
+			aux = target.transform.position;
 			auxSection.point = aux;
 			auxSection.upDir = upDir;
 			auxSection.time = Time.realtimeSinceStartup;
@@ -61,7 +61,7 @@ public class trailOpenGL : MonoBehaviour
 		
 		void Awake()
 		{
-			g = GameObject.Find (goName);
+			target = GameObject.Find (goName);
 			auxSection = new TronTrailSection();
 			wayPoints = new List<TronTrailSection>();
 			vertexPoints = new Vector3[vertexMaxSize];
@@ -72,11 +72,11 @@ public class trailOpenGL : MonoBehaviour
 
 		void Update()
 		{		
-			if (!g) 
+			if (!target) 
 			{
 				return;
 			}
-			aux = g.transform.position;
+			aux = target.transform.position;
 			//remove old points
 			for(int i = wayPoints.Count - 1; i > -1 ;i--)
 			{
