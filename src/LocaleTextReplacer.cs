@@ -30,9 +30,9 @@ public class LocaleTextReplacer : MonoBehaviour
 
 		parsed = true;
 
-		UnityEngine.UI.Text _component = gameObject.GetComponent<UnityEngine.UI.Text>();
+		UnityEngine.UI.Text uiText = gameObject.GetComponent<UnityEngine.UI.Text>();
 		
-		if(_component != null)
+		if(uiText != null)
 		{
 			// A null key or value is passed to the lookup as an empty string.
 			if(key == null)
@@ -41,31 +41,31 @@ public class LocaleTextReplacer : MonoBehaviour
 			if(value == null)
 				value = string.Empty;
 
-			_component.text = prefix + LocaleManager.getLiteral( _component.text , key , value ) + sufix;
+			uiText.text = prefix + LocaleManager.getLiteral( uiText.text , key , value ) + sufix;
 
 			switch(format)
 			{
 				case TextFormat.UpperCase:
-					_component.text = _component.text.ToUpperInvariant();
+					uiText.text = uiText.text.ToUpperInvariant();
 					break;
 				case TextFormat.LowerCase:
-					_component.text = _component.text.ToLowerInvariant();
+					uiText.text = uiText.text.ToLowerInvariant();
 					break;
 				case TextFormat.Capitalize:
-					_component.text = _component.text.ToLowerInvariant();
+					uiText.text = uiText.text.ToLowerInvariant();
 					// The text is lowered first because ToTitleCase leaves all-caps words
 					// unchanged; this case uses the current culture, while the others use the
 					// invariant one.
-					_component.text = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(_component.text);
+					uiText.text = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(uiText.text);
 					break;
 				case TextFormat.UpperCaseFirst:
 					// Empty text is skipped, because Substring(0,1) would throw on it.
-					if(_component.text.Length > 0)
+					if(uiText.text.Length > 0)
 					{
-						_component.text = _component.text.ToLowerInvariant();
-						string _upper = _component.text.Substring(0,1).ToUpperInvariant();
+						uiText.text = uiText.text.ToLowerInvariant();
+						string _upper = uiText.text.Substring(0,1).ToUpperInvariant();
 						// For example, "hELLO world" becomes "Hello world".
-						_component.text = _upper + _component.text.Substring(1);
+						uiText.text = _upper + uiText.text.Substring(1);
 					}
 					break;
 				default:
