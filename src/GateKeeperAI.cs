@@ -108,8 +108,7 @@ public class GateKeeperAI : MonoBehaviour
 				this.setAction(11);
 				return;
 			}
-			Vector3 position = this.ball.transform.position;
-			if (position.z > 690f)
+			if (this.ball.transform.position.z > 690f)
 			{
 				this.setAction(0);
 				this.speed = speedStopped;
